@@ -1,0 +1,738 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+using System.Windows.Threading;
+using Divelements.SandRibbon;
+using EVRELIO.WELDATEC.Common;
+using EVRELIO.WELDATEC.Common.Models;
+using EVRELIO.WELDATEC.Controls;
+using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Application;
+using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.License;
+using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Project;
+using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Security;
+using EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication;
+using EVRELIO.WELDATEC.Localization;
+using EVRELIO.WELDATEC.Platform.Common.Entities;
+using EVRELIO.WELDATEC.BririRio.Entities.PL;
+using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
+using EVRELIO.WELDATEC.EVRELIORibbon;
+using EVRELIO.WELDATEC.EVRELIORibbon.FunctionCategories;
+using EVRELIO.PLVisualIcons.GalneraUtility.Common;
+using EVRELIO.FENDETEC.Framework.PL.Controller;
+using EVRELIO.FENDETEC.Framework.PL.Controller.Interfaces;
+using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Theme;
+using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo;
+using EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.Interface;
+using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.Interface;
+using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.Visual;
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Theme;
+using EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller;
+using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller;
+using EVRELIO.FENDETEC.FendeTecSubSystem.MessageManager;
+using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
+using EVRELIO.FENDETEC.FendeTecSubSystem.ScreenManager;
+using EVRELIO.FENDETEC.FendeTecSubSystem.ToolboxManager;
+using LicenseManager = EVRELIO.WELDATEC.Framework.PL.Controller.LicenseManager;
+using MessageBoxImage = EVRELIO.WELDATEC.Common.MessageBoxImage;
+using Screen = EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen.Screen;
+
+namespace App.Shell;
+
+/// <summary>
+/// Interaction logic for MainWindow2.xaml
+/// </summary>
+public sealed partial class MainWindow2 : RibbonWindowBase
+{
+	/// <summary>
+	/// Set Wpf window in foreground
+	/// </summary>
+	[DllImport("user32.dll")]
+	public static extern bool SetForegroundWindow(IntPtr hWnd);
+
+	/// <summary>
+	/// Close functionlity
+	/// </summary>
+	/// <returns>bool</returns>
+	public bool UnloadCurrentContent()
+	{
+		var flag = false;
+		if (ContentGrid.Children.Count > 0)
+		{
+			var iWELDATECUserControl = GetCurrentControl() as ISNETUserControl;
+			if (iWELDATECUserControl is not null)
+			{
+				flag = iWELDATECUserControl.Unload();
+				if (!flag)
+				{
+					iWELDATECUserControl = null;
+					ContentGrid.Children.Remove(ScreenDesignerView.GetSharedInstance());
+					ContentGrid.Children.Clear();
+					DockLayoutHelper.kf();
+				}
+			}
+		}
+
+		return flag;
+	}
+
+	/// <summary>
+	/// Close application
+	/// </summary>
+	/// <returns>bool</returns>
+	public bool UnloadActiveContent()
+	{
+		var flag = false;
+		if (ContentGrid.Children.Count > 0)
+		{
+			var iWELDATECUserControl = GetCurrentControl() as ISNETUserControl;
+			if (iWELDATECUserControl is not null)
+			{
+				flag = iWELDATECUserControl.Unload();
+				if (!flag)
+				{
+					iWELDATECUserControl = null;
+					ContentGrid.Children.Remove(ScreenDesignerView.GetSharedInstance());
+					ContentGrid.Children.Clear();
+					DockLayoutHelper.kf();
+				}
+			}
+		}
+
+		return flag;
+	}
+
+	public void OnBeforeUnload()
+	{
+	}
+
+	public void OnAfterUnload()
+	{
+	}
+
+	private void HandleWindowClosing(object sender, CancelEventArgs e)
+	{
+		e.Cancel = true;
+	}
+
+	private bool HandleMenuCommand(string command)
+	{
+		var flag = false;
+		if (command == ResourceStrings.jd(904707210))
+		{
+			ChangeTheme();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904707246))
+		{
+			EditTheme();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904707264))
+		{
+			ShowSettingsDialog();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904707300))
+		{
+			ShowHelpDialog();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904707321))
+		{
+			ShowFirstDialog();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904707101))
+		{
+			ShowSecondDialog();
+			flag = true;
+		}
+
+		return flag;
+	}
+
+	private void ShowFirstDialog()
+	{
+		Window window = new ThemeImportWindow();
+		window.Owner = this;
+		window.ShowDialog();
+	}
+
+	private void ShowSecondDialog()
+	{
+		Window window = new ThemeImportWindow2();
+		window.Owner = this;
+		window.ShowDialog();
+	}
+
+	private void ChangeTheme()
+	{
+		var flag = true;
+		try
+		{
+			Window window = new ThemeWindow(ThemeManager.Instance.GetNewThemeInfo());
+			window.Owner = this;
+			window.ShowDialog();
+			if (window.DialogResult == flag)
+			{
+				_ = EMDPMessageBox.ShowMessage(LocalizationManager.GetString(ResourceStrings.jd(904707121)), Title, MessageBoxButtons.OK, MessageBoxImage.Information, this);
+			}
+		}
+		catch (Exception ex)
+		{
+			PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904707157) + ex.Message, ex.StackTrace);
+		}
+	}
+
+	private void ShowSettingsDialog()
+	{
+		Window window = new ThemeDeleteWindow();
+		window.Owner = Application.Current.MainWindow;
+		window.ShowDialog();
+	}
+
+	private void ShowHelpDialog()
+	{
+		Window window = new ThemeSelectionWindow();
+		window.Owner = Application.Current.MainWindow;
+		window.ShowDialog();
+	}
+
+	private void EditTheme()
+	{
+		var flag = true;
+		try
+		{
+			if (ThemeManager.Instance.IsDefaultTheme())
+			{
+				EMDPMessageBox.ShowMessage(LocalizationManager.GetString(ResourceStrings.jd(904707181)), LocalizationManager.GetString(ResourceStrings.jd(904707456)), Title, MessageBoxButtons.OK, MessageBoxImage.Error, this);
+				return;
+			}
+
+			Window window = new RenameThemeWindow(ThemeManager.Instance.CurrentTheme.Clone() as IfFaceTheme);
+			window.Owner = this;
+			window.ShowDialog();
+			if (window.DialogResult == flag)
+			{
+				WELDATECBusyMessageProcessor.Instance.ShowWindow(true);
+				WELDATECBusyMessageProcessor.Instance.autoResetEvent.WaitOne();
+				base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
+				{
+				}));
+			}
+
+			return;
+		}
+		catch (Exception ex)
+		{
+			PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904707500) + ex.Message, ex.StackTrace);
+			return;
+		}
+		finally
+		{
+			WELDATECBusyMessageProcessor.Instance.CloseWindow();
+		}
+	}
+
+	/// <summary>
+	/// Execute command.
+	/// </summary>
+	/// <param name="command">The command.</param>
+	private bool HandleCommand(string command)
+	{
+		var flag = false;
+		if (command == ResourceStrings.jd(904703142))
+		{
+			RefreshSecurityFocus();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904703203))
+		{
+			RestoreSecurityFocus();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904703174))
+		{
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904707513))
+		{
+			ShowNewProjectDialog();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904707546))
+		{
+			EditCurrentProject();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904707334))
+		{
+			TryCloseProject();
+			flag = true;
+		}
+		else if (command == ResourceStrings.jd(904707373))
+		{
+			ValidateLicense();
+		}
+		else if (command == ResourceStrings.jd(904707401))
+		{
+			EditProjectSettings();
+		}
+		else if (command == ResourceStrings.jd(904707447))
+		{
+			SaveAndCloseProject();
+		}
+		else if (command == ResourceStrings.jd(904707731))
+		{
+			ShowLicenseInfo();
+		}
+		else if (command == ResourceStrings.jd(904707769))
+		{
+			ShowProjectInfoDialog();
+		}
+		else if (command == ResourceStrings.jd(904707815))
+		{
+			ShowReportDialog();
+		}
+		else if (command == ResourceStrings.jd(904707597))
+		{
+			ShowDiagnosticsDialog();
+		}
+		else if (command == ResourceStrings.jd(904707626))
+		{
+			EditScreenConfiguration();
+		}
+		else if (command == ResourceStrings.jd(904707667))
+		{
+			LoadScreens();
+			ShowCompileLog();
+		}
+		else if (command == ResourceStrings.jd(904707704))
+		{
+			ShowHelpWindow();
+		}
+
+		return flag;
+	}
+
+	private void ShowInfoDialog()
+	{
+		Window window = new InfoWindow();
+		window.Owner = this;
+		window.ShowDialog();
+	}
+
+	private void OpenStartPage()
+	{
+		bgo(ResourceStrings.jd(904700758));
+	}
+
+	private void LoadScreens()
+	{
+		var ldsd = default(ScreenPathContext);
+		var ldsd2 = new ProgressContext();
+		ldsd2.ajv = this;
+		aej();
+		Application.Current.Dispatcher.Invoke(ldsd2.ake);
+		var ldsd3 = default(ScreenContext);
+		var list = ScreenManager.Instance.GetScreens();
+		ldsd2.aka = list.Count;
+		ldsd2.ajz = 0;
+		ldsd2.akc = true;
+		ldsd2.akb = ScreenDesignerView.GetSharedInstance().GetActiveScreen();
+		ScreenCompilationManager.Instance.PreCompilationOperations();
+		ldsd2.ajw = null;
+		ldsd2.ajx = null;
+		ldsd2.ajy = null;
+		Application.Current.Dispatcher.Invoke(ldsd2.bhf);
+		try
+		{
+			foreach (var item in list)
+			{
+				ldsd3 = new ScreenContext();
+				ldsd3.aim = ldsd2;
+				ldsd3.ail = item;
+				ldsd = new ScreenPathContext();
+				ldsd.ajq = ldsd3;
+				ldsd.ajq.aim.ajz++;
+				var @string = LocalizationManager.GetString(ResourceStrings.jd(904707996));
+				ldsd.ajp = string.Format(@string, ldsd.ajq.ail.Name);
+				Application.Current.Dispatcher.Invoke(ldsd.ajr);
+				var screenLoadingStatus = ldsd.ajq.ail.ScreenLoadingStatus;
+				if (screenLoadingStatus is ScreenLoadStatus.Loaded)
+				{
+					if (bfx())
+					{
+						if (ldsd.ajq.aim.akb.IsDirty)
+						{
+							ScreenManager.Instance.SaveScreen(ldsd.ajq.aim.akb, ProjectManager.Instance.CurrentProjectId);
+						}
+
+						try
+						{
+							Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, ldsd.ajq.aim.akd ?? (ldsd.ajq.aim.akd = ldsd.ajq.aim.akf));
+						}
+						catch (Exception ex)
+						{
+							PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904708021) + ex.Message, ex.StackTrace);
+						}
+					}
+
+					if (ldsd.ajq.ail.IsDirty)
+					{
+						ScreenManager.Instance.SaveScreen(ldsd.ajq.ail, ProjectManager.Instance.CurrentProjectId);
+					}
+
+					try
+					{
+						Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.ajq.ain));
+					}
+					catch (Exception ex2)
+					{
+						PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904708021) + ex2.Message, ex2.StackTrace);
+					}
+				}
+
+				try
+				{
+					Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.ajq.aio));
+				}
+				catch (Exception ex3)
+				{
+					PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904708021) + ex3.Message, ex3.StackTrace);
+				}
+
+				if (ldsd.ajq.ail.ScreenLoadingStatus != screenLoadingStatus)
+				{
+					ScreenDesignerView.GetSharedInstance().CloseScreenView(ldsd.ajq.ail);
+				}
+			}
+		}
+		finally
+		{
+			Application.Current.Dispatcher.Invoke(ldsd2.akg);
+		}
+
+		RefreshScreenList();
+		ScreenCompilationManager.Instance.PostCompilationOperations();
+		if (ldsd2.akb is not null && ldsd2.akb.ScreenLoadingStatus == ScreenLoadStatus.ScreenCloseInCOrF)
+		{
+			TryOpenScreen(ldsd2.akb);
+		}
+		else
+		{
+			ScreenDesignerView.GetSharedInstance().DisableRibbonFunctions();
+		}
+
+		ScreenDesignerView.GetSharedInstance().OnActiveWindowChanged();
+		Application.Current.Dispatcher.Invoke(ldsd2.akh);
+	}
+
+	private void ShowProjectInfoDialog()
+	{
+		Window window = new ProjectImportWindow();
+		window.Owner = this;
+		window.ShowDialog();
+	}
+
+	private void ShowReportDialog()
+	{
+		Window window = new ImportProjectsWindow();
+		window.Owner = this;
+		window.ShowDialog();
+	}
+
+	private void ShowDiagnosticsDialog()
+	{
+		Window window = new ProjectImportWindow2();
+		window.Owner = this;
+		window.ShowDialog();
+	}
+
+	private void CloseProject()
+	{
+		ApplicationManager.Instance.IsHMIMode = false;
+		if (ProjectManager.Instance.CurrentProjectId != 0L && TryCloseProject())
+		{
+			return;
+		}
+		ApplyLicenseRibbonState();
+		HideExplorerPanel();
+		HideExplorerPanel();
+		CloseToolbox();
+		ProjectManager.Instance.UnloadProject();
+	}
+
+	private void ShowNewProjectDialog()
+	{
+		var flag = true;
+		var ldsd = new ProjectOpenContext();
+		ldsd.ais = this;
+		try
+		{
+			if (LicenseManager.Instance.ProductVersion != ProductVersion.TRIAL || TrialManager.IsTrialValid())
+			{
+				ldsd.ait = ProjectManager.Instance.GetNewProjectInfo();
+				Window window = new NewProjectWindow(ldsd.ait, DialogMode.New);
+				window.Owner = this;
+				window.ShowDialog();
+				if (window.DialogResult == flag)
+				{
+					WELDATECBusyMessageProcessor.Instance.ShowWindow(true);
+					WELDATECBusyMessageProcessor.Instance.autoResetEvent.WaitOne();
+					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.aiu));
+					LicenseStatusItem.StatusValue = string.Format(LocalizationManager.GetString(ResourceStrings.jd(904708045)), ldsd.ait.Version);
+					LicenseStatusItem.Visibility = Visibility.Visible;
+				}
+			}
+			else
+			{
+				_ = EMDPMessageBox.ShowMessage(LocalizationManager.GetString(ResourceStrings.jd(904708051)), LocalizationManager.GetString(ResourceStrings.jd(904708087)));
+				Application.Current.Shutdown();
+			}
+
+			return;
+		}
+		catch (Exception ex)
+		{
+			PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904707849) + ex.Message, ex.StackTrace);
+			return;
+		}
+		finally
+		{
+			WELDATECBusyMessageProcessor.Instance.CloseWindow();
+		}
+	}
+
+	private void CreateProject(Project project)
+	{
+		ProjectManager.Instance.CreateNewProject(project);
+		ApplyInitialRibbonState();
+		LoadScreenList();
+		ShowTopDocument();
+		PinTopDocument();
+		ShowBottomDocument();
+		HideExplorerPanel();
+		DocumentHost.Child = new VariableEditorControl();
+		UpdateWindowTitle();
+	}
+
+	private void EditScreenConfiguration()
+	{
+		var flag = true;
+		GetOpenScreens();
+		if (!UnloadCurrentContent())
+		{
+			try
+			{
+				var ldsd = new ScreensConfigHolder();
+				UndoRedoManager.Instance.ClearUndoRedoStack();
+				Project project = ProjectManager.Instance.ProjectConfiguration.ProjectCollection[ProjectManager.Instance.CurrentProjectId];
+				ldsd.akl = ProjectManager.Instance.ScreenConfiguration.Clone() as ScreensConfiguration;
+				Window window = new ScreensWindow(ldsd.akl);
+				window.Owner = this;
+				window.ShowDialog();
+				if (window.DialogResult.HasValue && window.DialogResult == flag)
+				{
+					WELDATECBusyMessageProcessor.Instance.ShowWindow(true);
+					WELDATECBusyMessageProcessor.Instance.autoResetEvent.WaitOne();
+					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.akm));
+					UpdateWindowTitle();
+				}
+			}
+			catch (Exception ex)
+			{
+				PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904707875) + ex.Message, ex.StackTrace);
+			}
+			finally
+			{
+				WELDATECBusyMessageProcessor.Instance.CloseWindow();
+			}
+		}
+	}
+
+	private void EditCurrentProject()
+	{
+		var flag = true;
+		var ldsd = new ProjectContext();
+		ldsd.aih = this;
+		if (HasDirtyScreens())
+		{
+			var weldaTecMessageBoxResult = EMDPMessageBox.ShowMessage(LocalizationManager.GetString(ResourceStrings.jd(904707912)), LocalizationManager.GetString(ResourceStrings.jd(904707957)), MessageBoxButtons.YesNoCancelCustom, MessageBoxImage.Question, this, DefaultMessageBoxButton.Custom);
+			if (weldaTecMessageBoxResult == WELDATECMessageBoxResult.Cancel)
+			{
+				return;
+			}
+
+			if (weldaTecMessageBoxResult == WELDATECMessageBoxResult.Custom)
+			{
+				SaveAndCloseProject();
+			}
+			else
+			{
+				DiscardScreenChanges();
+			}
+		}
+
+		UnloadAllScreens();
+		var flag2 = UnloadCurrentContent();
+		ldsd.aii = null;
+		if (!flag2)
+		{
+			try
+			{
+				UndoRedoManager.Instance.ClearUndoRedoStack();
+				var project = ProjectManager.Instance.ProjectConfiguration.ProjectCollection[ProjectManager.Instance.CurrentProjectId];
+				ldsd.aii = project.Clone() as Project;
+				Window window = new ProjectPropertiesWindow(ldsd.aii);
+				window.Owner = this;
+				window.ShowDialog();
+				if (window.DialogResult == flag)
+				{
+					WELDATECBusyMessageProcessor.Instance.ShowWindow(true);
+					WELDATECBusyMessageProcessor.Instance.autoResetEvent.WaitOne();
+					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.aij));
+					UpdateWindowTitle();
+				}
+			}
+			catch (Exception ex)
+			{
+				PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904704140) + ex.Message, ex.StackTrace);
+			}
+			finally
+			{
+				WELDATECBusyMessageProcessor.Instance.CloseWindow();
+			}
+		}
+	}
+
+	private void DiscardScreenChanges()
+	{
+		foreach (var item in GetOpenScreens())
+		{
+			item.IsDirty = false;
+		}
+	}
+
+	private void UnloadAllScreens()
+	{
+		foreach (var item in GetOpenScreens())
+		{
+			ScreenManager.Instance.UnLoadScreen(item);
+		}
+
+		if (ScreenDesignerView.GetSharedInstance() is not null && ScreenDesignerView.GetSharedInstance().GetActiveScreen() is not null)
+		{
+			ScreenDesignerView.GetSharedInstance().SetActiveScreen(null);
+		}
+	}
+
+	private void ApplyProjectEdits(Project project)
+	{
+		try
+		{
+			ProjectManager.Instance.EditProject(project);
+			string path;
+			foreach (var item in ScreenManager.Instance.GetScreens())
+			{
+				if (!ScreenLoader.GetInstance().IsScreenSizeMatching(item, project))
+				{
+					path = Path.Combine(WELDATECApplicationSettings.GetProjectScreensFolderPath(project.ProjectId.ToString()), item.ScreenId.ToString());
+					ScreenLoader.GetInstance().ScaleAndSaveScreen(item, project, path);
+				}
+			}
+
+			ProjectManager.Instance.SaveProject(project.ProjectId);
+		}
+		catch (Exception ex)
+		{
+			PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904704140) + ex.Message, ex.StackTrace);
+		}
+	}
+
+	private void ShowLicenseInfo()
+	{
+		Window window = new ProjectListWindow();
+		window.Owner = Application.Current.MainWindow;
+		window.ShowDialog();
+	}
+
+	private void ShowHelpWindow()
+	{
+		try
+		{
+			var window = new HelpViewWindow();
+			window.ShowDialog();
+		}
+		catch (Exception ex)
+		{
+			PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904704140) + ex.Message, ex.StackTrace);
+		}
+	}
+
+	private void ApplyLicenseRibbonState()
+	{
+		var productName = LicenseManager.Instance.ProductName;
+		var productVersion = LicenseManager.Instance.ProductVersion;
+		var list = new List<string>
+		{
+			ResourceStrings.jd(904702978),
+			ResourceStrings.jd(904703041),
+			ResourceStrings.jd(904704155),
+			ResourceStrings.jd(904703003),
+			ResourceStrings.jd(904703386)
+		};
+		ApplyGroupToggle(false, false);
+		RibbonManager.Instance.EnableDisableGroupList(list, false);
+		var list2 = new List<string>
+		{
+			ResourceStrings.jd(904703261),
+			ResourceStrings.jd(904702504),
+			ResourceStrings.jd(904703481)
+		};
+		RibbonManager.Instance.ChangeFunctionCategoriesVisibilty(list2, Visibility.Collapsed);
+		var productName2 = productName;
+		if (productName2.HasValue && productName2.GetValueOrDefault() == ProductName.PACXCEED)
+		{
+			var list3 = new List<string> { ResourceStrings.jd(904702743) };
+			RibbonManager.Instance.ChangeFunctionCategoriesVisibilty(list3, Visibility.Visible);
+		}
+		else
+		{
+			var list4 = new List<string>();
+			if (productVersion.HasValue && productVersion.GetValueOrDefault() == ProductVersion.SIOPRO)
+			{
+				list4 = new List<string>
+				{
+					ResourceStrings.jd(904702971),
+					ResourceStrings.jd(904703601),
+					ResourceStrings.jd(904703583),
+					ResourceStrings.jd(904702573),
+					ResourceStrings.jd(904702743)
+				};
+			}
+
+			RibbonManager.Instance.ChangeFunctionCategoriesVisibilty(list4, Visibility.Visible);
+		}
+
+		ApplyGroupToggle(true, true);
+		ApplyUserPrivileges();
+		RibbonManager.Instance.ChangeFunctionCategoryVisibilty(ResourceStrings.jd(904703298), Visibility.Visible);
+		RibbonManager.Instance.FocusFunctionCategory(ResourceStrings.jd(904703298));
+	}
+
+	private void SaveAndCloseProject()
+	{
+		ProjectManager.Instance.SaveProject(ProjectManager.Instance.CurrentProjectId);
+		aej();
+	}
+}

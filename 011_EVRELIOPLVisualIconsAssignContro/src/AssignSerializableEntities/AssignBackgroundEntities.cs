@@ -1,0 +1,42 @@
+using Newtonsoft.Json;
+using EVRELIO.WELDATEC.Common;
+using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL;
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.StyleMapping.Background;
+using EVRELIO.FENDETEC.FendeTecFramework.Interfaces.PL;
+using System.Windows;
+
+namespace EVRELIO.PLVisualIcons.AssignControl.Common.AssignSerializableEntities
+{
+    public class AssignBackgroundEntities : SerializableStyleMappingBase
+    {
+        private AssignBgSerializableEntities offStateBgSerializableEntities = new AssignBgSerializableEntities();
+        private AssignBgSerializableEntities onStateBgSerializableEntities = new AssignBgSerializableEntities();
+        
+        [JsonProperty("beforeAssign")]
+        public AssignBgSerializableEntities OffStateBgSerializableEntities
+        {
+            get
+            {
+                return offStateBgSerializableEntities;
+            }
+            set
+            {
+                offStateBgSerializableEntities = value;
+            }
+        }
+
+        [JsonProperty("afterAssign")]
+        public AssignBgSerializableEntities OnStateBgSerializableEntities
+        {
+            get
+            {
+                return onStateBgSerializableEntities;
+            }
+            set
+            {
+                onStateBgSerializableEntities = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.Properties {
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.10.0.0")]
+    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
+        public Settings() {
+        }
+        private static Settings defaultInstance = ((Settings)Synchronized(new Settings()));
+        public static Settings GetInstance() {
+            return defaultInstance;
+        }
+    }
+}

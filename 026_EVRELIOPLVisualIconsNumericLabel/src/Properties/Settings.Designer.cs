@@ -1,0 +1,19 @@
+namespace EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec.Properties
+{
+
+
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.10.0.0")]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
+    {
+        public Settings() { }
+
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+
+        /// <summary>
+        /// Gets the default instance.
+        /// </summary>
+        /// <returns>The property value.</returns>
+        public static Settings Default { get { return defaultInstance; } }
+    }
+}

@@ -1,0 +1,6 @@
+namespace EVRELIO.PLVisualIcons.ScreenJumper.FendeTec
+{
+    public class OperationsImplementation
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace EVRELIO.WELDATEC.Platform.Common.Events
+{
+    public delegate void TimerUpdateEventHandler();
+}

@@ -1,0 +1,9 @@
+namespace EVRELIO.WELDATEC.BririRio.Entities.PL.Project
+{
+    public class ApplicationConfiguration
+    {
+        public ApplicationConfiguration()
+        {
+        }
+    }
+}

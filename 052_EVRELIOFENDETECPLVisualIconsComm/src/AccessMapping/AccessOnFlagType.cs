@@ -1,0 +1,8 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AccessMapping
+{
+    public enum AccessOnFlagType
+    {
+        True,
+        False
+    }
+}

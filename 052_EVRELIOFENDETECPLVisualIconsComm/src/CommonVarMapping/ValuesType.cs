@@ -1,0 +1,8 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.CommonVarMapping
+{
+    public enum ValuesType
+    {
+        DirectValue,
+        VariableValue
+    }
+}

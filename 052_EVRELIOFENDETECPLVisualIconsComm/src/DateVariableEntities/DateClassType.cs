@@ -1,0 +1,8 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.DateVariableEntities
+{
+    public enum DateClassType
+    {
+        GlobalString = 1,
+        SystemDate = 2
+    }
+}

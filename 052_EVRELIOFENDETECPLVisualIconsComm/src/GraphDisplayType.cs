@@ -1,0 +1,8 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls
+{
+    public enum GraphDisplayType
+    {
+        VariableVsTime = 1,
+        VariableVsVariable = 2,
+    }
+}

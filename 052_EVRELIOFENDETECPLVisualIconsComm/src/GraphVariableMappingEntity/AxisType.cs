@@ -1,0 +1,8 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.GraphVariableMappingEntity
+{
+    public enum AxisType
+    {
+        OneAxis = 1,
+        TwoAxis = 2
+    }
+}

@@ -1,0 +1,8 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StringEntities
+{
+    public enum StartIndexOption
+    {
+        Variable,
+        DirectValue
+    }
+}

@@ -1,0 +1,7 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background
+{
+    public enum FillBoxStatus
+    {
+        True, False, NoImage, OnlyImage
+    }
+}

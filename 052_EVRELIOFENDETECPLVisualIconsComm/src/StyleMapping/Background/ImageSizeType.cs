@@ -1,0 +1,8 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background
+{
+    public enum ImageSizeType
+    {
+        Large,
+        ExtraLarge
+    }
+}

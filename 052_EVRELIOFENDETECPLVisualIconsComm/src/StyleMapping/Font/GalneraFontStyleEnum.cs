@@ -1,0 +1,9 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Font
+{
+    public enum GalneraFontStyleEnum
+    {
+        Bold,
+        Italic,
+        Regular
+    }
+}

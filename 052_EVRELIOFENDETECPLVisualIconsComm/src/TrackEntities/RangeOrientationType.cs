@@ -1,0 +1,8 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.TrackEntities
+{
+    public enum RangeOrientationType
+    {
+        MinOnLeft = 1,
+        MaxOnLeft
+    }
+}

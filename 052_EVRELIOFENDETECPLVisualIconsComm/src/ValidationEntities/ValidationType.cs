@@ -1,0 +1,20 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ValidationEntities
+{
+    public enum ValidationType
+    {
+        /// <summary>
+        /// Indicates validation has not yet been set
+        /// </summary>
+        NA,
+
+        /// <summary>
+        /// Indicates the variable will not accept the input which is out of Range
+        /// </summary>
+        Range,
+
+        /// <summary>
+        /// Indicates the variable will not accept the input which is not given in the List
+        /// </summary>
+        InputList
+    }
+}

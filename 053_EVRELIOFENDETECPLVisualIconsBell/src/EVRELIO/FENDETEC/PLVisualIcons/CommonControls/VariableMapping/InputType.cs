@@ -1,0 +1,8 @@
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.VariableMapping
+{
+   public enum InputType
+    {
+        GenericName,
+        UserDefinedName
+    }
+}

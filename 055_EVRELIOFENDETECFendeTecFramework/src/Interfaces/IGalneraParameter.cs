@@ -1,0 +1,11 @@
+namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces
+{
+    public interface IGalneraParameter
+    {
+        string Serialize();
+
+        object DeSerialize(string genericParameters);
+
+        long GetScreenID();
+    }
+}

@@ -1,0 +1,12 @@
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
+using System.Xml.Serialization;
+
+namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL
+{
+    public class SerializableVariableMappingBase
+    {
+        public SerializableVariableMappingBase()
+        {
+        }
+    }
+}
