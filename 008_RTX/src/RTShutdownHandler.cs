@@ -10,8 +10,6 @@ using System.Runtime.InteropServices;
 
 namespace RTX
 {
-    public delegate void ShutdownEventHandler(IntPtr context, int reason);
-
     public abstract class RTShutdownHandler : IDisposable
     {
         private Object m_syncRoot = new Object();

@@ -84,6 +84,7 @@ namespace RTX
 		/// </summary>
 		RT_PLOCK_ALL = 0xffff,
 		SEMAPHORE_ALL_ACCESS = 2031619,
-		MUTEX_ALL_ACCESS = 2031617
+		MUTEX_ALL_ACCESS = 2031617,
+		MAX_PATH = 260
 	}
 }

@@ -316,9 +316,9 @@ namespace RTX.IO
 
         public int AsInt()
         {
-            // Shift binds tighter than OR, so this is DeviceNumber | (FunctionNumber << 3). Device
-            // 2, function 1 gives 2 | 8 = 10.
-            return DeviceNumber | FunctionNumber << 3 ;
+            // Shift binds tighter than OR, so this is DeviceNumber | (FunctionNumber << 5): the
+            // device takes the low 5 bits. Device 2, function 1 gives 2 | 32 = 34.
+            return DeviceNumber | FunctionNumber << 5 ;
         }
 
     } // Class RTPCISlot

@@ -62,7 +62,7 @@ namespace RTX.Threading
             }
 
             // r-tx returns ERROR_ALREADY_EXISTS when shared handle is opened
-            createdNew = Marshal.GetLastWin32Error() != NativeConstants.ERROR_ALREADY_EXISTS;
+            createdNew = Marshal.GetLastWin32Error() != (int)NativeConstants.ERROR_ALREADY_EXISTS;
 
             SafeWaitHandle = new RTX.Threading.WaitHandles.RTSafeWaitHandle(nativeHandle);
         }
@@ -81,7 +81,7 @@ namespace RTX.Threading
             {
                 throw new ArgumentException("name is a zero-length string.");
             }
-            if (name.Length > NativeConstants.MAX_PATH)
+            if (name.Length > (int)NativeConstants.MAX_PATH)
             {
                 throw new ArgumentException("name is longer than 260 characters.");
             }
