@@ -48,71 +48,71 @@ namespace EVRELIO.PLVisualIcons.GalneraUtility.Common
             {
                 switch (serializableWELDATECVariable.WELDATECVariableClassType)
                 {
-                    case ClassType.CT_TP_IN:
+                    case ClassType.TP_IN:
                         screen.UsedVariables.UsedTP_IN.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_TP_INT:
+                    case ClassType.TP_INT:
                         screen.UsedVariables.UsedTP_INT.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_TP_DECIMAL:
+                    case ClassType.TP_DECIMAL:
                         screen.UsedVariables.UsedTP_DECIMAL.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_TP_BARCODE:
+                    case ClassType.TP_BARCODE:
                         screen.UsedVariables.UsedTP_BARCODE.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_TP_TIME_DATE:
+                    case ClassType.TP_TIME_DATE:
                         screen.UsedVariables.UsedTP_TIME_DATE.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_INPUT:
+                    case ClassType.Sio_INPUT:
                         screen.UsedVariables.UsedSio_INPUT.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_OUTPUT:
+                    case ClassType.Sio_OUTPUT:
                         screen.UsedVariables.UsedSio_OUTPUT.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_ETHER:
+                    case ClassType.Sio_ETHER:
                         screen.UsedVariables.UsedSio_ETHER.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_FLAG:
+                    case ClassType.Sio_FLAG:
                         screen.UsedVariables.UsedSio_FLAG.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_TIMER:
+                    case ClassType.Sio_TIMER:
                         screen.UsedVariables.UsedSio_TIMER.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_COUNTER:
+                    case ClassType.Sio_COUNTER:
                         screen.UsedVariables.UsedSio_COUNTER.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_SERIAL:
+                    case ClassType.Sio_SERIAL:
                         screen.UsedVariables.UsedSio_SERIAL.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_BARCODE:
+                    case ClassType.Sio_BARCODE:
                         screen.UsedVariables.UsedSio_BARCODE.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_BARCODE_MASTER:
+                    case ClassType.Sio_BARCODE_MASTER:
                         screen.UsedVariables.UsedSio_BARCODE_MASTER.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_BARCODELOG:
+                    case ClassType.Sio_BARCODELOG:
                         screen.UsedVariables.UsedSio_BARCODELOG.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_TIME_DATE:
+                    case ClassType.Sio_TIME_DATE:
                         screen.UsedVariables.UsedSio_TIME_DATE.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;
-                    case ClassType.CT_SIO_MATCH_NO:
+                    case ClassType.Sio_MATCH_NO:
                         screen.UsedVariables.UsedSio_MATCH_NO.AddVariableMapping(
                             serializableWELDATECVariable.WELDATECVariableIndex, serializableWELDATECVariable);
                         break;

@@ -53,56 +53,56 @@ namespace EVRELIO.PLVisualIcons.GalneraUtility.Common
             List<int> variableIndexes = null;
             switch (classType)
             {
-                case ClassType.SNETTP_IN:
-                    variableIndexes = WELDATECVariableManager.Instance.TP_IN.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.Index).ToList();
+                case ClassType.TP_IN:
+                    variableIndexes = WELDATECVariableManager.Instance.TP_IN.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_INPUT:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_INPUT.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_INPUT:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_INPUT.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_OUTPUT:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_OUTPUT.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_OUTPUT:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_OUTPUT.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_ETHER:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_ETHER.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_ETHER:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_ETHER.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_FLAG:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_FLAG.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_FLAG:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_FLAG.BooleanVariableCollection.Cast<BooleanVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_BARCODE:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_BARCODE.StringVariableCollection.Cast<StringVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_BARCODE:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_BARCODE.StringVariableCollection.Cast<StringVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_BARCODELOG:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_BARCODELOG.StringVariableCollection.Cast<StringVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_BARCODELOG:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_BARCODELOG.StringVariableCollection.Cast<StringVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_BARCODE_MASTER:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_BARCODE_MASTER.StringVariableCollection.Cast<StringVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_BARCODE_MASTER:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_BARCODE_MASTER.StringVariableCollection.Cast<StringVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_COUNTER:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_COUNTER.IntegerVariableCollection.Cast<IntegerVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_COUNTER:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_COUNTER.IntegerVariableCollection.Cast<IntegerVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_TIMER:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_TIMER.IntegerVariableCollection.Cast<IntegerVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_TIMER:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_TIMER.IntegerVariableCollection.Cast<IntegerVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_SERIAL:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_SERIAL.StringVariableCollection.Cast<StringVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_SERIAL:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_SERIAL.StringVariableCollection.Cast<StringVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_TIME_DATE:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_TIME_DATE.StringVariableCollection.Cast<StringVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_TIME_DATE:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_TIME_DATE.StringVariableCollection.Cast<StringVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.SNETTP_BARCODE:
-                    variableIndexes = WELDATECVariableManager.Instance.TP_BARCODE.StringVariableCollection.Cast<StringVariable>().Select(x => x.Index).ToList();
+                case ClassType.TP_BARCODE:
+                    variableIndexes = WELDATECVariableManager.Instance.TP_BARCODE.StringVariableCollection.Cast<StringVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.SNETTP_DECIMAL:
-                    variableIndexes = WELDATECVariableManager.Instance.TP_DECIMAL.StringVariableCollection.Cast<StringVariable>().Select(x => x.Index).ToList();
+                case ClassType.TP_DECIMAL:
+                    variableIndexes = WELDATECVariableManager.Instance.TP_DECIMAL.StringVariableCollection.Cast<StringVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.SNETTP_INTEGER:
-                    variableIndexes = WELDATECVariableManager.Instance.TP_INT.IntegerVariableCollection.Cast<IntegerVariable>().Select(x => x.Index).ToList();
+                case ClassType.TP_INT:
+                    variableIndexes = WELDATECVariableManager.Instance.TP_INT.IntegerVariableCollection.Cast<IntegerVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.SNETTP_TIME_DATE:
-                    variableIndexes = WELDATECVariableManager.Instance.TP_TIME_DATE.StringVariableCollection.Cast<StringVariable>().Select(x => x.Index).ToList();
+                case ClassType.TP_TIME_DATE:
+                    variableIndexes = WELDATECVariableManager.Instance.TP_TIME_DATE.StringVariableCollection.Cast<StringVariable>().Select(x => x.GenericName).ToList();
                     break;
-                case ClassType.WELDATECSio_MATCH_NO:
-                    variableIndexes = WELDATECVariableManager.Instance.Sio_MATCH_NO.StringVariableCollection.Cast<StringVariable>().Select(x => x.Index).ToList();
+                case ClassType.Sio_MATCH_NO:
+                    variableIndexes = WELDATECVariableManager.Instance.Sio_MATCH_NO.StringVariableCollection.Cast<StringVariable>().Select(x => x.GenericName).ToList();
                     break;
             }
             if (variableIndexes.Contains(genericInput))
@@ -124,23 +124,23 @@ namespace EVRELIO.PLVisualIcons.GalneraUtility.Common
         public Dictionary<int, string> GetUserDefinedNames(ClassType classType)
         {
             Dictionary<int, string> dictUserDefVariables = new Dictionary<int, string>();
-            if (classType.Equals(ClassType.SNETTP_IN) ||
-                classType.Equals(ClassType.WELDATECSio_INPUT) ||
-                classType.Equals(ClassType.WELDATECSio_OUTPUT) ||
-                classType.Equals(ClassType.WELDATECSio_FLAG) ||
-                classType.Equals(ClassType.WELDATECSio_BARCODE) ||
-                classType.Equals(ClassType.WELDATECSio_BARCODELOG) ||
-                classType.Equals(ClassType.WELDATECSio_BARCODE_MASTER) ||
-                classType.Equals(ClassType.WELDATECSio_COUNTER) ||
-                classType.Equals(ClassType.WELDATECSio_TIMER) ||
-                classType.Equals(ClassType.WELDATECSio_SERIAL) ||
-                classType.Equals(ClassType.WELDATECSio_TIME_DATE) ||
-                classType.Equals(ClassType.SNETTP_BARCODE) ||
-                classType.Equals(ClassType.SNETTP_DECIMAL) ||
-                classType.Equals(ClassType.SNETTP_INTEGER) ||
-                classType.Equals(ClassType.SNETTP_TIME_DATE) ||
-                classType.Equals(ClassType.WELDATECSio_MATCH_NO) ||
-                classType.Equals(ClassType.WELDATECSio_ETHER))
+            if (classType.Equals(ClassType.TP_IN) ||
+                classType.Equals(ClassType.Sio_INPUT) ||
+                classType.Equals(ClassType.Sio_OUTPUT) ||
+                classType.Equals(ClassType.Sio_FLAG) ||
+                classType.Equals(ClassType.Sio_BARCODE) ||
+                classType.Equals(ClassType.Sio_BARCODELOG) ||
+                classType.Equals(ClassType.Sio_BARCODE_MASTER) ||
+                classType.Equals(ClassType.Sio_COUNTER) ||
+                classType.Equals(ClassType.Sio_TIMER) ||
+                classType.Equals(ClassType.Sio_SERIAL) ||
+                classType.Equals(ClassType.Sio_TIME_DATE) ||
+                classType.Equals(ClassType.TP_BARCODE) ||
+                classType.Equals(ClassType.TP_DECIMAL) ||
+                classType.Equals(ClassType.TP_INT) ||
+                classType.Equals(ClassType.TP_TIME_DATE) ||
+                classType.Equals(ClassType.Sio_MATCH_NO) ||
+                classType.Equals(ClassType.Sio_ETHER))
             {
                 dictUserDefVariables = ApplicationDataManager.Instance.GetUserDefNameDictionary(classType);
             }

@@ -20,7 +20,22 @@ namespace EVRELIO.PLVisualIcons.GalneraUtility.Interfaces.Common
         /// <summary>
         /// Indicates that error occured
         /// </summary>
-        Error
+        Error,
+
+        /// <summary>
+        /// Not validated yet
+        /// </summary>
+        INITIAL,
+
+        /// <summary>
+        /// Validation stopped by an exception
+        /// </summary>
+        EXCEPTION,
+
+        SUCCESS = Ok,
+        Compiled = Ok,
+        FAILED = Error,
+        FAILURE = Error
     }
 
     /// <summary>

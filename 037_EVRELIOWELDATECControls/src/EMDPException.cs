@@ -75,7 +75,7 @@ namespace EVRELIO.WELDATEC.Controls
         /// <param name="owner">The control that is the owner of the messagebox.</param>
         public static WELDATECMessageBoxResult ShowMessage(string problem, string reason, string caption,
                                                                 MessageBoxButtons buttons, MessageBoxImage image,
-                                                                Window owner,DefaultMessageBoxButton defaultButton)
+                                                                Window owner,DefaultMessageBoxButton defaultButton = DefaultMessageBoxButton.OK)
         {
             EMDPException Exception = GetEMDPException(owner);
             return Exception.Show(problem, reason, caption, buttons, image, defaultButton);

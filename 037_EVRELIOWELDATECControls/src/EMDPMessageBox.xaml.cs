@@ -8,7 +8,7 @@ using Divelements.SandRibbon;
 using System.Drawing;
 using System.IO;
 using System.Windows.Media.Imaging;
-using TORLAREX.EMDP.Cryptography;
+using Button = System.Windows.Controls.Button;
 using MessageBoxImage = EVRELIO.WELDATEC.Common.MessageBoxImage;
 
 namespace EVRELIO.WELDATEC.Controls
@@ -132,7 +132,7 @@ namespace EVRELIO.WELDATEC.Controls
             return mb;
         }
 
-        public static WELDATECMessageBoxResult ShowMessage(string problem, string caption, MessageBoxButtons buttons, MessageBoxImage image, Window owner, DefaultMessageBoxButton defaultButton)
+        public static WELDATECMessageBoxResult ShowMessage(string problem, string caption, MessageBoxButtons buttons = MessageBoxButtons.OK, MessageBoxImage image = MessageBoxImage.None, Window owner = null, DefaultMessageBoxButton defaultButton = DefaultMessageBoxButton.OK)
         {
             return GetMB(owner).internalShowMessage(problem, caption, buttons, image, defaultButton);
         }
@@ -147,7 +147,7 @@ namespace EVRELIO.WELDATEC.Controls
         /// <param name="image">表示するイメージの全て</param>
         /// <param name="owner">担当者</param>
         /// <param name="defaultButton">デフォルトボタン</param>
-        public static WELDATECMessageBoxResult ShowMessage(string problem, string reason, string caption, MessageBoxButtons buttons, MessageBoxImage image, Window owner, DefaultMessageBoxButton defaultButton)
+        public static WELDATECMessageBoxResult ShowMessage(string problem, string reason, string caption, MessageBoxButtons buttons, MessageBoxImage image, Window owner, DefaultMessageBoxButton defaultButton = DefaultMessageBoxButton.OK)
         {
             return GetMB(owner).internalShowMessage(problem, reason, caption, buttons, image, defaultButton);
         }
@@ -155,7 +155,7 @@ namespace EVRELIO.WELDATEC.Controls
         /// <summary>
         /// ShowMessage method
         /// </summary>
-        public static WELDATECMessageBoxResult ShowMessage(string problem, string reason, string solution, string caption, MessageBoxButtons buttons, MessageBoxImage image, Window owner, DefaultMessageBoxButton defaultButton)
+        public static WELDATECMessageBoxResult ShowMessage(string problem, string reason, string solution, string caption, MessageBoxButtons buttons, MessageBoxImage image, Window owner, DefaultMessageBoxButton defaultButton = DefaultMessageBoxButton.OK)
         {
             return GetMB(owner).internalShowMessage(problem, reason, solution, caption, buttons, image, defaultButton);
         }

@@ -43,7 +43,7 @@ namespace EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication
                     continue;
                 }
                 string source = WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath(projectIdentifier);
-                string target = targetTempWorkPath + @"\Files\" + projectIdentifier + @"\";
+                string target = Path.Combine(targetTempWorkPath, "Files", projectIdentifier) + Path.DirectorySeparatorChar;
                 isDirCopyToTmpSuccessfull =  CopyDirectory(target, source);
             }
          

@@ -65,7 +65,7 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
         /// </summary>
         string _privilegesFilePath = string.Empty;
 
-        char _GroupMemberSplitter = '!';
+        char _GroupMemberSplitter = ',';
 
         char _MemberIdSplitter = ',';
         #endregion Fields

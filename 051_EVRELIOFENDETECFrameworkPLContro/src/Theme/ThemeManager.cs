@@ -68,14 +68,14 @@ namespace EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Theme
                 // style dictionary is ever written for it.
                 _CurrentTheme = new IfFaceTheme { ThemeID = DEFAULT_THEME_ID, ThemeName = "Classic", GalneraThemes = null };
                 CreateNewTheme(_CurrentTheme);
-                // Both branches end by applying the same fixed id. ApplyTheme replaces the
-                // _CurrentTheme assigned just above and loads that theme's styles.
-                ApplyTheme(639064960418149304);
+                // Both branches end by applying the fixed id when theme.info holds it, else the
+                // default. ApplyTheme replaces the _CurrentTheme assigned just above and loads that theme's styles.
+                ApplyTheme(_IfFaceThemes.ContainsKey(639064960418149304) ? 639064960418149304 : DEFAULT_THEME_ID);
             }
             else
             {
                 _CurrentTheme = _IfFaceThemes[DEFAULT_THEME_ID];
-                ApplyTheme(639064960418149304);
+                ApplyTheme(_IfFaceThemes.ContainsKey(639064960418149304) ? 639064960418149304 : DEFAULT_THEME_ID);
             }
         }
 
@@ -188,6 +188,11 @@ namespace EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Theme
                     //Retrieve theme data for given dealer user id and theme name from theme json file
                     // convert string from file data and to json object 
                     _CurrentTheme.GalneraThemes = WELDATECSerializer.DeSerialize(typeof(SerializableDictionary<int, GalneraThemeRecord>), _themeFile) as SerializableDictionary<int, GalneraThemeRecord>;
+                }
+                else
+                {
+                    // The default theme keeps its styles in memory only.
+                    _CurrentTheme.GalneraThemes = new SerializableDictionary<int, GalneraThemeRecord>();
                 }
             }
             catch (Exception ex)

@@ -19,6 +19,6 @@ namespace EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo
 
 
         public ObservableCollection <IEditGalnera> AffectedViscons => new ObservableCollection<IEditGalnera> 
-            (AffectedGalneraParams.Cast<GalneraSpecificActionParams>().Select(x => x.AffectedGalnera).ToList());
+            (AffectedGalneraParams.Cast<GalneraSpecificActionParams>().Select(x => x.Galnera).ToList());
     }
 }

@@ -64,11 +64,11 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AccessMapping
         static AccessMappingEntity()
         {
             GalneraVariableAccessClassTypes = new List<ClassType>();
-            GalneraVariableAccessClassTypes.Add(ClassType.SimpleVariable);
-            GalneraVariableAccessClassTypes.Add(ClassType.WaveformVariable);
-            GalneraVariableAccessClassTypes.Add(ClassType.UserDefinedNoun);
-            GalneraVariableAccessClassTypes.Add(ClassType.UserDefinedNounWaveformVariable);
-            GalneraVariableAccessClassTypes.Add(ClassType.Unused);
+            GalneraVariableAccessClassTypes.Add(ClassType.TP_IN);
+            GalneraVariableAccessClassTypes.Add(ClassType.Sio_INPUT);
+            GalneraVariableAccessClassTypes.Add(ClassType.Sio_OUTPUT);
+            GalneraVariableAccessClassTypes.Add(ClassType.Sio_ETHER);
+            GalneraVariableAccessClassTypes.Add(ClassType.Sio_FLAG);
 
             AllowAccessFlagTypes = new List<AccessOnFlagType>();
             AllowAccessFlagTypes.Add(AccessOnFlagType.True);
@@ -76,10 +76,10 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AccessMapping
 
             _DefaultAccessMappingValue = new AccessMappingEntity(true);
             _DisabledAccessMappingValue = new AccessMappingEntity(true);
-            _DefaultAccessMappingValue.VariableMappingEntity.VariableClassType = ClassType.Unused;
+            _DefaultAccessMappingValue.VariableMappingEntity.VariableClassType = ClassType.Sio_FLAG;
             _DefaultAccessMappingValue.VariableMappingEntity.Index = 0;
 
-            _DisabledAccessMappingValue.VariableMappingEntity.VariableClassType = ClassType.Unused;
+            _DisabledAccessMappingValue.VariableMappingEntity.VariableClassType = ClassType.Sio_FLAG;
             _DisabledAccessMappingValue.VariableMappingEntity.Index = 0;
             _DisabledAccessMappingValue.VariableMappingEntity.UDNIndex = new KeyValuePair<int, string>(0, string.Empty);
         }
@@ -92,7 +92,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AccessMapping
         {
             VariableMappingEntity = new VariableMappingEntity();
             VariableMappingEntity.VariableClassTypeList = GalneraVariableAccessClassTypes;
-            VariableMappingEntity.VariableClassType = ClassType.Unused;
+            VariableMappingEntity.VariableClassType = ClassType.Sio_FLAG;
             VariableMappingEntity.Index = 0;
 
             //Access Mapping Member variables initialization

@@ -22,16 +22,16 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities
         public static readonly List<VariableTypes> VariableTypeOption = new List<VariableTypes>() { VariableTypes.Variable, VariableTypes.Boolean, VariableTypes.DirectValue };
         [JsonIgnore]
         [XmlIgnore]
-        public static readonly List<ClassType> VariableClassTypesWriteForNumber = new List<ClassType>() { ClassType.unsignedInteger, ClassType.signedInteger, ClassType.float32 };
+        public static readonly List<ClassType> VariableClassTypesWriteForNumber = new List<ClassType>() { ClassType.Sio_COUNTER, ClassType.TP_INT, ClassType.TP_DECIMAL };
         [JsonIgnore]
         [XmlIgnore]
-        public static readonly List<ClassType> VariableClassTypesReadForNumber = new List<ClassType> { ClassType.float32, ClassType.state };
+        public static readonly List<ClassType> VariableClassTypesReadForNumber = new List<ClassType> { ClassType.TP_DECIMAL, ClassType.Sio_TIMER };
         [JsonIgnore]
         [XmlIgnore]
-        public static readonly List<ClassType> VariableClassTypesForWriteFlags = new List<ClassType> { ClassType.flag };
+        public static readonly List<ClassType> VariableClassTypesForWriteFlags = new List<ClassType> { ClassType.Sio_FLAG };
         [JsonIgnore]
         [XmlIgnore]
-        public static readonly List<ClassType> VariableClassTypesForReadAndWriteFlags = new List<ClassType> { ClassType.flag, ClassType.wife, ClassType.redifWin,ClassType.electrView,ClassType.controlAction };
+        public static readonly List<ClassType> VariableClassTypesForReadAndWriteFlags = new List<ClassType> { ClassType.Sio_FLAG, ClassType.TP_IN, ClassType.Sio_INPUT,ClassType.Sio_OUTPUT,ClassType.Sio_ETHER };
 
         public AssignMappingEntity()
         {
@@ -40,29 +40,29 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities
             {
                 LeftVariableMappingEntity = new VariableMappingEntity(variableMessages.Modify);
                 LeftVariableMappingEntity.VariableClassTypeList = VariableClassTypesWriteForNumber;
-                LeftVariableMappingEntity.VariableClassType = ClassType.float32;
+                LeftVariableMappingEntity.VariableClassType = ClassType.TP_DECIMAL;
                 LeftVariableMappingEntity.Index = 0;
                 RightVariableMappingEntity = new VariableMappingEntity(variableMessages.Read);
                 RightVariableMappingEntity.VariableClassTypeList = VariableClassTypesReadForNumber;
-                RightVariableMappingEntity.VariableClassType = ClassType.float32;
+                RightVariableMappingEntity.VariableClassType = ClassType.TP_DECIMAL;
                 RightVariableMappingEntity.Index = 0;
             }
             if (VarTypes == VariableTypes.Boolean)
             {
                 LeftVariableMappingEntity = new VariableMappingEntity(variableMessages.Modify);
                 LeftVariableMappingEntity.VariableClassTypeList = VariableClassTypesForWriteFlags;
-                LeftVariableMappingEntity.VariableClassType = ClassType.flag;
+                LeftVariableMappingEntity.VariableClassType = ClassType.Sio_FLAG;
                 LeftVariableMappingEntity.Index = 0;
                 RightVariableMappingEntity = new VariableMappingEntity(variableMessages.Read);
                 RightVariableMappingEntity.VariableClassTypeList = VariableClassTypesForReadAndWriteFlags;
-                RightVariableMappingEntity.VariableClassType = ClassType.flag;
+                RightVariableMappingEntity.VariableClassType = ClassType.Sio_FLAG;
                 RightVariableMappingEntity.Index = 0;
             }
             if (VarTypes == VariableTypes.DirectValue)
             {
                 LeftVariableMappingEntity = new VariableMappingEntity(variableMessages.Modify);
                 LeftVariableMappingEntity.VariableClassTypeList = VariableClassTypesWriteForNumber;
-                LeftVariableMappingEntity.VariableClassType = ClassType.float32;
+                LeftVariableMappingEntity.VariableClassType = ClassType.TP_DECIMAL;
                 LeftVariableMappingEntity.Index = 0;
                 DirectValue = string.Empty;
             }
@@ -279,9 +279,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities
 
         private bool IsCheckSmall(VariableMappingEntity a, VariableMappingEntity b)
         {
-            if (b.VariableClassType == ClassType.float32)
+            if (b.VariableClassType == ClassType.TP_DECIMAL)
             {
-                if (a.VariableClassType == ClassType.signedInteger || a.VariableClassType == ClassType.longInteger)
+                if (a.VariableClassType == ClassType.TP_INT || a.VariableClassType == ClassType.Sio_TIMER)
                 {
                     return true;
                 }

@@ -12,5 +12,10 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities
 
         [Description("Direct Value")]
         DirectValue,
+
+        // Other spellings callers use
+        WriteValues = Variable, SingleVariable = Variable, Word = Variable, OneToOneResToLocal = Variable,
+        WriteFlags = Boolean, FlagsVariable = Boolean, Bit = Boolean, OneToOneLocalToLocal = Boolean,
+        Value = DirectValue,
     }
 }

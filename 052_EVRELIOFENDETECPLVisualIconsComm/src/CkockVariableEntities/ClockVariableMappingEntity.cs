@@ -175,7 +175,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.CkockVariableEntities
 
         private void OnSourcePropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(VariableMappingEntity.SelecteClassType))
+            if (e.PropertyName == nameof(VariableMappingEntity.UDNIndex))
             {
                 index = selectedClassType.Key;
             }

@@ -3,6 +3,10 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.CommonVarMapping
     public enum ValuesType
     {
         DirectValue,
-        VariableValue
+        VariableValue,
+
+        // Other spellings callers use
+        Direct = DirectValue,
+        Variable = VariableValue
     }
 }

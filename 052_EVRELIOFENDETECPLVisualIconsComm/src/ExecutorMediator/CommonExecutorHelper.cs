@@ -1,12 +1,9 @@
 #undef DEBUG
 #define MintTEMP
-using EVRELIO.WELDATEC.API.Data;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Localization;
-using EVRELIO.WELDATEC.PL.IconProperties.Common;
-using EVRELIO.WELDATEC.PL.GalneraUtility.EditMode;
-using EVRELIO.WELDATEC.PLVisualIcons.CommonControls.IconProperties.Common;
-using EVRELIO.WELDATEC.PLVisualIcons.GalneraUtility.Interfaces.Common;
+using EVRELIO.PLVisualIcons.GalneraUtility.EditMode;
+using EVRELIO.PLVisualIcons.GalneraUtility.Interfaces.Common;
 using EVRELIO.WELDATEC.Platform.Common;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.DataStructures;
 using EVRELIO.FENDETEC.FendeTecSubSystem.ScreenManager;

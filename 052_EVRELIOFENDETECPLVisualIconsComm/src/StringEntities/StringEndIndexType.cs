@@ -3,6 +3,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StringEntities
     public enum StringEndIndexType
     {
         TermCharacter = 0,
-        ReturnCharacter = 1
+        ReturnCharacter = 1,
+        TerminatingCharacters = TermCharacter
     }
 }

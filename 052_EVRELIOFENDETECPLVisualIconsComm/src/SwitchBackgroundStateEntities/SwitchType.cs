@@ -11,6 +11,10 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.SwitchBackgroundStateEnt
         /// <summary>
         /// Instant will become true when mouse is pressed and become false when mouse is released.
         /// </summary>
-        Instant
+        Instant,
+
+        // Other spellings callers use
+        TypeOne = Instant,
+        TypeTwo = Latch
     }
 }

@@ -3,6 +3,10 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.TrackEntities
     public enum RangeOrientationType
     {
         MinOnLeft = 1,
-        MaxOnLeft
+        MaxOnLeft,
+
+        // Other spellings callers use
+        Horizontal = MinOnLeft,
+        Vertical = MaxOnLeft
     }
 }

@@ -15,6 +15,11 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ValidationEntities
         /// <summary>
         /// Indicates the variable will not accept the input which is not given in the List
         /// </summary>
-        InputList
+        InputList,
+
+        // Other spellings callers use
+        None = NA, NoValidation = NA, RegEx = NA,
+        ValidateRangeOfValues = Range, MinRange = Range, MaxRange = Range,
+        SetPointValuesConfiguration = InputList, Dropdown = InputList
     }
 }

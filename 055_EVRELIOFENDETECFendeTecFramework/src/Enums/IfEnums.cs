@@ -15,14 +15,51 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums
         {
             NotLoaded = 1,
             ScreenFileLoadedUIUnLoaded = 2,
-            ScreenUILoaded = 3
+            ScreenUILoaded = 3,
+            Loaded = ScreenUILoaded,
+            LOADED = ScreenUILoaded,
+            Unloading = 4,
+            ScreenCloseInCOrF = 5
         }
 
     public enum GalneraEditStates
     {
         NonConfigured = 0,
         FullyConfigured = 1,
-        WronglyConfigured = 2 
+        WronglyConfigured = 2,
+        None = NonConfigured,
+        NONE = NonConfigured,
+        NotConfigured = NonConfigured,
+        UnConfigured = NonConfigured,
+        New = NonConfigured,
+        Created = NonConfigured,
+        IsValid = FullyConfigured,
+        VALID = FullyConfigured,
+        Configured = FullyConfigured,
+        Compiled = FullyConfigured,
+        Finalized = FullyConfigured,
+        Commit = FullyConfigured,
+        OkButtonPressed = FullyConfigured,
+        Invalid = WronglyConfigured,
+        INVALID = WronglyConfigured,
+        ERROR = WronglyConfigured,
+        CompilationError = WronglyConfigured,
+        HasConfiguringErrors = WronglyConfigured,
+        PartiallyConfigured = 3,
+        Edit = 4,
+        Edited = Edit,
+        Modified = Edit,
+        GalneraInEdittedState = Edit,
+        GalneraInDirtyState = 5,
+        GalneraNotInEdittedState = 6,
+        CancelButtonPressed = GalneraNotInEdittedState,
+        Cut = 7,
+        Design = 8,
+        Run = 9,
+        Running = Run,
+        ScaleRun = 10,
+        NonEditable = 11,
+        Others = 12
     }
 
     [TypeConverter(typeof(LocalizedEnumConverter))]
@@ -32,6 +69,16 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums
         Imported = 2,
         NotImported = 3,
         NotExported = 4,
+        SKIPPED = 5,
+        DuplicateNotImported = 6,
+        IMPORTED = Imported,
+        Success = Imported,
+        success = Imported,
+        SUCCEEDED = Imported,
+        FailedToImport = NotImported,
+        Failed = NotImported,
+        FAILED = NotImported,
+        error = NotImported,
     }
 
     public enum AddressTranslationAccessMode

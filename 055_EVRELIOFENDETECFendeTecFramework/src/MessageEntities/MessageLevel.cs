@@ -4,6 +4,8 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.MessageEntities
         {
             Error = 0,
             Warning,
-            Information
+            Information,
+            Critical,
+            Info = Information
         }
 }

@@ -107,6 +107,18 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen
             }
         }
 
+        [XmlIgnore]
+        public String Name
+        {
+            get { return _ProjectName; }
+        }
+
+        [XmlIgnore]
+        public Int64 UID
+        {
+            get { return _ProjectId; }
+        }
+
         public String ProjectDescription
         {
             get { return _ProjectDescription; }

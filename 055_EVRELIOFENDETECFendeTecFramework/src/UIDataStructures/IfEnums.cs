@@ -1,4 +1,3 @@
-using EVRELIO.WELDATEC.Common.Native.Enums;
 using EVRELIO.WELDATEC.Localization;
 using System.Windows;
 

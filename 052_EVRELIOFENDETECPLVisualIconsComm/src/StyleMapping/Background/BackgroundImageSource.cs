@@ -3,6 +3,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background
     public enum BackgroundImageSource
     {
         Style,
-        Trigger
+        Trigger,
+
+        // Other spellings callers use
+        None = Style, Default = Style, Custom = Style, External = Style, Resources = Style, AICS_SERVER = Style, LOL_logo = Style
     }
 }

@@ -4,6 +4,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Borders
     {
         Small = 1,
         Medium = 2,
-        Large = 3
+        Large = 3,
+
+        // Other spellings callers use
+        Minimum = Small, Maximum = Large, Thick = Large, ExtraThick = Large
     }
 }

@@ -4,6 +4,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Font
     {
         Bold,
         Italic,
-        Regular
+        Regular,
+        Underline
     }
 }

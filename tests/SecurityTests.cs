@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using EVRELIO.WELDATEC.Common;
+using EVRELIO.WELDATEC.SecuritySubsystem.Entities;
+using EVRELIO.WELDATEC.SecuritySubsystem.Manager;
+using EVRELIO.WELDATEC.Serializer;
+using Xunit;
+
+namespace EVRELIO.Tests
+{
+    [Collection("WELDATECApplicationSettings")]
+    public class SecurityTests : IDisposable
+    {
+        readonly string _root = Path.Combine(Path.GetTempPath(), "security-" + Guid.NewGuid().ToString("N"));
+
+        public SecurityTests()
+        {
+            WELDATECApplicationSettings.RootFolder = _root;
+            var privileges = new PrivilegeList();
+            privileges.Privileges["P1"] = new Privilege { Id = "P1", Name = "Design", Index = 1 };
+            privileges.Privileges["P2"] = new Privilege { Id = "P2", Name = "Download", Index = 2 };
+            privileges.Privileges["P3"] = new Privilege { Id = "P3", Name = "SecurityAdministration", Index = 3 };
+            WELDATECSerializer.BinarySerialize(WELDATECApplicationSettings.GetPLConfigFilePath(SharedSchemaConstants.FILE_NAME_PL, SharedSchemaConstants.REL_PATH_TO_FILE_ON_LOCAL), privileges);
+            WELDATECSerializer.BinarySerialize(WELDATECApplicationSettings.GetSecurityConfigurationBinFileName(),
+                new SecurityConfiguration { Groups = new SerializableDictionary<string, Group>(), Users = new SerializableDictionary<string, User>() });
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_root, true);
+        }
+
+        static SecurityManager Initialized()
+        {
+            var manager = new SecurityManager();
+            Assert.True(manager.InitializeBririRio());
+            return manager;
+        }
+
+        static string CreateGroup(SecurityManager manager, string name, params string[] privilegeIds)
+        {
+            var group = new Group { Name = name };
+            manager.CreateGroup(group, new HashSet<string>(privilegeIds), new HashSet<string>());
+            return group.Id;
+        }
+
+        [Fact]
+        public void UserInTwoGroupsLogsInWithBothGroupsPrivilegesAndIsKeptOnReload()
+        {
+            SecurityManager manager = Initialized();
+            string operators = CreateGroup(manager, "Operators", "P1");
+            string designers = CreateGroup(manager, "Designers", "P2");
+            var user = new User { Name = "alice", Password = "Secret1" };
+            manager.CreateUser(user, new HashSet<string> { operators, designers });
+
+            Assert.False(manager.ValidateUser("alice", "secret1"));
+            Assert.Null(manager.GetActiveUser());
+            Assert.True(manager.ValidateUser("alice", "Secret1"));
+            Assert.Equal(new[] { "P1", "P2" }, manager.GetUserPrivileges(manager.GetActiveUser().Id).Keys.OrderBy(k => k));
+            Assert.Equal(new[] { user.Id }, manager.GetUsers(designers).Keys);
+            Session session = manager.GetUsersSessions().Sessions.Single();
+            Assert.Equal("alice", session.UserName);
+            Assert.Equal(string.Empty, session.LogOff);
+            manager.Logout();
+            Assert.Null(manager.GetActiveUser());
+            Assert.True(manager.Save());
+
+            SecurityManager reloaded = Initialized();
+            Assert.True(reloaded.UserExists("alice"));
+            Assert.Equal(new[] { designers, operators }.OrderBy(g => g), reloaded.GetGroups(user.Id).Keys.OrderBy(g => g));
+            Assert.NotEqual(string.Empty, reloaded.GetUsersSessions().Sessions.Single().LogOff);
+        }
+
+        [Fact]
+        public void GroupChangesKeepTheOtherGroupsOfAUser()
+        {
+            SecurityManager manager = Initialized();
+            string operators = CreateGroup(manager, "Operators", "P1");
+            string designers = CreateGroup(manager, "Designers", "P2", "P3");
+            var user = new User { Name = "bob", Password = "pw" };
+            manager.CreateUser(user, new HashSet<string> { operators });
+
+            manager.UpdateGroup(new Group { Id = designers, Name = "Designers" }, new HashSet<string> { "P2", "P3" }, new HashSet<string> { user.Id });
+            Assert.Equal(new[] { "P1", "P2", "P3" }, manager.GetUserPrivileges(user.Id).Keys.OrderBy(k => k));
+            Assert.Equal(new[] { "P2", "P3" }, manager.GetPrivileges(designers).Keys.OrderBy(k => k));
+
+            manager.RemoveGroup(operators);
+            Assert.Equal(new[] { designers }, manager.GetGroups(user.Id).Keys);
+            Assert.Equal(new[] { "P2", "P3" }, manager.GetUserPrivileges(user.Id).Keys.OrderBy(k => k));
+        }
+    }
+}
