@@ -120,7 +120,7 @@ namespace EVRELIO.PLVisualIcons.GalneraUtility.EditMode
         /// <param name="listEnumEntries">Enum entries</param>
         /// <param name="keyIdentifer">Key identifier</param>
         /// <returns>Dictionary of Enum</returns>
-        public Dictionary<string, string> GetEnumDictionary<TEnum>(List<TEnum> listEnumEntries, string keyIdentifer)
+        public Dictionary<string, string> GetEnumDictionary<TEnum>(List<TEnum> listEnumEntries, string keyIdentifer = null)
         {
             return GalneraValidationUtility.GetEnumDictionary<TEnum>(listEnumEntries, keyIdentifer);
         }

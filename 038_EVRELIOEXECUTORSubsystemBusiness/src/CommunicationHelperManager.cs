@@ -10,7 +10,6 @@ using EVRELIO.EXECUTOR.PL.Controls;
 using EVRELIO.EXECUTOR.Utility;
 using EVRELIO.EXECUTOR.Utility.Constants;
 using EVRELIO.WELDATEC.Common.CommunicationEncoding;
-using EVRELIO.WELDATEC.Common.Constants;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,14 +8,12 @@ using System.Windows;
 using System.Windows.Controls;
 using EVRELIO.EXECUTOR.Communication.Communicators;
 using EVRELIO.EXECUTOR.PL.Controls;
-using EVRELIO.EXECUTOR.Subsystem.BusinessFramework.UserContolManagers;
 using EVRELIO.EXECUTOR.Utilities;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.Serializer;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.ExecutorMessageEntities;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.MessageEntities;
-using EVRELIO.BririRio.Entities.PL;
 using MessageBoxImage = EVRELIO.EXECUTOR.PL.Controls.MessageBoxImage;
 
 /// <summary>
@@ -153,7 +151,7 @@ public class MessageManager
         {
             var input = sender as VariableMonitorInfo;
             var messageBoxEntitiy = this.GetExecutorMessageEntity(input.ClassType, input.Index);
-            if (input != null && input.Value == "True")
+            if (input != null && string.Equals(input.Value, "True", StringComparison.OrdinalIgnoreCase))
             {
                 this.ShowMessageBoxForError(messageBoxEntitiy);
             }

@@ -19,6 +19,7 @@ using EVRELIO.WELDATEC.Platform.Common.Entities;
 using EVRELIO.WELDATEC.SecuritySubsystem.Entities;
 
 using MessageBoxImage = EVRELIO.WELDATEC.Common.MessageBoxImage;
+using Group = EVRELIO.WELDATEC.SecuritySubsystem.Entities.Group;
 
 namespace EVRELIO.WELDATEC.Framework.PL.Security
 {

@@ -18,7 +18,7 @@ using Controls = EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.SecuritySubsystem.Entities;
 using EVRELIO.WELDATEC.Localization;
-using EVRELIO.WELDATEC.Controls.Entities;
+using Group = EVRELIO.WELDATEC.SecuritySubsystem.Entities.Group;
 
 namespace EVRELIO.WELDATEC.Framework.PL.Security
 {
@@ -585,6 +585,16 @@ namespace EVRELIO.WELDATEC.Framework.PL.Security
 		private void UserWindow_Loaded(object sender, RoutedEventArgs e)
 		{
 			this.isChecked = true;
+		}
+
+		/// <summary>
+		/// Selects the row whose check box gets the focus, so that the check handlers act on its group.
+		/// </summary>
+		/// <param name="sender">the focused row</param>
+		/// <param name="e">event argument</param>
+		private void DataGridRow_GotFocus(object sender, RoutedEventArgs e)
+		{
+			((DataGridRow)sender).IsSelected = true;
 		}
 
 		#endregion

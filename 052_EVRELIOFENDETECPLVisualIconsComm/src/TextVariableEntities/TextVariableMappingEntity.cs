@@ -11,7 +11,7 @@ using EVRELIO.WELDATEC.Common;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.VariableMapping;
 using EVRELIO.WELDATEC.Localization;
 
-namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.TextVariableEntities
+namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.TextEntities
 {
     public class TextVariableMappingEntity : GalneraParamterEntityBase, INotifyPropertyChanged, IDataErrorInfo
     {

@@ -74,29 +74,24 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         {
             switch (assignMappingEntity.LeftVariableMappingEntity.VariableClassType)
             {
-                case EVRELIO.WELDATEC.Common.ClassType.Boolean:
+                case EVRELIO.WELDATEC.Common.ClassType.Sio_FLAG:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Boolean);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Expression);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Sio_FLAG);
                     break;
-                case EVRELIO.WELDATEC.Common.ClassType.Integer:
+                case EVRELIO.WELDATEC.Common.ClassType.TP_INT:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Integer);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TimerVariable);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Counter);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TP_INT);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Sio_TIMER);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Sio_COUNTER);
                     break;
-                case EVRELIO.WELDATEC.Common.ClassType.Real:
+                case EVRELIO.WELDATEC.Common.ClassType.TP_DECIMAL:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Real);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.NumberExpression);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TP_DECIMAL);
                     break;
-                case EVRELIO.WELDATEC.Common.ClassType.None:
+                case EVRELIO.WELDATEC.Common.ClassType.TP_IN:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.None);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Object);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Complex);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Any);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.DateTime);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TP_IN);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TP_TIME_DATE);
                     break;
                 default:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
@@ -213,11 +208,11 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
                     case VariableTypes.WriteValues:
                         assignMappingEntity.LeftVariableMappingEntity.VariableClassTypeList =
                         AssignMappingEntity.VariableClassTypesWriteForNumber;
-                        assignMappingEntity.LeftVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.Boolean;
+                        assignMappingEntity.LeftVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.Sio_FLAG;
                         assignMappingEntity.LeftVariableMappingEntity.Index = 0;
 
                         assignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = AssignMappingEntity.VariableClassTypesReadForNumber;
-                        assignMappingEntity.RightVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.Boolean;
+                        assignMappingEntity.RightVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.Sio_FLAG;
                         assignMappingEntity.RightVariableMappingEntity.Index = 0;
                         leftContent.Content = new MappingUserControl(assignMappingEntity.LeftVariableMappingEntity,false);
                         rightContent.Content = new MappingUserControl(assignMappingEntity.RightVariableMappingEntity, false);
@@ -225,12 +220,12 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
                     case VariableTypes.WriteFlags:
                         assignMappingEntity.LeftVariableMappingEntity.VariableClassTypeList =
                             AssignMappingEntity.VariableClassTypesForWriteFlags;
-                        assignMappingEntity.LeftVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.None;
+                        assignMappingEntity.LeftVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.TP_IN;
                         assignMappingEntity.LeftVariableMappingEntity.Index = 0;
 
                         assignMappingEntity.RightVariableMappingEntity.VariableClassTypeList =
                             AssignMappingEntity.VariableClassTypesForReadAndWriteFlags;
-                        assignMappingEntity.RightVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.None;
+                        assignMappingEntity.RightVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.TP_IN;
                         assignMappingEntity.RightVariableMappingEntity.Index = 0;
                         leftContent.Content = new MappingUserControl(assignMappingEntity.LeftVariableMappingEntity, false);
                         rightContent.Content = new MappingUserControl(assignMappingEntity.RightVariableMappingEntity, false);
@@ -238,7 +233,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
                     case VariableTypes.DirectValue:
                         assignMappingEntity.LeftVariableMappingEntity.VariableClassTypeList =
                         AssignMappingEntity.VariableClassTypesWriteForNumber;
-                        assignMappingEntity.LeftVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.Boolean;
+                        assignMappingEntity.LeftVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.Sio_FLAG;
                         assignMappingEntity.LeftVariableMappingEntity.Index = 0;
 
                          SetDirectValueUI();

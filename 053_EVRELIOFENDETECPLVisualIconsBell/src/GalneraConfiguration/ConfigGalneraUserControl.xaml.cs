@@ -232,7 +232,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraConfigur
                 BackgroundMappingConfigUC = new BackgroundMappingConfigUC(BackgroundMappingEntity);
             }
 
-            PropertyInfo backgroundMapping_InputBoxPropertyInfo = propertyInfos.FirstOrDefault(p => p.Name.Equals("BackgroundMapping_InputBox"));
+            PropertyInfo backgroundMapping_InputBoxPropertyInfo = propertyInfos.FirstOrDefault(p => p.Name.Equals("BackgroundEntities"));
 
             if (backgroundMapping_InputBoxPropertyInfo != null)
             {
@@ -272,7 +272,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraConfigur
                 InputboxStyleUserControl = new InputboxStyleUserControl(InputboxStyleMapping);
             }
 
-            PropertyInfo inputBoxDefPropertyInfo = propertyInfos.FirstOrDefault(p => p.Name.Equals("InputboxDefinitionMapping"));
+            PropertyInfo inputBoxDefPropertyInfo = propertyInfos.FirstOrDefault(p => p.Name.Equals("DefinitionMapping"));
 
             if (inputBoxDefPropertyInfo != null)
             {
@@ -283,7 +283,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraConfigur
 
 
          
-            PropertyInfo AssignControlMappingPropertyInfo = propertyInfos.FirstOrDefault(p => p.Name.Equals("AssignControlMapping"));
+            PropertyInfo AssignControlMappingPropertyInfo = propertyInfos.FirstOrDefault(p => p.Name.Equals("AssignMappingEntity"));
 
             if (AssignControlMappingPropertyInfo != null)
             {

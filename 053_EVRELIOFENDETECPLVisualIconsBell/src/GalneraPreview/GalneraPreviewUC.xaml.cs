@@ -22,7 +22,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraPreview
 
         public void SetGalneraUserControlInPreview(IGalneraControlBase galneraUC)
         {
-            HostCanvas.Children.Add(galneraUC as Canvas);
+            HostCanvas.Children.Add(galneraUC as UIElement);
         }
 
 

@@ -2,7 +2,6 @@ using EVRELIO.PLVisualIcons.GalneraUtility.EditMode;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.InputboxDefinitionEntities;
-using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.TabOrder;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text.RegularExpressions;

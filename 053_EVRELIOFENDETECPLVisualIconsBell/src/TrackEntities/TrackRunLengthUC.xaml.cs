@@ -18,7 +18,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.TrackEntities
     using System.ComponentModel;
     using System.Windows.Markup;
 
-    public class TrackRunLengthUC : UserControl, IComponentConnector
+    public partial class TrackRunLengthUC : UserControl
     {
         private TrackEntity trackEntity;
 
@@ -31,28 +31,6 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.TrackEntities
         Double thumbWidth;
 
         private IfGridLength gridLength;
-
-        internal GroupBox RunLengthGroupBox;
-
-        internal Grid ZoomGrid;
-
-        internal Grid TrackGrid;
-
-        internal GridSplitter LeftSplitter;
-
-        internal GridSplitter RightSplitter;
-
-        internal global::System.Windows.Controls.Grid DragReferenceGrid;
-
-        internal global::System.Windows.Controls.Grid ThumbGrid;
-
-        internal global::System.Windows.Controls.Border BackgroundBorder;
-
-        internal global::System.Windows.Controls.Image BackgroundImage;
-
-        internal Grid ContentGrid;
-
-        private bool contentLoaded;
 
         public TrackRunLengthUC(TrackEntity trackEntities, BackgroundMappingEntity bgEntity, BackgroundMappingEntity thumbEntity)
         {
@@ -281,81 +259,6 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.TrackEntities
         private void ThumbGrid_MouseUp(object sender, MouseButtonEventArgs e)
         {
             ThumbGrid.ReleaseMouseCapture();
-        }
-
-        [DebuggerNonUserCode()]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            Uri resourceLocater = new Uri(StringCache.ca(-724312310), UriKind.Relative);
-
-            global::System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        [DebuggerNonUserCode()]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-
-            switch (connectionId)
-            {
-
-                case 1:
-                    this.RunLengthGroupBox = (GroupBox)target;
-                    this.RunLengthGroupBox.GotFocus += new RoutedEventHandler(this.RunLengthGroupBox_GotFocus);
-                    return;
-                case 2:
-                    this.ZoomGrid = (Grid)target;
-                    this.ZoomGrid.MouseWheel += new MouseWheelEventHandler(this.ZoomGrid_MouseWheel);
-                    return;
-                case 3:
-                    this.TrackGrid = (Grid)target;
-                    this.TrackGrid.Loaded += new RoutedEventHandler(this.TrackGrid_Loaded);
-                    this.TrackGrid.SizeChanged += new SizeChangedEventHandler(this.TrackGrid_SizeChanged);
-                    return;
-                case 4:
-                    this.LeftSplitter = (GridSplitter)target;
-                    return;
-                case 5:
-                    this.RightSplitter = (GridSplitter)target;
-                    return;
-                case 6:
-                    this.DragReferenceGrid = (Grid)target;
-                    return;
-                case 7:
-                    ((GridSplitter)(target)).DragCompleted += new System.Windows.Controls.Primitives.DragCompletedEventHandler(this.ThumbLeftSplitter_DragCompleted);
-
-            return;
-                case 8:
-                    ((GridSplitter)(target)).DragCompleted += new System.Windows.Controls.Primitives.DragCompletedEventHandler(this.ThumbRightSplitter_DragCompleted);
-
-            return;
-                case 9:
-                    this.ThumbGrid = (global::System.Windows.Controls.Grid)(target);
-                    this.ThumbGrid.MouseDown += new System.Windows.Input.MouseButtonEventHandler(this.ThumbGrid_MouseDown);
-                    
-            this.ThumbGrid.MouseMove += new System.Windows.Input.MouseEventHandler(this.ThumbGrid_MouseMove);
-                    
-            this.ThumbGrid.MouseUp += new System.Windows.Input.MouseButtonEventHandler(this.ThumbGrid_MouseUp);
-
-                    return;
-                case 10:
-                    this.BackgroundBorder = ((global::System.Windows.Controls.Border)(target));
-                    return;
-                case 11:
-                    this.BackgroundImage = ((global::System.Windows.Controls.Image)(target));
-                    return;
-                case 12:
-                    this.ContentGrid = ((global::System.Windows.Controls.Grid)(target));
-                    return;
-            }
-            this.contentLoaded = true;
         }
     }
 }

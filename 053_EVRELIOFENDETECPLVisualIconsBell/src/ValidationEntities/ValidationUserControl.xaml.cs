@@ -21,14 +21,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.ValidationEntit
     /// Interaction logic for ValidationUserControl.xaml
     /// </summary>
     /// 
-    public class ValidationUserControl : UserControl, IComponentConnector
+    public partial class ValidationUserControl : UserControl
     {
         ValidationEntity validationEntity;
-        internal System.Windows.Controls.ComboBox ValidationTypeComboBox;
-        internal System.Windows.Controls.StackPanel MinVarMappingPanel;
-        internal System.Windows.Controls.StackPanel MaxVarMappingPanel;
-        internal EMDPCustomTextBoxControl ValueTextBox;
-        private bool contentLoaded;
 
         public ValidationUserControl(ValidationEntity validationEntity, CommonVarMappingEntity maxVarMappingEntity, CommonVarMappingEntity minVarMappingEntity)
         {
@@ -48,45 +43,6 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.ValidationEntit
                 KeyValuePair<string, string> value = (KeyValuePair<string, string>)this.ValidationTypeComboBox.SelectedValue;
                 validationEntity.ValidationType = (ValidationType)Enum.Parse(typeof(ValidationType), value.Key);
             }
-        }
-
-        [DebuggerNonUserCode()]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            Uri resourceLocater = new Uri(StringCache.ca(-724312458), UriKind.Relative);
-
-            global::System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        [DebuggerNonUserCode()]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-
-            switch (connectionId)
-            {
-
-                case 1:
-                    this.ValidationTypeComboBox = ((System.Windows.Controls.ComboBox)(target));
-                    return;
-                case 2:
-                    this.MinVarMappingPanel = ((System.Windows.Controls.StackPanel)(target));
-                    return;
-                case 3:
-                    this.MaxVarMappingPanel = ((System.Windows.Controls.StackPanel)(target));
-                    return;
-                case 4:
-                    this.ValueTextBox = ((EMDPCustomTextBoxControl)(target));
-                    return;
-            }
-            this.contentLoaded = true;
         }
     }
 }

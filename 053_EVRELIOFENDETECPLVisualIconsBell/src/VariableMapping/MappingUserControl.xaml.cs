@@ -18,16 +18,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.VariableMapping
     /// Interaction logic for MappingUserControl.xaml
     /// </summary>
     /// 
-    public class MappingUserControl : UserControl, IComponentConnector
+    public partial class MappingUserControl : UserControl
     {
         VariableMappingEntity mappingEntity;
-        internal System.Windows.Controls.StackPanel MainPanel;
-        internal System.Windows.Controls.Expander VariableExpander;
-        internal System.Windows.Controls.ComboBox ClassTypeComboBox;
-        internal System.Windows.Controls.StackPanel DetailPanel;
-        internal System.Windows.Controls.ComboBox UdnComboBox;
-        internal System.Windows.Controls.TextBlock DescriptionTextBlock;
-        private bool contentLoaded;
 
         public MappingUserControl(VariableMappingEntity variableMappingEntity, Boolean isDataLogEnable)
         {
@@ -66,52 +59,6 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.VariableMapping
                 KeyValuePair<int, string> kvPair = (KeyValuePair<int, string>)UdnComboBox.SelectedItem;
                 mappingEntity.UDNIndex = kvPair;
             }
-        }
-
-        [DebuggerNonUserCode()]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (contentLoaded)
-            {
-                return;
-            }
-            contentLoaded = true;
-            Uri resourceLocater = new Uri(StringCache.ca(-724312562), UriKind.Relative);
-
-            global::System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        [DebuggerNonUserCode()]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-
-            switch (connectionId)
-            {
-
-                case 1:
-                    this.MainPanel = ((System.Windows.Controls.StackPanel)(target));
-                    return;
-                case 2:
-                    this.VariableExpander = ((System.Windows.Controls.Expander)(target));
-                    return;
-                case 3:
-                    this.ClassTypeComboBox = ((System.Windows.Controls.ComboBox)(target));
-                    return;
-                case 4:
-                    this.DetailPanel = ((System.Windows.Controls.StackPanel)(target));
-                    return;
-                case 5:
-                    this.UdnComboBox = ((System.Windows.Controls.ComboBox)(target));
-                    this.UdnComboBox.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(this.UdnComboBox_SelectionChanged);
-                    return;
-                case 6:
-                    this.DescriptionTextBlock = ((System.Windows.Controls.TextBlock)(target));
-                    return;
-            }
-            this.contentLoaded = true;
         }
     }
 }
