@@ -1,20 +1,15 @@
 using Newtonsoft.Json;
 using EVRELIO.PLVisualIcons.AssignControl.Common.ConfigurationEntities;
-using EVRELIO.PLVisualIcons.AssignControl.Common.Constants;
-using EVRELIO.PLVisualIcons.AssignControl.Common.GalneraFactory.GalneraFactoryHelper;
-using EVRELIO.PLVisualIcons.AssignControl.Common.Override;
 using EVRELIO.PLVisualIcons.GalneraUtility.EditMode;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Localization;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Common;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Theme;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Font;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls;
-using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.IListPreview;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraConfiguration;
 using System;
 using System.Collections.Generic;
@@ -71,32 +66,29 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec
 
             switch (classType)
             {
-                case ClassType.Analog:
+                case ClassType.TP_DECIMAL:
                     List<ClassType> listAnalog = new List<ClassType>();
-                    listAnalog.Add(ClassType.Analog);
-                    listAnalog.Add(ClassType.AnalogStructure);
+                    listAnalog.Add(ClassType.TP_DECIMAL);
+                    listAnalog.Add(ClassType.TP_INT);
                     _AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = listAnalog;
                     break;
-                case ClassType.Digital:
+                case ClassType.Sio_FLAG:
                     List<ClassType> listDigital = new List<ClassType>();
-                    listDigital.Add(ClassType.Digital);
-                    listDigital.Add(ClassType.DigitalStructure);
-                    listDigital.Add(ClassType.WordStatusList);
+                    listDigital.Add(ClassType.Sio_FLAG);
+                    listDigital.Add(ClassType.Sio_INPUT);
+                    listDigital.Add(ClassType.Sio_OUTPUT);
                     _AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = listDigital;
                     break;
-                case ClassType.String:
+                case ClassType.TP_BARCODE:
                     List<ClassType> listString = new List<ClassType>();
-                    listString.Add(ClassType.String);
-                    listString.Add(ClassType.StringStructure);
+                    listString.Add(ClassType.TP_BARCODE);
+                    listString.Add(ClassType.Sio_BARCODE);
                     _AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = listString;
                     break;
-                case ClassType.Timer:
+                case ClassType.Sio_TIMER:
                     List<ClassType> listTimer = new List<ClassType>();
-                    listTimer.Add(ClassType.Timer);
-                    listTimer.Add(ClassType.Map);
-                    listTimer.Add(ClassType.Sort);
-                    listTimer.Add(ClassType.Average);
-                    listTimer.Add(ClassType.Total);
+                    listTimer.Add(ClassType.Sio_TIMER);
+                    listTimer.Add(ClassType.Sio_COUNTER);
                     _AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = listTimer;
                     break;
                 default:

@@ -1,9 +1,7 @@
-using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.Dynamic;
 using EVRELIO.PLVisualIcons.BackgroundControl.Common;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using Newtonsoft.Json;
 using EVRELIO.PLVisualIcons.ExecutorMediator.FENDETEC;
-using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.Common;
 
 
 namespace EVRELIO.FENDETEC.PLVisualIcons.BackgroundControl.RunMode

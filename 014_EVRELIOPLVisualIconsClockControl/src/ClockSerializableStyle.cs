@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System;
 using System.ComponentModel;
 using EVRELIO.PLVisualIcons;
-using EVRELIO.PLVisualIcons.Common;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.CkockVariableEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;

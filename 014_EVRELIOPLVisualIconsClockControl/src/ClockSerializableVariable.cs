@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using EVRELIO.PLVisualIcons.Common;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL;
 using System;

@@ -5,13 +5,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using EVRELIO.WELDATEC.Controls;
 using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase;
-using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.EventSubscribers;
 using EVRELIO.PLVisualIcons.DateTime.Common.ConfigurationEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
-using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.Constants;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Constants;
 namespace EVRELIO.PLVisualIcons.DateTime.FendeTec
 {
     /// <summary>

@@ -19,10 +19,8 @@ using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Theme;
 
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
-using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.VariableFieldMapping;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls;
 using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase;
-using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.Constants;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
 using EVRELIO.PLVisualIcons.GalneraUtility.EditMode;
 using EVRELIO.PLVisualIcons.DateTime.Common.ConfigurationEntities;

@@ -17,6 +17,14 @@ namespace EVRELIO.WELDATEC.Controls
 {
     public static class WELDATECHelpProvider
     {
+        /// <summary>
+        /// Keys of the IfFace help topics, as ShowIfFaceTopic takes them.
+        /// </summary>
+        public static class HelpTopic
+        {
+            public const string IFFaceStaticImageVisionIcon = "IFFaceStaticImageVisionIcon";
+        }
+
         private static string HelpFilePath = string.Empty;
         private static string _ifFaceHelpFilePath = string.Empty;
         /// <summary>

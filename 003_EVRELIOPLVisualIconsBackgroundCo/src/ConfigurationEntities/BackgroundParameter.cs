@@ -1,4 +1,5 @@
 using EVRELIO.WELDATEC.Localization;
+using EVRELIO.FENDETEC.PLVisualIcons.CommonControls;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase;
 using System;

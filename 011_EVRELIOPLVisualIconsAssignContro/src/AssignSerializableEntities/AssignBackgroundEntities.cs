@@ -2,8 +2,6 @@ using Newtonsoft.Json;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.StyleMapping.Background;
-using EVRELIO.FENDETEC.FendeTecFramework.Interfaces.PL;
 using System.Windows;
 
 namespace EVRELIO.PLVisualIcons.AssignControl.Common.AssignSerializableEntities

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.ProjectManagement;
-using EVRELIO.FENDETEC.FendeTecFramework.Utilities;
 using System.Windows;
 
 namespace EVRELIO.PLVisualIcons.AssignControl.Common.AssignSerializableEntities

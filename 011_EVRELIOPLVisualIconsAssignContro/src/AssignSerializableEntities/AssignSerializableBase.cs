@@ -4,14 +4,7 @@ using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AccessMapping;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.ConfigurationEntities;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.Entity;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.ProjectManagement;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.XMLSerialization;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.Common;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.StyleMapping;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.StyleMapping.Background;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.Visibility;
 
 namespace EVRELIO.PLVisualIcons.AssignControl.Common.AssignSerializableEntities
 {

@@ -8,9 +8,7 @@ using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Borders;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Font;
 using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.ControlParameterEntities.TriggerMappingEntities;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.FunctionParameterEntities.TriggerMappingEntities;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using System;
 using System.ComponentModel;
@@ -142,7 +140,7 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec.RunMode
                             modifiedValue = this._AssignParameter.AssignMappingEntity.DirectValue;
                         }
 
-                        if (this._AssignParameter.AssignMappingEntity.LeftVariableMappingEntity.VariableClassType == ClassType.Integer)
+                        if (this._AssignParameter.AssignMappingEntity.LeftVariableMappingEntity.VariableClassType == ClassType.TP_INT)
                         {
                             int parsedIntValue = 0;
                             if (int.TryParse(Math.Truncate(Convert.ToDouble(modifiedValue) * (1 / 1)).ToString(), out parsedIntValue))
@@ -179,21 +177,21 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec.RunMode
 
             switch (leftVariableClass)
             {
-                case ClassType.Boolean://For boolean
-                    if (rightVariableClass == ClassType.Boolean || rightVariableClass == ClassType.Digital)
+                case ClassType.Sio_FLAG://For boolean
+                    if (rightVariableClass == ClassType.Sio_FLAG || rightVariableClass == ClassType.Sio_INPUT)
                     {
                         matchFound = true;
                     }
                     break;
-                case ClassType.Integer://For Real and Interger
-                case ClassType.Real:
-                    if (rightVariableClass == ClassType.Integer || rightVariableClass == ClassType.Real || rightVariableClass == ClassType.DINT || rightVariableClass == ClassType.REAL || rightVariableClass == ClassType.DINT_REAL)
+                case ClassType.TP_INT://For Real and Interger
+                case ClassType.TP_DECIMAL:
+                    if (rightVariableClass == ClassType.TP_INT || rightVariableClass == ClassType.TP_DECIMAL)
                     {
                         matchFound = true;
                     }
                     break;
-                case ClassType.String://For String
-                    if (rightVariableClass == ClassType.String || rightVariableClass == ClassType.Alpha || rightVariableClass == ClassType.STRING || rightVariableClass == ClassType.SIMATIC_STRING || rightVariableClass == ClassType.SIMATIC_WSTRING)
+                case ClassType.TP_BARCODE://For String
+                    if (rightVariableClass == ClassType.TP_BARCODE || rightVariableClass == ClassType.Sio_BARCODE)
                     {
                         matchFound = true;
                     }

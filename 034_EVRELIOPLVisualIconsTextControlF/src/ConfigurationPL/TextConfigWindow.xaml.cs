@@ -4,7 +4,7 @@ namespace EVRELIO.PLVisualIcons.TextControl.FendeTec.ConfigurationPL
     using EVRELIO.WELDATEC.Controls;
     using EVRELIO.PLVisualIcons.TextControl.Common;
     using EVRELIO.PLVisualIcons.TextControl.Common.ConfigurationEntities;
-    using EVRELIO.PLVisualIcons.TextControl.FendeTec.TextVariableEntities;
+    using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.TextEntities;
     using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.StyleMapping.Borders;
     using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.StyleMapping.Font;
     using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.StyleMapping.Background;

@@ -22,6 +22,12 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ScreenJumperDefinitionEn
         [JsonConverter(typeof(StringEnumConverter)), JsonProperty("ScreenJumperType"), XmlAttribute("ScreenJumperType")]
         public ScreenJumperType ScreenJumperType { get; set; } = ScreenJumperType.ScreenName;
 
+        [JsonProperty("Caption"), XmlAttribute("Caption")]
+        public string Caption { get; set; }
+
+        [JsonProperty("JumpToScreenId"), XmlAttribute("JumpToScreenId")]
+        public long JumpToScreenId { get; set; }
+
         [JsonProperty("ScrJumperVariableMappingEntity"), XmlElement("ScrJumperVariableMappingEntity")]
         public VariableMappingEntity ScrJumperVariableMappingEntity { get; set; } = new VariableMappingEntity();
 
@@ -33,6 +39,8 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ScreenJumperDefinitionEn
             return new ScreenJumperDefinitionMapping
             {
                 ScreenJumperType = ScreenJumperType,
+                Caption = Caption,
+                JumpToScreenId = JumpToScreenId,
                 ScrJumperVariableMappingEntity = ScrJumperVariableMappingEntity.Clone() as VariableMappingEntity
             };
         }

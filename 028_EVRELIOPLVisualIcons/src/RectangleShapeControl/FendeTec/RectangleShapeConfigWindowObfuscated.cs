@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using EVRELIO.PLVisualIcons.RectangleShapeControl.Common;
 using EVRELIO.PLVisualIcons.RectangleShapeControl.Common.ConfigurationEntities;
-using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ElementNo;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Borders;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Newtonsoft.Json;
 using EVRELIO.PLVisualIcons.RectangleShapeControl.Common;
 using EVRELIO.PLVisualIcons.RectangleShapeControl.Common.ConfigurationEntities;
-using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ElementNo;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Borders;

@@ -89,10 +89,11 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.Common
         static IndicatorControlParameter()
         {
             ClassTypeList = new List<ClassType>();
-            ClassTypeList.Add(ClassType.BITINWORD);
-            ClassTypeList.Add(ClassType.BITINLONG);
-            ClassTypeList.Add(ClassType.BITINBYTE);
-            ClassTypeList.Add(ClassType.BITINDWORD);
+            ClassTypeList.Add(ClassType.TP_IN);
+            ClassTypeList.Add(ClassType.Sio_INPUT);
+            ClassTypeList.Add(ClassType.Sio_OUTPUT);
+            ClassTypeList.Add(ClassType.Sio_ETHER);
+            ClassTypeList.Add(ClassType.Sio_FLAG);
             
             FillTypeList = new List<FillType>();
             FillTypeList.Add(FillType.UserDefined);
