@@ -9,9 +9,9 @@ using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Borders;
 
 namespace EVRELIO.PLVisualIcons.ExecutorMediator.FENDETEC
 {
-    public class FendeTecExecutorHelper
+    public static class FendeTecExecutorHelper
     {
-        public static string GetCompiledScrPathForExecutor(string path)
+        public static string GetCompiledScrPathForExecutor(this string path)
         {
             string compiledScrPath = string.Empty;
 

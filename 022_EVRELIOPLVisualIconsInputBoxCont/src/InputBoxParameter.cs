@@ -53,9 +53,9 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.Common
         [XmlIgnore]
         public static readonly List<ClassType> ClassTypeList = new List<ClassType>
         {
-            ClassType.PARAMETER,
-            ClassType.VARIABLE,
-            ClassType.CONSTANT 
+            ClassType.TP_INT,
+            ClassType.TP_DECIMAL,
+            ClassType.TP_BARCODE
         };
 
         /// <summary>

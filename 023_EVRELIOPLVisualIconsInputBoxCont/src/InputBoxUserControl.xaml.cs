@@ -267,7 +267,7 @@ using System.Linq;
                     SerializableWELDATECVariable serializedVariable = new SerializableWELDATECVariable();
                     serializedVariable.WELDATECVariableClassType = _InputBoxParameter.VariableMappingEntity.VariableClassType;
                     serializedVariable.WELDATECVariableIndex = _InputBoxParameter.VariableMappingEntity.Index ?? 0;
-                    serializedVariable.WELDATECUserDefinedName = (int)_InputBoxParameter.VariableMappingEntity.UDNIndex;
+                    serializedVariable.WELDATECUserDefinedName = _InputBoxParameter.VariableMappingEntity.UDNIndex.Value;
                     serializedVariable.IsDataLog = false;
 
                     GalneraValidationUtilityEditMode.Instance.AddUsedVariable(
@@ -281,7 +281,7 @@ using System.Linq;
                         SerializableWELDATECVariable serializedVariable = new SerializableWELDATECVariable();
                         serializedVariable.WELDATECVariableClassType = _InputBoxParameter.ValidationEntity.MinRangeCommonVarMappingEntity.VarClassType;
                         serializedVariable.WELDATECVariableIndex = _InputBoxParameter.ValidationEntity.MinRangeCommonVarMappingEntity.Index ?? 0;
-                        serializedVariable.WELDATECUserDefinedName = (int)_InputBoxParameter.ValidationEntity.MinRangeCommonVarMappingEntity.UDNIndex;
+                        serializedVariable.WELDATECUserDefinedName = _InputBoxParameter.ValidationEntity.MinRangeCommonVarMappingEntity.UDNIndex.Value;
                         serializedVariable.IsDataLog = false;
                         GalneraValidationUtilityEditMode.Instance.AddUsedVariable(
            this.GalneraBaseHelper.ScreenId,
@@ -295,7 +295,7 @@ using System.Linq;
                         SerializableWELDATECVariable serializedVariable = new SerializableWELDATECVariable();
                         serializedVariable.WELDATECVariableClassType = _InputBoxParameter.ValidationEntity.MaxRangeCommonVarMappingEntity.VarClassType;
                         serializedVariable.WELDATECVariableIndex = _InputBoxParameter.ValidationEntity.MaxRangeCommonVarMappingEntity.Index ?? 0;
-                        serializedVariable.WELDATECUserDefinedName = (int)_InputBoxParameter.ValidationEntity.MaxRangeCommonVarMappingEntity.UDNIndex;
+                        serializedVariable.WELDATECUserDefinedName = _InputBoxParameter.ValidationEntity.MaxRangeCommonVarMappingEntity.UDNIndex.Value;
                         serializedVariable.IsDataLog = false;
                         GalneraValidationUtilityEditMode.Instance.AddUsedVariable(this.GalneraBaseHelper.ScreenId,
                             serializedVariable);

@@ -15,7 +15,7 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.Common
         private string _caption;
         private long? _screenId;
         private ScreenSerializableVariableMapping _screenJumperVarMapping = new ScreenSerializableVariableMapping();
-        private ScreenJumperType _screenJumperType;
+        private EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ScreenJumperDefinitionEntities.ScreenJumperType _screenJumperType;
         private ScreenJumperSerializableAccess _screenJumperSerializableAccess = new ScreenJumperSerializableAccess();
         private ScreenJumperDefinitionMapping _screenJumperDefinitionMapping = new ScreenJumperDefinitionMapping();
         /// <summary>
@@ -37,7 +37,7 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.Common
             get { return _screenId; }
             set
             {
-                if (ScreenJumperType == ScreenJumperType.ScreenName)
+                if (ScreenJumperType == EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ScreenJumperDefinitionEntities.ScreenJumperType.ScreenName)
                     _screenId = value;
             }
         }
@@ -51,7 +51,7 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.Common
             get { return _screenJumperVarMapping; }
             set
             {
-                if (ScreenJumperType == ScreenJumperType.ScreenIndex)
+                if (ScreenJumperType == EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ScreenJumperDefinitionEntities.ScreenJumperType.ScreenIndex)
                     _screenJumperVarMapping = value;
             }
         }
@@ -71,7 +71,7 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.Common
         /// </summary>
         [JsonConverter(typeof(StringEnumConverter))]
         [JsonProperty("screenJumperType")]
-        public ScreenJumperType ScreenJumperType
+        public EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ScreenJumperDefinitionEntities.ScreenJumperType ScreenJumperType
         {
             get { return _screenJumperType; }
             set { _screenJumperType = value; }

@@ -25,7 +25,7 @@ namespace EVRELIO.PLVisualIcons.SwitchControl.Common
 
         public static readonly List<ClassType> ClassTypeList = new List<ClassType>()
         {
-            ClassType.Digital
+            ClassType.Sio_FLAG
         };
 
         [JsonIgnore]

@@ -43,13 +43,13 @@ namespace EVRELIO.PLVisualIcons.TextControl.Common
         /// The BackgroundMappingEntity of the control.
         /// </summary>
         private BackgroundMappingEntity _backgroundMappingEntity =
-            new BackgroundMappingEntity(BackgroundMappingEntity.CurrentBackgroundValue,
-                                         BackgroundMappingEntity.BgGroupBoxStatus,
-                                         BackgroundMappingEntity.ResetButtonStatus,
+            new BackgroundMappingEntity(ImageRotateValue.Normal,
+                                         BgGroupBoxStatus.Show,
+                                         ResetButtonStatus.Enable,
                                          EVRELIO.WELDATEC.Localization.LocalizationString.LBL_BACKGROUND,
-                                         BackgroundMappingEntity.FillBoxStatus,
-                                         BackgroundMappingEntity.ImageSizeType,
-                                         BackgroundMappingEntity.RadioButtonSelected);
+                                         FillBoxStatus.Show,
+                                         ImageSizeType.Stretch,
+                                         BackgroundImageSource.Custom);
 
         /// <summary>
         /// The FontMappingEntity of the control.

@@ -56,6 +56,14 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.IndicatorBackgroundSta
 
         #region Private Methods
         /// <summary>
+        /// The fills an indicator state offers (as the BellaNor indicator editor does).
+        /// </summary>
+        private static bool IsFillTypeAvailable(FillType fillType)
+        {
+            return fillType != FillType.PictureAndTexture && fillType != FillType.MultiColorGradient;
+        }
+
+        /// <summary>
         /// OnStatePropertyChanged
         /// </summary>
         /// <param name="sender">Event Sender.</param>

@@ -169,7 +169,7 @@ namespace EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec.RunMode
 
             // Only DATETIME variables are reformatted. Every other class type passes its Value
             // text through unchanged.
-            if (x.ClassType == ClassType.DATETIME)
+            if (x.ClassType == ClassType.TP_TIME_DATE || x.ClassType == ClassType.Sio_TIME_DATE)
             {
 
                 _NumericLabelParameter.OptionMapping.DummyInput = ConvertToSystemDateFormat(x.Value);
@@ -192,7 +192,7 @@ namespace EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec.RunMode
             string inputFormat = "dd-MM-yyyy HH:mm:ss";
 
             // Try to parse the input string
-            if (DateTime.TryParseExact(input, inputFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate))
+            if (System.DateTime.TryParseExact(input, inputFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out System.DateTime parsedDate))
             {
                 // Format the parsed date using the current culture's default format
                 return parsedDate.ToString(CultureInfo.CurrentCulture);

@@ -15,13 +15,13 @@ namespace EVRELIO.PLVisualIcons.TextControl.Common.ConfigurationEntities
         private BorderMappingEntity _borderMappingEntity = new BorderMappingEntity();
 
         private BackgroundMappingEntity _backgroundMappingEntity =
-            new BackgroundMappingEntity(BackgroundMappingEntity.CurrentBackgroundValue,
-                                         BackgroundMappingEntity.BgGroupBoxStatus,
-                                         BackgroundMappingEntity.ResetButtonStatus,
+            new BackgroundMappingEntity(ImageRotateValue.Normal,
+                                         BgGroupBoxStatus.Show,
+                                         ResetButtonStatus.Enable,
                                          LocalizationString.LBL_BACKGROUND,
-                                         BackgroundMappingEntity.FillBoxStatus,
-                                         BackgroundMappingEntity.ImageSizeType,
-                                         BackgroundMappingEntity.RadioButtonSelected);
+                                         FillBoxStatus.Show,
+                                         ImageSizeType.Stretch,
+                                         BackgroundImageSource.Custom);
 
         private FontMappingEntity _fontMappingEntity = new FontMappingEntity(true);
 

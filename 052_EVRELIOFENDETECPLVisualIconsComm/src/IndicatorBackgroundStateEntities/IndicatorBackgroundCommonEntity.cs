@@ -1078,6 +1078,18 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.IndicatorBackgroundState
             galneraParameter.Top = galneraTop * screenHeight;
             galneraParameter.Angle = galneraAngle;
         }
+
+        /// <summary>
+        /// Scales a line's start and end points (fractions of the screen) to the screen size.
+        /// </summary>
+        public void SetStartxStartyEndxEndyToLineGalnera(double screenHeight, double screenWidth, double startx, double starty, double endx, double endy, double galneraAngle, GalneraParameterBase galneraParameter)
+        {
+            galneraParameter.Startx = startx * screenWidth;
+            galneraParameter.Starty = starty * screenHeight;
+            galneraParameter.Endx = endx * screenWidth;
+            galneraParameter.Endy = endy * screenHeight;
+            galneraParameter.Angle = galneraAngle;
+        }
         #endregion IVISCONCONTROL METHODS
 
         #endregion METHODS

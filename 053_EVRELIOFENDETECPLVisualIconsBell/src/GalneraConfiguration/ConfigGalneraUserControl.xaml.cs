@@ -16,7 +16,7 @@ using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.OptionMapping;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.InputboxDefinitionEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.ScreenJumperDefinitionEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.DateTimeDefinitionEntities;
-using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.SwitchBackgroundStateEntities;
+using EVRELIO.PLVisualIcons.SwitchControl.FendeTec.SwitchBackgroundStateEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.TextEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.IndicatorBackgroundStateEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEntities;

@@ -46,6 +46,12 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Borders
             set { _lineType = value; OnPropertyChanged(nameof(LineType)); }
         }
 
+        /// <summary>
+        /// Whether the galnera draws its border (the border panel's option check box).
+        /// </summary>
+        [JsonProperty("isBorderChecked"), XmlAttribute("isBorderChecked")]
+        public bool ISBorderChecked { get; set; }
+
         public override bool Compile() => true;
 
         public override void SubscribeEvents()
@@ -58,7 +64,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Borders
 
         public override object Clone()
         {
-            return new BorderMappingEntity { LineColor = LineColor, LineWidth = LineWidth, LineType = LineType, _ProjectId = _ProjectId, _ScreenId = _ScreenId };
+            return new BorderMappingEntity { LineColor = LineColor, LineWidth = LineWidth, LineType = LineType, ISBorderChecked = ISBorderChecked, _ProjectId = _ProjectId, _ScreenId = _ScreenId };
         }
 
         public override void Dispose()

@@ -193,12 +193,12 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.FendeTec.RunMode
         private void ApplyVariableMapping()
         {
             _ScreenJumperGalneraParameter.ScreenJumperDefinitionMapping.ScreenJumperType = screenJumperSerializableVariable.ScreenJumperDefinitionMapping.ScreenJumperType;
-            if (screenJumperSerializableVariable.ScreenJumperType == Common.ScreenJumperType.Static)
+            if (screenJumperSerializableVariable.ScreenJumperType == ScreenJumperType.Static)
             {
                 _ScreenJumperGalneraParameter.ScreenJumperDefinitionMapping.ScreenJumperType = screenJumperSerializableVariable.ScreenJumperDefinitionMapping.ScreenJumperType;
                 _ScreenJumperGalneraParameter.ScreenJumperDefinitionMapping.JumpToScreenId = (long)screenJumperSerializableVariable.ScreenId;
             }
-            else if (screenJumperSerializableVariable.ScreenJumperType == Common.ScreenJumperType.Dynamic)
+            else if (screenJumperSerializableVariable.ScreenJumperType == ScreenJumperType.Dynamic)
             {
                 _ScreenJumperGalneraParameter.ScreenJumperDefinitionMapping.ScreenJumperType = screenJumperSerializableVariable.ScreenJumperDefinitionMapping.ScreenJumperType;
                 _ScreenJumperGalneraParameter.ScreenJumperDefinitionMapping.ScrJumperVariableMappingEntity.VariableClassType = screenJumperSerializableVariable.ScreenJumperVarMapping.VarClassType.Value;
