@@ -1,5 +1,6 @@
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Serializer;
+using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
 using System;
 using System.Collections.Generic;
@@ -140,6 +141,7 @@ namespace EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager
             if (projectId == CurrentProjectId && ScreenConfiguration != null)
             {
                 ScreenManager.ScreenManager.Instance.SaveProjectScreenConfiguration(ScreenConfiguration, projectId);
+                WELDATECVariableManager.Instance.SaveWELDATECVariables(projectId);
             }
         }
 

@@ -30,6 +30,11 @@ namespace EVRELIO.WELDATEC.BririRio.ApplicationData
         }
 
         /// <summary>
+        /// True when the application's service is disconnected; the designer then closes without asking.
+        /// </summary>
+        public bool IsServiceDisconnected { get; set; }
+
+        /// <summary>
         /// The user defined names of the variables of a class, keyed by variable index.
         /// </summary>
         public Dictionary<int, string> GetUserDefNameDictionary(ClassType classType)

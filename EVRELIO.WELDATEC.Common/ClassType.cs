@@ -1,7 +1,7 @@
 namespace EVRELIO.WELDATEC.Common
 {
     /// <summary>
-    /// The seventeen variable classes of a project.
+    /// The seventeen variable classes of a project, and MassVariable: a message's variable class before one is chosen.
     /// </summary>
     public enum ClassType
     {
@@ -21,6 +21,7 @@ namespace EVRELIO.WELDATEC.Common
         Sio_BARCODE_MASTER,
         Sio_BARCODELOG,
         Sio_TIME_DATE,
-        Sio_MATCH_NO
+        Sio_MATCH_NO,
+        MassVariable
     }
 }

@@ -13,23 +13,18 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class DesignerManagersTests : IDisposable
+    public class DesignerManagersTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "designer-" + Guid.NewGuid().ToString("N"));
-
         public DesignerManagersTests()
+            : base("designer")
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             ThemeManager._Instance = null;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             ThemeManager._Instance = null;
-            if (Directory.Exists(_root))
-            {
-                Directory.Delete(_root, true);
-            }
+            base.Dispose();
         }
 
         static SerializableDictionary<long, IfFaceTheme> ThemeInfoOnDisk()

@@ -26,20 +26,19 @@ namespace EVRELIO.Tests
     // The controller is stood in for by the test, writing its frames into one end of a socat pseudo-terminal pair
     // while the executor's CommunicationAgent holds the other end.
     [Collection("WELDATECApplicationSettings")]
-    public class ExecutorCommunicationTests : IDisposable
+    public class ExecutorCommunicationTests : TemporaryRootTests
     {
         static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
-        readonly string _root = Path.Combine(Path.GetTempPath(), "executor-" + Guid.NewGuid().ToString("N"));
         Process _socat;
         FileStream _controllerIn, _controllerOut;
 
         public ExecutorCommunicationTests()
+            : base("executor")
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             PlatformDiagnosticLogger.Instance.Logger = new DiagnosticLoggerAdapter();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             if (_socat != null)
             {
@@ -50,7 +49,7 @@ namespace EVRELIO.Tests
                 _controllerOut?.Close();
             }
             ProjectDownloadWSHCommunicationHandler.Instance.CloseWebServiceHost();
-            Directory.Delete(_root, true);
+            base.Dispose();
         }
 
         [Fact]

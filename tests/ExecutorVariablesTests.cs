@@ -14,16 +14,15 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class ExecutorVariablesTests : IDisposable
+    public class ExecutorVariablesTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "executor-" + Guid.NewGuid().ToString("N"));
         readonly WELDATECVariableManager _manager = WELDATECVariableManager.Instance;
 
         public ExecutorVariablesTests()
+            : base("executor")
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             // Every class holds variables 1 and 33 (33 lies on the second 32-variable page).
-            foreach (string name in Enum.GetNames(typeof(ClassType)))
+            foreach (string name in Enum.GetNames(typeof(ClassType)).Where(n => n != nameof(ClassType.MassVariable)))
             {
                 string file = (string)typeof(ExecutorFilePathBuilder).GetMethod("Get" + name + "FilePath").Invoke(null, null);
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
@@ -34,10 +33,10 @@ namespace EVRELIO.Tests
             _manager.Init();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             ExecutorApplicationSettings.Instance.ExecutionMode = null;
-            Directory.Delete(_root, true);
+            base.Dispose();
         }
 
         [Fact]

@@ -18,24 +18,19 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class FrameworkEntitiesTests : IDisposable
+    public class FrameworkEntitiesTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "framework-" + Guid.NewGuid().ToString("N"));
-
         public FrameworkEntitiesTests()
+            : base("framework")
         {
-            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "NamespaceName", "PLSchemaPath");
-            WELDATECApplicationSettings.RootFolder = _root;
-            string stylesheet = WELDATECApplicationSettings.GetPLConfigFilePath("NamespaceName", "PLSchemaPath");
-            Directory.CreateDirectory(Path.GetDirectoryName(stylesheet));
-            File.Copy(shipped, stylesheet);
+            CopyShippedStylesheet();
             WELDATECVariableManager.Instance.CreateWELDATECVaraibles(new DefaultVariableCount { TP_IN = 3, Sio_TIMER = 2 });
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             WELDATECVariableManager.Instance.Dispose();
-            Directory.Delete(_root, true);
+            base.Dispose();
         }
 
         [Fact]

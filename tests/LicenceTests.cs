@@ -8,21 +8,11 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class LicenceTests : IDisposable
+    public class LicenceTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "licence-" + Guid.NewGuid().ToString("N"));
-
         public LicenceTests()
+            : base("licence")
         {
-            WELDATECApplicationSettings.RootFolder = _root;
-        }
-
-        public void Dispose()
-        {
-            if (Directory.Exists(_root))
-            {
-                Directory.Delete(_root, true);
-            }
         }
 
         [Fact]

@@ -9,19 +9,16 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class LocalizationTests : IDisposable
+    public class LocalizationTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "localization-" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
+        public LocalizationTests()
+            : base("localization")
         {
-            Directory.Delete(_root, true);
         }
 
         [Fact]
         public void StringsAndEnumTextsComeFromTheLanguageFile()
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             string languageFile = WELDATECApplicationSettings.GetPLLanguageFile("Strings.xml");
             Directory.CreateDirectory(Path.GetDirectoryName(languageFile));
             File.WriteAllText(languageFile,

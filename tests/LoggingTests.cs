@@ -8,19 +8,16 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class LoggingTests : IDisposable
+    public class LoggingTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "logging-" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
+        public LoggingTests()
+            : base("logging")
         {
-            Directory.Delete(_root, true);
         }
 
         [Fact]
         public void ConfiguredCategoriesAreWrittenToTheirFilesAtTheirLevel()
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             string config = WELDATECApplicationSettings.GetWELDATECDiagnosticLogConfigFilePath();
             Directory.CreateDirectory(Path.GetDirectoryName(config));
             File.WriteAllText(config,

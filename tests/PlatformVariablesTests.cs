@@ -16,24 +16,18 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class PlatformVariablesTests : IDisposable
+    public class PlatformVariablesTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "variables-" + Guid.NewGuid().ToString("N"));
-
         public PlatformVariablesTests()
+            : base("variables")
         {
-            // The stylesheet the manager loads ships beside the main code and is copied to the output folder.
-            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "NamespaceName", "PLSchemaPath");
-            WELDATECApplicationSettings.RootFolder = _root;
-            string stylesheet = WELDATECApplicationSettings.GetPLConfigFilePath("NamespaceName", "PLSchemaPath");
-            Directory.CreateDirectory(Path.GetDirectoryName(stylesheet));
-            File.Copy(shipped, stylesheet);
+            CopyShippedStylesheet();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             WELDATECVariableManager.Instance.Dispose();
-            Directory.Delete(_root, true);
+            base.Dispose();
         }
 
         [Fact]

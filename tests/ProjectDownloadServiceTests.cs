@@ -14,20 +14,22 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class ProjectDownloadServiceTests : IDisposable
+    public class ProjectDownloadServiceTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "download-" + Guid.NewGuid().ToString("N"));
+        public ProjectDownloadServiceTests()
+            : base("download")
+        {
+        }
 
-        public void Dispose()
+        public override void Dispose()
         {
             ProjectDownloadWSHCommunicationHandler.Instance.CloseWebServiceHost();
-            Directory.Delete(_root, true);
+            base.Dispose();
         }
 
         [Fact]
         public void ServiceSendsTheProjectConfigurationAndZippedCompiledScreens()
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             PlatformDiagnosticLogger.Instance.Logger = new DiagnosticLoggerAdapter();
             string config = WELDATECApplicationSettings.GetCommonProjectConfigFileName();
             Directory.CreateDirectory(Path.GetDirectoryName(config));

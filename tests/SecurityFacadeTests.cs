@@ -14,13 +14,11 @@ namespace EVRELIO.Tests
     /// The security windows' jobs through the facade they call (the windows need WPF, which Mono lacks).
     /// </summary>
     [Collection("WELDATECApplicationSettings")]
-    public class SecurityFacadeTests : IDisposable
+    public class SecurityFacadeTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "facade-" + Guid.NewGuid().ToString("N"));
-
         public SecurityFacadeTests()
+            : base("facade")
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             var privileges = new PrivilegeList();
             privileges.Privileges["1"] = new Privilege { Id = "1", Name = "SecurityAdministration", Index = 1 };
             privileges.Privileges["2"] = new Privilege { Id = "2", Name = "SetUnsetPassword", Index = 2 };
@@ -37,10 +35,10 @@ namespace EVRELIO.Tests
             Assert.True(SecurityManager.Instance.SecurityAgent.InitializeBririRio());
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             SecurityManager.Instance.Logout();
-            Directory.Delete(_root, true);
+            base.Dispose();
         }
 
         [Fact]

@@ -11,13 +11,11 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class SecurityTests : IDisposable
+    public class SecurityTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "security-" + Guid.NewGuid().ToString("N"));
-
         public SecurityTests()
+            : base("security")
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             var privileges = new PrivilegeList();
             privileges.Privileges["P1"] = new Privilege { Id = "P1", Name = "Design", Index = 1 };
             privileges.Privileges["P2"] = new Privilege { Id = "P2", Name = "Download", Index = 2 };
@@ -25,11 +23,6 @@ namespace EVRELIO.Tests
             WELDATECSerializer.BinarySerialize(WELDATECApplicationSettings.GetPLConfigFilePath(SharedSchemaConstants.FILE_NAME_PL, SharedSchemaConstants.REL_PATH_TO_FILE_ON_LOCAL), privileges);
             WELDATECSerializer.BinarySerialize(WELDATECApplicationSettings.GetSecurityConfigurationBinFileName(),
                 new SecurityConfiguration { Groups = new SerializableDictionary<string, Group>(), Users = new SerializableDictionary<string, User>() });
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_root, true);
         }
 
         static SecurityManager Initialized()

@@ -12,22 +12,21 @@ using Xunit;
 namespace EVRELIO.Tests
 {
     [Collection("WELDATECApplicationSettings")]
-    public class SubSystemTests : IDisposable
+    public class SubSystemTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "subsystem-" + Guid.NewGuid().ToString("N"));
         readonly ProjectManager _projects = ProjectManager.Instance;
 
         public SubSystemTests()
+            : base("subsystem")
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             _projects.UnloadProject();
             _projects.LoadProjectConfiguration();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             _projects.UnloadProject();
-            Directory.Delete(_root, true);
+            base.Dispose();
         }
 
         Project NewProject(string name)

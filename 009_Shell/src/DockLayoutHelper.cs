@@ -48,7 +48,7 @@ public sealed class DockLayoutHelper
 
     public static void SetIsEnabled(Boolean @isEnabled)
     {
-        isEnabled = @isEnabled;
+        DockLayoutHelper.isEnabled = @isEnabled;
     }
 
     public static Byte GetFirstMode()
@@ -78,7 +78,7 @@ public sealed class DockLayoutHelper
 
     public static void SetLabel(String @label)
     {
-        label = @label;
+        DockLayoutHelper.label = @label;
     }
 
     public static String BuildMessage(int @freq, String @fromUnit)

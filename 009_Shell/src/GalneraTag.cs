@@ -18,7 +18,7 @@ public sealed class GalneraTag
 
     public void SetTitle(String @title)
     {
-        title = @title;
+        this.title = @title;
     }
 
     public int GetPosition()
@@ -28,7 +28,7 @@ public sealed class GalneraTag
 
     public void SetPosition(int @position)
     {
-        position = @position;
+        this.position = @position;
     }
 
     public String GetDescription()
@@ -38,7 +38,7 @@ public sealed class GalneraTag
 
     public void SetDescription(String @description)
     {
-        description = @description;
+        this.description = @description;
     }
 
     public String GalneraName

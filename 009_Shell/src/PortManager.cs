@@ -71,7 +71,7 @@ public sealed class PortManager
         try
         {
             @node.Attributes["value"].Value = @param;
-            ConfigurationManager.AppSettings["ProjectPort"] = @projectPort.ToString();
+            @doc.SelectSingleNode(@"//add[@key='ProjectPort']").Attributes["value"].Value = @projectPort.ToString();
             @doc.Save(GetConfigFilePath());
             ConfigurationManager.RefreshSection("appSettings");
             ConfigurationManager.RefreshSection("ConfigSections");

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraConfiguration;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using EVRELIO.PLVisualIcons.BackgroundControl.Common.ConfigurationEntities;
 
 namespace EVRELIO.FENDETEC.PLVisualIcons.BackgroundControl
@@ -14,7 +13,11 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BackgroundControl
     public partial class BackgroundUserControl : GalneraControlIfFaceBase
     {
         // The parameters required for Galnera functionality
-        protected BackgroundParameter _BackgroundParameter = null;
+        protected BackgroundParameter _BackgroundParameter
+        {
+            get { return _GalneraParameter as BackgroundParameter; }
+            set { _GalneraParameter = value; }
+        }
 
         public string StyleMappingString;
         public double ScreenHeightInUserControl;
@@ -28,16 +31,10 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BackgroundControl
         public BackgroundUserControl(BackgroundParameter parameter)
         {
             _BackgroundParameter = parameter;
-            _GalneraParameter = _BackgroundParameter;
 
             InitializeComponent();
 
             this.DataContext = _BackgroundParameter;
-        }
-
-        public override void CloneResources()
-        {
-            _BackgroundParameter.CloneResources();
         }
 
         public override bool Compile(bool generateErrorLog)
@@ -57,43 +54,6 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BackgroundControl
             return _BackgroundParameter.BackgroundCommonEntities.IsValid;
         }
 
-        public override void DeserializeAndUpdateParameters(bool shouldCloneResources)
-        {
-            IGalneraParameter galnera = this.DataContext as BackgroundParameter;
-
-            _BackgroundParameter = galnera.DeSerialize(this.GalneraBaseHelper.GalneraParameterString) as BackgroundParameter;
-            _BackgroundParameter.UpdateUniqueIdentifiers(this.GalneraBaseHelper.ProjectId,
-                                                    this.GalneraBaseHelper.ScreenId,
-                                                    this.GalneraBaseHelper.ScreenElementId,
-                                                    shouldCloneResources);
-            _BackgroundParameter.SubscribeEvents();
-            _GalneraParameter = _BackgroundParameter;
-            this.DataContext = _BackgroundParameter;
-        }
-
-        public override string GetSerializedGalneraParameters()
-        {
-            return (this.DataContext as BackgroundParameter).Serialize();
-        }
-
-        public override string GetGalneraThemeParameters()
-        {
-            BackgroundParameter themeparameter = (this.DataContext as BackgroundParameter).Clone() as BackgroundParameter;
-            themeparameter.GalneraEditState = GalneraEditStates.New;
-            return themeparameter.Serialize();
-        }
-
-        public override string RestoreBackUpResourceParameters()
-        {
-            RestoreBackUpResourceParametersForChildGalnera();
-            return (this.DataContext as BackgroundParameter).Serialize();
-        }
-
-        public override IGalneraParameter GetGalneraParameters()
-        {
-            return (this.DataContext as BackgroundParameter);
-        }
-
         public override bool ShowGalneraConfigurationWindow(Grid grid)
         {
             _BackgroundParameter = this.DataContext as BackgroundParameter;
@@ -109,20 +69,11 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BackgroundControl
             _BackgroundParameter.BackgroundCommonEntities.DeleteResources();
         }
 
-        public override void PerformPostInitActivities()
-        {
-        }
-
         public override object Clone()
         {
             BackgroundUserControl clone = new BackgroundUserControl(this._BackgroundParameter.Clone() as BackgroundParameter);
             this.CloneGalneraContents(clone);
             return clone;
-        }
-
-        public override void ScaleGalneraParam(double scalingFactorWidth, double scalingFactorHeight)
-        {
-            this.ScaleGalneraCommonParam(scalingFactorWidth, scalingFactorHeight);
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using EVRELIO.PLVisualIcons.ImageControl.Common.ConfigurationEntities;
 
 namespace EVRELIO.PLVisualIcons.ImageControl.FendeTec
@@ -13,8 +12,11 @@ namespace EVRELIO.PLVisualIcons.ImageControl.FendeTec
     public partial class ImageUserControl : GalneraControlIfFaceBase
     {
         // The parameters required for Galnera functionality
-        protected ImageParameter _ImageParameter = null;
-
+        protected ImageParameter _ImageParameter
+        {
+            get { return _GalneraParameter as ImageParameter; }
+            set { _GalneraParameter = value; }
+        }
 
         public ImageUserControl()
             : this(new ImageParameter())
@@ -24,16 +26,10 @@ namespace EVRELIO.PLVisualIcons.ImageControl.FendeTec
         public ImageUserControl(ImageParameter parameter)
         {
             _ImageParameter = parameter;
-            _GalneraParameter = _ImageParameter;
 
             InitializeComponent();
 
             this.DataContext = _ImageParameter;
-        }
-
-        public override void CloneResources()
-        {
-            _ImageParameter.CloneResources();
         }
 
         public override bool Compile(bool generateErrorLog)
@@ -54,43 +50,6 @@ namespace EVRELIO.PLVisualIcons.ImageControl.FendeTec
             return _ImageParameter.BackgroundCommonEntities.IsValid;
         }
 
-        public override void DeserializeAndUpdateParameters(bool shouldCloneResources)
-        {
-            IGalneraParameter galnera = this.DataContext as ImageParameter;
-
-            _ImageParameter = galnera.DeSerialize(this.GalneraBaseHelper.GalneraParameterString) as ImageParameter;
-            _ImageParameter.UpdateUniqueIdentifiers(this.GalneraBaseHelper.ProjectId,
-                                                    this.GalneraBaseHelper.ScreenId,
-                                                    this.GalneraBaseHelper.ScreenElementId,
-                                                    shouldCloneResources);
-            _ImageParameter.SubscribeEvents();
-            _GalneraParameter = _ImageParameter;
-            this.DataContext = _ImageParameter;
-        }
-
-        public override string GetSerializedGalneraParameters()
-        {
-            return (this.DataContext as ImageParameter).Serialize();
-        }
-
-        public override string GetGalneraThemeParameters()
-        {
-            ImageParameter themeparameter = (this.DataContext as ImageParameter).Clone() as ImageParameter;
-            themeparameter.GalneraEditState = GalneraEditStates.New;
-            return themeparameter.Serialize();
-        }
-
-        public override string RestoreBackUpResourceParameters()
-        {
-            RestoreBackUpResourceParametersForChildGalnera();
-            return (this.DataContext as ImageParameter).Serialize();
-        }
-
-        public override IGalneraParameter GetGalneraParameters()
-        {
-            return (this.DataContext as ImageParameter);
-        }
-
         /// <summary>
         /// Opens the modal ImageConfigWindow on a copy of the parameter; OK keeps the copy.
         /// </summary>
@@ -102,7 +61,6 @@ namespace EVRELIO.PLVisualIcons.ImageControl.FendeTec
             if (result)
             {
                 _ImageParameter = editedParameter;
-                _GalneraParameter = _ImageParameter;
                 this.DataContext = _ImageParameter;
             }
             return result;
@@ -114,20 +72,11 @@ namespace EVRELIO.PLVisualIcons.ImageControl.FendeTec
             _ImageParameter.BackgroundCommonEntities.DeleteResources();
         }
 
-        public override void PerformPostInitActivities()
-        {
-        }
-
         public override object Clone()
         {
             ImageUserControl clone = new ImageUserControl(this._ImageParameter.Clone() as ImageParameter);
             this.CloneGalneraContents(clone);
             return clone;
-        }
-
-        public override void ScaleGalneraParam(double scalingFactorWidth, double scalingFactorHeight)
-        {
-            this.ScaleGalneraCommonParam(scalingFactorWidth, scalingFactorHeight);
         }
     }
 }

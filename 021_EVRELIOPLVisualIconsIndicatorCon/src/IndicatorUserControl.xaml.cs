@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using EVRELIO.PLVisualIcons.IndicatorControl.Common;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
 
 namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec
@@ -13,7 +12,11 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec
     /// </summary>
     public partial class IndicatorUserControl : GalneraControlIfFaceBase
     {
-        protected IndicatorControlParameter _IndicatorControlParameter;
+        protected IndicatorControlParameter _IndicatorControlParameter
+        {
+            get { return _GalneraParameter as IndicatorControlParameter; }
+            set { _GalneraParameter = value; }
+        }
         public string StyleMappingString;
         public string VariableMappingString;
         public string TriggerMappingString;
@@ -29,7 +32,6 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec
             : base()
         {
             _IndicatorControlParameter = indicatorControlParameter;
-            _GalneraParameter = _IndicatorControlParameter;
             this.GalneraBaseHelper.GalneraName = "Indicator";
             this.InitializeComponent();
             this.DataContext = _IndicatorControlParameter;
@@ -48,7 +50,6 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec
             if (!isUndo)
             {
                 _IndicatorControlParameter = copy;
-                _GalneraParameter = _IndicatorControlParameter;
                 this.DataContext = _IndicatorControlParameter;
             }
             return isUndo;
@@ -101,36 +102,12 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec
             _IndicatorControlParameter.IndicatorBackgroundMapping.OnStateIndicatorBackgroundCommonEntity.DeleteResources();
         }
 
-        public override void DeserializeAndUpdateParameters(bool shouldCloneResources)
-        {
-            IGalneraParameter galneraParameter = _IndicatorControlParameter;
-            _IndicatorControlParameter = galneraParameter.DeSerialize(this.GalneraBaseHelper.GalneraParameterString) as IndicatorControlParameter;
-            _IndicatorControlParameter.UpdateUniqueIdentifiers(this.GalneraBaseHelper.ProjectId, this.GalneraBaseHelper.ScreenId, this.GalneraBaseHelper.ScreenElementId, shouldCloneResources);
-            _IndicatorControlParameter.SubscribeEvents();
-            _GalneraParameter = _IndicatorControlParameter;
-            this.DataContext = _IndicatorControlParameter;
-        }
-
-        public override string GetSerializedGalneraParameters()
-        {
-            return _IndicatorControlParameter.Serialize();
-        }
-
-        public override IGalneraParameter GetGalneraParameters()
-        {
-            return _IndicatorControlParameter;
-        }
-
         public override string GetGalneraThemeParameters()
         {
             IndicatorControlParameter themeParameter = _IndicatorControlParameter.Clone() as IndicatorControlParameter;
             themeParameter.GalneraEditState = GalneraEditStates.NONE;
             themeParameter.VariableMappingEntity = new IndicatorControlParameter().VariableMappingEntity;
             return themeParameter.Serialize();
-        }
-
-        public override void PerformPostInitActivities()
-        {
         }
 
         public override string RestoreBackUpResourceParameters()
@@ -141,21 +118,11 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec
             return _IndicatorControlParameter.Serialize();
         }
 
-        public override void CloneResources()
-        {
-            _IndicatorControlParameter.CloneResources();
-        }
-
         public override object Clone()
         {
             IndicatorUserControl clone = new IndicatorUserControl(_IndicatorControlParameter.Clone() as IndicatorControlParameter);
             CloneGalneraContents(clone);
             return clone;
-        }
-
-        public override void ScaleGalneraParam(double scalingFactorWidth, double scalingFactorHeight)
-        {
-            this.ScaleGalneraCommonParam(scalingFactorWidth, scalingFactorHeight);
         }
     }
 }

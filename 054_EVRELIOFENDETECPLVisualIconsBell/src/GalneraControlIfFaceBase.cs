@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -11,6 +12,8 @@ using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.UIDataStructures;
 using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase;
+using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraConfiguration;
+using EVRELIO.WELDATEC.Localization;
 
 namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase
 {
@@ -18,7 +21,8 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase
     /// Base of every galnera user control: the ids (GalneraBaseHelper), the geometry kept in the galnera
     /// parameter (Left/Top/Height/Width/Angle, shown through Canvas.Left/Top, Height/Width and a RotateTransform),
     /// selection, cut and tab order, the child galneras of a container, and the variable write request.
-    /// Each kind supplies its parameter (the DataContext), its configuration, validation and resources.
+    /// Each kind supplies its parameter (the DataContext) and, where it differs from the defaults below, its
+    /// configuration, validation and resources.
     /// </summary>
     public abstract class GalneraControlIfFaceBase : UserControl, IGalneraControlBase
     {
@@ -73,19 +77,88 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase
 
         #region Members every kind provides
 
-        public abstract bool ShowGalneraConfigurationWindow(Grid grid);
-        public abstract bool Compile(bool generateErrorLog);
-        public abstract bool IsValid();
-        public abstract void DeleteResources();
-        public abstract void DeserializeAndUpdateParameters(bool shouldCloneResources);
-        public abstract string GetSerializedGalneraParameters();
-        public abstract IGalneraParameter GetGalneraParameters();
-        public abstract string GetGalneraThemeParameters();
-        public abstract void PerformPostInitActivities();
-        public abstract string RestoreBackUpResourceParameters();
-        public abstract void CloneResources();
+        // The defaults serve a kind whose parameter is its DataContext and that is configured in the common style panel.
+
+        public virtual bool ShowGalneraConfigurationWindow(Grid grid)
+        {
+            _GalneraParameter = this.DataContext as GalneraParameterBase;
+
+            ConfigGalneraUserControl configGalneraUserControl = new ConfigGalneraUserControl(_GalneraParameter, this.GalneraBaseHelper);
+            grid.Children.Add(configGalneraUserControl);
+
+            (((grid.Parent as ScrollViewer).Parent as Divelements.SandDock.DockableWindow)).Title = LocalizationManager.GetString("StyleTabNameString");
+            return false;
+        }
+
+        public virtual bool Compile(bool generateErrorLog)
+        {
+            _GalneraParameter = this.DataContext as GalneraParameterBase;
+            bool bCompileSuccess = this.IsValid();
+            _GalneraParameter.GalneraEditState = bCompileSuccess ? GalneraEditStates.Compiled : GalneraEditStates.CompilationError;
+            return bCompileSuccess;
+        }
+
+        public virtual bool IsValid()
+        {
+            return true;
+        }
+
+        public virtual void DeleteResources()
+        {
+            DeleteResourcesForChildGalnera();
+        }
+
+        public virtual void DeserializeAndUpdateParameters(bool shouldCloneResources)
+        {
+            IGalneraParameter galnera = this.DataContext as GalneraParameterBase;
+
+            _GalneraParameter = galnera.DeSerialize(this.GalneraBaseHelper.GalneraParameterString) as GalneraParameterBase;
+            _GalneraParameter.UpdateUniqueIdentifiers(this.GalneraBaseHelper.ProjectId,
+                                                      this.GalneraBaseHelper.ScreenId,
+                                                      this.GalneraBaseHelper.ScreenElementId,
+                                                      shouldCloneResources);
+            _GalneraParameter.SubscribeEvents();
+            this.DataContext = _GalneraParameter;
+        }
+
+        public virtual string GetSerializedGalneraParameters()
+        {
+            return (this.DataContext as GalneraParameterBase).Serialize();
+        }
+
+        public virtual IGalneraParameter GetGalneraParameters()
+        {
+            return (this.DataContext as GalneraParameterBase);
+        }
+
+        public virtual string GetGalneraThemeParameters()
+        {
+            GalneraParameterBase themeparameter = (this.DataContext as ICloneable).Clone() as GalneraParameterBase;
+            themeparameter.GalneraEditState = GalneraEditStates.New;
+            return themeparameter.Serialize();
+        }
+
+        public virtual void PerformPostInitActivities()
+        {
+        }
+
+        public virtual string RestoreBackUpResourceParameters()
+        {
+            RestoreBackUpResourceParametersForChildGalnera();
+            return (this.DataContext as GalneraParameterBase).Serialize();
+        }
+
+        public virtual void CloneResources()
+        {
+            _GalneraParameter.CloneResources();
+        }
+
         public abstract object Clone();
-        public abstract void ScaleGalneraParam(double scalingFactorWidth, double scalingFactorHeight);
+
+        public virtual void ScaleGalneraParam(double scalingFactorWidth, double scalingFactorHeight)
+        {
+            this.ScaleGalneraCommonParam(scalingFactorWidth, scalingFactorHeight);
+        }
 
         #endregion
 

@@ -1,8 +1,9 @@
 // Stand-in for the commercial Divelements SandDock library: a dockable window is a WPF content control
 // with a title; a window group is a WPF TabControl with one tab a window. Opening shows the window
 // (and selects its tab), closing hides it. Pinned is kept, but there is no auto-hide strip: an
-// unpinned window stays where it is.
+// unpinned window stays where it is; pinning and unpinning are only announced. Closing may be cancelled.
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
@@ -28,13 +29,19 @@ namespace Divelements.SandDock
             DependencyProperty.Register("TabText", typeof(string), typeof(DockableWindow), new PropertyMetadata(null, OnTextChanged));
 
         public static readonly DependencyProperty PinnedProperty =
-            DependencyProperty.Register("Pinned", typeof(bool), typeof(DockableWindow), new PropertyMetadata(true));
+            DependencyProperty.Register("Pinned", typeof(bool), typeof(DockableWindow), new PropertyMetadata(true, OnPinnedChanged));
 
         public DockableWindow()
         {
             // Only the content is drawn here; the header (tab text, else title) is shown by the group's tab.
             Template = new ControlTemplate(typeof(DockableWindow)) { VisualTree = new FrameworkElementFactory(typeof(ContentPresenter)) };
         }
+
+        public event CancelEventHandler Closing;
+
+        public event RoutedEventHandler WindowPinned;
+
+        public event RoutedEventHandler WindowUnpinned;
 
         internal WindowGroup Group { get; set; }
 
@@ -84,6 +91,10 @@ namespace Divelements.SandDock
 
         public void Close()
         {
+            var args = new CancelEventArgs();
+            Closing?.Invoke(this, args);
+            if (args.Cancel)
+                return;
             Visibility = Visibility.Collapsed;
             if (Group != null && Group.SelectedItem == this)
                 Group.SelectedItem = Group.Windows.FirstOrDefault(w => w.Visibility == Visibility.Visible);
@@ -101,6 +112,12 @@ namespace Divelements.SandDock
             }
             DockPanel.SetDock((UIElement)(parent != null ? element : this), dock);
             Open(method);
+        }
+
+        private static void OnPinnedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var window = (DockableWindow)d;
+            ((bool)e.NewValue ? window.WindowPinned : window.WindowUnpinned)?.Invoke(window, new RoutedEventArgs());
         }
 
         private static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -1,7 +1,5 @@
-using System;
 using EVRELIO.PLVisualIcons.DateTime.Common;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.UIDataStructures;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Borders;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Font;
@@ -54,120 +52,12 @@ namespace EVRELIO.PLVisualIcons.DateTime.FendeTec.EditMode
             return JsonConvert.SerializeObject(dateTimeSerializableVariable);
         }
 
-        bool IEditGalnera.Compile(object screen, bool generateErrorLog, bool populateGalneraLookupTable)
-        {
-            return this.Compile(screen, generateErrorLog, populateGalneraLookupTable);
-        }
-
-        void IEditGalnera.CutGalnera()
-        {
-            this.CutGalnera();
-        }
-
-        void IEditGalnera.DeselectAsSelectionReference()
-        {
-            this.DeselectAsSelectionReference();
-        }
-
-        void IEditGalnera.DeSelectGalnera()
-        {
-            this.DeSelectGalnera();
-        }
-
-        EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums.GalneraEditStates IEditGalnera.GetGalneraEditState()
-        {
-            return this.GetGalneraEditState();
-        }
-
-        void IEditGalnera.ResetCutGalnera()
-        {
-            this.ResetCutGalnera();
-        }
-
-        void IEditGalnera.SelectGalnera()
-        {
-            this.SelectGalnera();
-        }
-
-        void IEditGalnera.SetAsSelectionReference()
-        {
-            this.SetAsSelectionReference();
-        }
-
-        void IEditGalnera.SetShouldShowTabIndex(bool showTabIndex)
-        {
-            this.SetShouldShowTabIndex(showTabIndex);
-        }
-
-        void IEditGalnera.SetGalneraTabIndex(int galneraTabIndex)
-        {
-            this.SetGalneraTabIndex(galneraTabIndex);
-        }
-
-        void IEditGalnera.ToggleSelection()
-        {
-            this.ToggleSelection();
-        }
-
-        void IEditGalnera.UpdateUniqueIdentifiers(Int64 projectId, Int64 screenId, Int64 screenElementId, bool shouldCloneResources)
-        {
-            this.UpdateUniqueIdentifiers(projectId, screenId, screenElementId, shouldCloneResources);
-        }
-
-        Int64 IEditGalnera.GetScreenID()
-        {
-            return this.GetScreenID();
-        }
-
-        void IEditGalnera.SetGalneraPosition(IfPoint galneraDropPoint)
-        {
-            this.SetGalneraPosition(galneraDropPoint);
-        }
-
-        void IEditGalnera.UpdateGalneraParametersAsString()
-        {
-            this.UpdateGalneraParametersAsString();
-        }
-
-        public void MoveGalnera(IfPoint movement)
-        {
-            base.MoveGalnera(movement, double.PositiveInfinity, double.PositiveInfinity);
-        }
-
         public bool IsCut()
         {
             return base.IsCut;
         }
 
-        bool IEditGalnera.IsVisonSelected()
-        {
-            return this.IsVisonSelected();
-        }
-
-        double IEditGalnera.GetProjectHeight()
-        {
-            return this.GetProjectHeight();
-        }
-
-        double IEditGalnera.GetProjectWidth()
-        {
-            return this.GetProjectWidth();
-        }
-
-        public void SetGalneraParameterString(string parameterString)
-        {
-            base.SetGalneraParameterString(parameterString);
-        }
-
-        int IEditGalnera.GetGalneraTabIndex()
-        {
-            return this.GetGalneraTabIndex();
-        }
-
-        bool IEditGalnera.ShouldTabStop()
-        {
-            return this.ShouldTabStop();
-        }
+        // The other IEditGalnera members are GalneraControlIfFaceBase's public ones.
 
         #endregion
     }

@@ -7,9 +7,7 @@ using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Font;
 using Newtonsoft.Json;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.UIDataStructures;
 
 namespace EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec.EditMode
 {
@@ -117,128 +115,8 @@ namespace EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec.EditMode
             return base.IsCut;
         }
 
-        /// <summary>
-        /// Used to move a galnera
-        /// </summary>
-        /// <param name="movement">Contains the new X and Y coordinates of the moved galnera</param>
-        public void MoveGalnera(IfPoint movement)
-        {
-            MoveGalnera(movement, double.PositiveInfinity, double.PositiveInfinity);
-        }
-
-        /// <summary>
-        /// Sets the galnera parameters from their string form.
-        /// </summary>
-        /// <param name="parameterString">The parameters as string.</param>
-        public void SetGalneraParameterString(string parameterString)
-        {
-            base.SetGalneraParameterString(parameterString);
-        }
+        // The other IEditGalnera members are GalneraControlIfFaceBase's public ones.
 
         #endregion IEditGalnera
-
-        #region IEditGalnera explicit
-
-        bool IEditGalnera.Compile(object contextEntities, bool generateGalneraParameters, bool generateGalneraStates)
-        {
-            return base.Compile(contextEntities, generateGalneraParameters, generateGalneraStates);
-        }
-
-        void IEditGalnera.CutGalnera()
-        {
-            base.CutGalnera();
-        }
-
-        void IEditGalnera.DeselectAsSelectionReference()
-        {
-            base.DeselectAsSelectionReference();
-        }
-
-        void IEditGalnera.DeSelectGalnera()
-        {
-            base.DeSelectGalnera();
-        }
-
-        GalneraEditStates IEditGalnera.GetGalneraEditState()
-        {
-            return base.GetGalneraEditState();
-        }
-
-        void IEditGalnera.ResetCutGalnera()
-        {
-            base.ResetCutGalnera();
-        }
-
-        void IEditGalnera.SelectGalnera()
-        {
-            base.SelectGalnera();
-        }
-
-        void IEditGalnera.SetAsSelectionReference()
-        {
-            base.SetAsSelectionReference();
-        }
-
-        void IEditGalnera.SetShouldShowTabIndex(bool shouldShowTabIndex)
-        {
-            base.SetShouldShowTabIndex(shouldShowTabIndex);
-        }
-
-        void IEditGalnera.SetGalneraTabIndex(int tabIndex)
-        {
-            base.SetGalneraTabIndex(tabIndex);
-        }
-
-        void IEditGalnera.ToggleSelection()
-        {
-            base.ToggleSelection();
-        }
-
-        void IEditGalnera.UpdateUniqueIdentifiers(long oldscreenID, long newscreenID, long newvisconID, bool isUsedWithinCircuit)
-        {
-            base.UpdateUniqueIdentifiers(oldscreenID, newscreenID, newvisconID, isUsedWithinCircuit);
-        }
-
-        long IEditGalnera.GetScreenID()
-        {
-            return base.GetScreenID();
-        }
-
-        void IEditGalnera.SetGalneraPosition(IfPoint newPositionValue)
-        {
-            base.SetGalneraPosition(newPositionValue);
-        }
-
-        void IEditGalnera.UpdateGalneraParametersAsString()
-        {
-            base.UpdateGalneraParametersAsString();
-        }
-
-        bool IEditGalnera.IsVisonSelected()
-        {
-            return base.IsVisonSelected();
-        }
-
-        double IEditGalnera.GetProjectHeight()
-        {
-            return base.GetProjectHeight();
-        }
-
-        double IEditGalnera.GetProjectWidth()
-        {
-            return base.GetProjectWidth();
-        }
-
-        int IEditGalnera.GetGalneraTabIndex()
-        {
-            return base.GetGalneraTabIndex();
-        }
-
-        bool IEditGalnera.ShouldTabStop()
-        {
-            return base.ShouldTabStop();
-        }
-
-        #endregion IEditGalnera explicit
     }
 }

@@ -24,8 +24,10 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.InputboxDefinitionEntiti
 
         public string DummyInput { get => _dummyInput; set { _dummyInput = value; OnPropertyChanged(nameof(DummyInput)); } }
 
+        [System.Xml.Serialization.XmlIgnore]
         public Dictionary<string, List<string>> DefinitionErroCollection { get; set; } = new Dictionary<string, List<string>>();
 
+        [System.Xml.Serialization.XmlIgnore]
         public Dictionary<string, List<string>> DefinitionWarningCollection { get; set; } = new Dictionary<string, List<string>>();
 
         public bool IsValid => this[nameof(DummyInput)] == null;

@@ -8,6 +8,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.SwitchBackgroundStateEnt
     /// </summary>
     public class SwitchBackgroundCommonEntity : AssignBackgroundCommonEntity
     {
+        [System.Xml.Serialization.XmlIgnore]
         public Dictionary<string, List<string>> SwitchBackgroundErrorCollection => AssignBackgroundErrorCollection;
 
         public override object Clone()

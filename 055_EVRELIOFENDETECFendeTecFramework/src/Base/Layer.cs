@@ -14,6 +14,7 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Base
         public Layer()
         {
             Opacity = 1;
+            IsShowing = true;
             ScreenElements = new ObservableCollection<IGalnera>();
             SerializableScreenElements = new ObservableCollection<SerializableGalnera>();
         }
@@ -26,6 +27,9 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Base
 
         [XmlAttribute("Opacity")]
         public double Opacity { get; set; }
+
+        [XmlAttribute("IsShowing")]
+        public bool IsShowing { get; set; }
 
         [XmlAttribute("IsReadOnly")]
         public bool IsReadOnly { get; set; }

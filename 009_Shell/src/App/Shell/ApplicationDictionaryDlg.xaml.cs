@@ -14,7 +14,6 @@ using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.Logger;
 using EVRELIO.WELDATEC.Platform.Common;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
-using EVRELIO.WELDATEC.BririRio.ApplicationData.Entities;
 using EVRELIO.WELDATEC.Framework.PL.Controller;
 using MessageBoxImage = EVRELIO.WELDATEC.Common.MessageBoxImage;
 

@@ -13,8 +13,6 @@ using EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
 using EVRELIO.WELDATEC.Serializer;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Command;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Event;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
 using EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller;
@@ -133,7 +131,7 @@ namespace App.Shell
                                 }
                                 break;
                             }
-                            else if ((messageBoxResult == WELDATECMessageBoxResult.No) || (messageBoxResult == WELDATECMessageBoxResult.Yes))
+                            else if ((messageBoxResult == WELDATECMessageBoxResult.No) || (messageBoxResult == WELDATECMessageBoxResult.None))
                             {
                                 statuses.Add(new ImportExportProjectStatus() { Entity = project.ProjectName, Status = (ImportExport)BririRioErrorCode.UserCancel });
                                 continue;
@@ -410,5 +408,10 @@ namespace App.Shell
             }
         }
 
+
+        private void DataGridCell_GotFocus(object sender, RoutedEventArgs e)
+        {
+            ProjectsGrid.BeginEdit(e);
+        }
     }
 }

@@ -5,12 +5,10 @@ using System.Windows.Input;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Application;
 using EVRELIO.WELDATEC.BririRio.Entities.PL.Languages;
-using EVRELIO.FENDETEC.FendeTecSubSystem.MessageManager.Messages;
 using EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
 using EVRELIO.WELDATEC.BririRio.Entities.PL.Project;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Project;
 using MessageBoxImage = EVRELIO.WELDATEC.Common.MessageBoxImage;
 
 

@@ -21,9 +21,6 @@ namespace App.Shell
 {
     public sealed partial class MainWindow2 : RibbonWindowBase
     {
-        [System.Runtime.InteropServices.DllImportAttribute("user32.dll")]
-        public static extern bool SetForegroundWindow(IntPtr hWnd);
-
         public bool PropagateMasterBackground(Screen masterScreen)
         {
             bool unchanged = true;
@@ -426,7 +423,7 @@ namespace App.Shell
 
         private void LoadProjectList()
         {
-            lbLibraries.ItemsSource = ProjectManager.Instance.GetProjects().OrderBy(DelegateCache.ProjectNameSelector ?? (DelegateCache.ProjectNameSelector = new Func<Project, string>(DelegateCache.Instance.aji))).ToList();
+            DetailList.ItemsSource = ProjectManager.Instance.GetProjects().OrderBy(DelegateCache.ProjectNameSelector ?? (DelegateCache.ProjectNameSelector = new Func<Project, string>(DelegateCache.Instance.aji))).ToList();
             ProjectManager.Instance.ProjectCollectionChanged += new ProjectManager.ProjectCollectionChangedEventHandler(RefreshProjectList);
         }
 
@@ -624,7 +621,7 @@ namespace App.Shell
             base.Ribbon.LanguageStrings.ShowQuickAccessToolBarBelowTheRibbon = LocalizationManager.GetString(StringTable.jd(904707049));
             base.Ribbon.ApplicationPopup.ExitText = LocalizationManager.GetString(StringTable.jd(904706834));
             base.Ribbon.ApplicationPopup.RecentDocumentsText = LocalizationManager.GetString(StringTable.jd(904706855));
-            ApplicationRefresher.kd(DockHost);
+            DockLayoutHelper.LocalizeDockSite(DockHost);
         }
 
         private void EmptyLayoutHook()

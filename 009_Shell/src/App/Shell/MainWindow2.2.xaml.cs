@@ -26,13 +26,6 @@ namespace App.Shell
 	public sealed partial class MainWindow2 : RibbonWindowBase
 	{
 		/// <summary>
-		/// Brings the given window to the foreground.
-		/// </summary>
-		/// <param name="hWnd"></param>
-		[DllImport("user32.dll")]
-		public static extern bool SetForegroundWindow(IntPtr hWnd);
-
-		/// <summary>
 		/// Closing operations of the main window
 		/// </summary>
 		/// <returns></returns>

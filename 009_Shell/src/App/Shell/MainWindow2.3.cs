@@ -7,34 +7,17 @@ using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Application;
 using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.License;
 using EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication;
 using EVRELIO.WELDATEC.Localization;
-using EVRELIO.WELDATEC.Logger.Control;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
-using EVRELIO.WELDATEC.Platform.Common.Interface;
 using EVRELIO.WELDATEC.BririRio.ApplicationData;
 using EVRELIO.WELDATEC.BririRio.Entities.PL.Alarm;
-using EVRELIO.WELDATEC.BririRio.Entities.PL.ProcessVariable.DataObjects;
 using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
 using EVRELIO.WELDATEC.EVRELIORibbon;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.EdtingMode;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.ProjectState;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo;
-using EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ViewModel;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.FaceEnv.Visual;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraUtility.Common;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraUtility.Framework;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraUtility.View;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
-using EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller.Managers.ScreenManagerStep1;
 using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller;
-using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller.Managers;
-using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller.Managers.Project;
-using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller.Managers.Runtime;
 using EVRELIO.FENDETEC.FendeTecSubSystem.MessageManager;
 using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
-using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager.ProjectManagerEventArgs;
 using EVRELIO.FENDETEC.FendeTecSubSystem.ScreenManager;
-using EVRELIO.FENDETEC.GalneraFaceSubsystem.FaceEnv.Controller;
-using EVRELIO.FENDETEC.GalneraFaceSubsystem.Screen.Library.PL.Common.Controller.Managers.Library;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -48,12 +31,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Threading;
-using SUSICSubsystem.Data.ConceptManager;
-using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager.SourceCodeGenerator.SourceCodeGeneratorLib.Visitor.SourceCodeVisitor;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Variable;
-using EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller.Managers.CommonPurpose;
-using EVRELIO.FENDETEC.GalneraFaceSubsystem.AdvancedShapeTypes.GalneraUtility.FaceEnv.Controller.Import;
-using EVRELIO.FENDETEC.GalneraFaceSubsystem.AdvancedShapeTypes.GalneraBase.FaceEnv.Import;
 using MessageBoxImage = EVRELIO.WELDATEC.Common.MessageBoxImage;
 using MessageBoxButtons = EVRELIO.WELDATEC.Common.MessageBoxButtons;
 using Privileges = EVRELIO.WELDATEC.Common.Privileges;
@@ -62,9 +39,6 @@ namespace App.Shell
 {
 	public sealed partial class MainWindow2 : RibbonWindowBase, IComponentConnector, IStyleConnector
 	{
-		[DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
-		public static extern bool SetForegroundWindow(IntPtr hWnd);
-
 		private void EditProjectSettings()
 		{
 			MainWindow2.ProjectCopyContext context = new MainWindow2.ProjectCopyContext();
@@ -104,7 +78,7 @@ namespace App.Shell
 					finally
 					{
 						WELDATECBusyMessageProcessor.Instance.CloseWindow();
-						ApplicationRefresher.Refresh();
+						DockLayoutHelper.CollectGarbage();
 					}
 				}
 			}
@@ -391,7 +365,7 @@ namespace App.Shell
 			if (ProjectManager.Instance.CurrentProjectId != 0L)
 			{
 				flag = this.CloseCurrentProject();
-				ApplicationRefresher.Refresh();
+				DockLayoutHelper.CollectGarbage();
 			}
 			if (!flag)
 			{
@@ -432,7 +406,7 @@ namespace App.Shell
 				Clipboard.Clear();
 				this.ApplyProjectRibbonState();
 				base.Dispose();
-				ApplicationRefresher.Refresh();
+				DockLayoutHelper.CollectGarbage();
 			}
 			return flag;
 		}

@@ -30,9 +30,6 @@ namespace App.Shell
 {
     public sealed partial class MainWindow2 : EVRELIO.WELDATEC.Controls.RibbonWindowBase
     {
-        [DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
-        public static extern bool SetForegroundWindow(IntPtr wHandle);
-
         public static void RestoreFromArchiveFolder(string directoryName, string projectName)
         {
             string projectFileName = Path.GetFileNameWithoutExtension(projectName);
@@ -125,7 +122,7 @@ namespace App.Shell
 
             ProductVersion? productVersionType = EVRELIO.WELDATEC.Framework.PL.Controller.LicenseManager.Instance.ProductVersion;
 
-            string productName = EVRELIO.WELDATEC.Framework.PL.Controller.LicenseManager.Instance.ProductName;
+            ProductName? productName = EVRELIO.WELDATEC.Framework.PL.Controller.LicenseManager.Instance.ProductName;
 
             if (productVersionType.Value == ProductVersion.SiOStudio)
             {
@@ -235,7 +232,7 @@ namespace App.Shell
 
         private void AcquireInstanceLock()
         {
-            lockHandle = SingleInstanceGuard.aik(2147483649u);
+            lockHandle = SingleInstanceGuard.SetThreadExecutionState(2147483649u);
             if (lockHandle == 0)
             {
                 Console.WriteLine("An instance of Screen Studio is already running.");
@@ -676,7 +673,7 @@ namespace App.Shell
         {
             base.OnClosing(e);
 
-            SingleInstanceGuard.aik(lockHandle);
+            SingleInstanceGuard.SetThreadExecutionState(lockHandle);
         }
 
         private void PopulateScreenList(object sender, RoutedEventArgs e)
@@ -698,17 +695,17 @@ namespace App.Shell
 
         private void RefreshProjectList()
         {
-            if (abs != null && abs.ItemsSource != null)
+            if (DetailList != null && DetailList.ItemsSource != null)
             {
-                abs.ItemsSource = null;
-                abs.ItemsSource = ProjectManager.Instance.GetProjects().OrderBy(project => project.UID);
+                DetailList.ItemsSource = null;
+                DetailList.ItemsSource = ProjectManager.Instance.GetProjects().OrderBy(project => project.UID);
             }
         }
 
         public void ResetProjectList()
         {
-            abs.ItemsSource = null;
-            abs.ItemsSource = ProjectManager.Instance.GetProjects().OrderBy(project => project.UID);
+            DetailList.ItemsSource = null;
+            DetailList.ItemsSource = ProjectManager.Instance.GetProjects().OrderBy(project => project.UID);
         }
 
         private void OnScreenListMouseUp(object sender, MouseButtonEventArgs e)
@@ -732,9 +729,9 @@ namespace App.Shell
                         {
                             if (ProjectManager.Instance.ScreenConfiguration.ScreenCollection.ContainsKey(selectedScreen.ScreenId))
                             {
-                                if (!this.bgg())
+                                if (!this.IsScreenOpenBlocked())
                                 {
-                                    bhb(selectedScreen);
+                                    OpenScreen(selectedScreen);
                                 }
                             }
                         }
@@ -752,10 +749,10 @@ namespace App.Shell
             bool ft = false;
             if (!ft)
             {
-                bool opened = this.acx(screen);
+                bool opened = this.ActivateOpenScreen(screen);
                 if (!opened)
                 {
-                    ft = this.acw(screen);
+                    ft = this.OpenScreen(screen);
                     return ft;
                 }
                 return opened;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -13,41 +14,21 @@ using Divelements.SandDock;
 using EVRELIO.PLVisualIcons.GalneraUtility.Common;
 using EVRELIO.PLVisualIcons.GalneraUtility.EditMode;
 using EVRELIO.WELDATEC.Common;
-using EVRELIO.WELDATEC.Common.Entities;
 using EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Framework.PL.Controller;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Entities;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Entities.Attributes;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Entities.Attributes.Split;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Entities.Menu.Split;
-using EVRELIO.WELDATEC.Framework.PL.Controller.EventArguments;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Interfaces;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Interfaces.Classes;
 using EVRELIO.WELDATEC.Framework.PL.Controller.Managers;
 using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Application;
 using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.License;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.PIVariableDatabase;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Services;
-using EVRELIO.WELDATEC.Framework.PL.ProjectDownload;
 using EVRELIO.WELDATEC.Localization;
-using EVRELIO.WELDATEC.Logger.Splitted;
-using EVRELIO.WELDATEC.Logger.Splitted.Menu;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
-using EVRELIO.WELDATEC.BririRio.Common.Interfaces;
 using EVRELIO.WELDATEC.EVRELIORibbon;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.ApplicationSetup.Splitted;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
+using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Pipe;
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
-using EVRELIO.FENDETEC.FendeTecFramework.PL.CommEngine;
 using EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller;
-using EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Entities.NotificationManager;
-using EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Interfaces;
 using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller;
-using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller.Managers.ValidationManager.Splitted;
-using EVRELIO.FENDETEC.FendeTecSubSystem.MessageManager.Common;
-using EVRELIO.FENDETEC.FendeTecSubSystem.MessageManager.ValidationMessage;
 using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
 using EVRELIO.FENDETEC.FendeTecSubSystem.ScreenManager;
 using LicenseManager = EVRELIO.WELDATEC.Framework.PL.Controller.LicenseManager;
@@ -99,44 +80,6 @@ namespace App.Shell
 		private WELDATECRibbonButton sixthButton;
 		private WELDATECRibbonButton loginButton;
 		private WELDATECRibbonButton eighthButton;
-		internal DockSite DockHost;
-		internal Grid ContentGrid;
-		internal SplitContainer LeftSplit;
-		internal DocumentWindow ProjectDocument;
-		internal Expander ExplorerExpander;
-		internal ListBox ProjectList;
-		internal SplitContainer MiddleSplit;
-		internal DocumentWindow ProjectDocument2;
-		internal SplitContainer ErrorSplitter;
-		internal DocumentWindow DetailDocument;
-		internal ListBox DetailList;
-		internal SplitContainer BottomSplit;
-		internal WindowGroup OutputGroup;
-		internal DocumentWindow LogDocument;
-		internal TabControl DataTabs;
-		internal TabItem CompilationTab;
-		internal TextBlock CompilationHeader;
-		internal DataGrid CompilationLogGrid;
-		internal DataGridTextColumn ErrorCodeColumn;
-		internal DataGridTextColumn ErrorMessageColumn;
-		internal DataGridTextColumn ErrorScreenColumn;
-		internal DataGridTextColumn ErrorLineColumn;
-		internal DataGridTextColumn ErrorSeverityColumn;
-		internal TabItem ErrorTab;
-		internal TextBlock ErrorHeader;
-		internal DataGrid ErrorLogGrid;
-		internal DataGridTextColumn ErrorColumnOne;
-		internal DataGridTextColumn ErrorColumnTwo;
-		internal DataGridTextColumn ErrorColumnThree;
-		internal DataGridTextColumn ErrorColumnFour;
-		internal DataGridTextColumn ErrorColumnFive;
-		internal WindowGroup ErrorWindowGroup;
-		internal DocumentWindow DocumentHost;
-		internal TextBlock StatusText;
-		internal EMDPStatusBarItem ProjectStatusItem;
-		internal EMDPStatusBarItem ProductStatusItem;
-		internal EMDPStatusBarItem LicenseStatusItem;
-		internal Control PlaceholderControl;
 		private bool isInitialized;
 		private string lastStatus = string.Empty;
 
@@ -701,6 +644,176 @@ namespace App.Shell
 		private void OpenRecentPage()
 		{
 			LaunchTarget(StringTable.Get(904700758));
+		}
+
+		private void LaunchTarget(string target)
+		{
+			Process.Start(WELDATECApplicationSettings.GetPLAssemblyPath(target));
+		}
+
+		/// <summary>
+		/// A screen cannot be opened while other content than the screen designer refuses to unload.
+		/// </summary>
+		private bool IsScreenOpenBlocked()
+		{
+			return !(GetCurrentControl() is ScreenDesignerView) && UnloadCurrentContent();
+		}
+
+		private bool OpenScreen(Screen screen)
+		{
+			return OpenScreen(screen, false);
+		}
+
+		private bool OpenScreen(Screen screen, bool isNewScreen)
+		{
+			if (!(GetCurrentControl() is ScreenDesignerView))
+			{
+				AddContentControl(ScreenDesignerView.GetSharedInstance());
+			}
+			return ScreenDesignerView.GetSharedInstance().OpenScreen(screen, isNewScreen);
+		}
+
+		private bool ActivateOpenScreen(Screen screen)
+		{
+			if (GetCurrentControl() is ScreenDesignerView && ScreenDesignerView.GetSharedInstance().FindViewForScreen(screen.ScreenId) != null)
+			{
+				ScreenDesignerView.GetSharedInstance().SetActiveScreen(screen);
+				return true;
+			}
+			return false;
+		}
+
+		private void RefreshScreen(Screen screen)
+		{
+			ScreenDesignerView.GetSharedInstance().CloseScreenView(screen);
+			TryOpenScreen(screen);
+		}
+
+		private void CommitActiveScreen()
+		{
+			if (ScreenManager.Instance.ActiveScreen != null)
+			{
+				ScreenManager.Instance.SaveScreen(ScreenManager.Instance.ActiveScreen, ProjectManager.Instance.CurrentProjectId);
+			}
+		}
+
+		private void CommitAllScreens()
+		{
+			foreach (Screen screen in GetOpenScreens())
+			{
+				if (screen.IsDirty)
+				{
+					ScreenManager.Instance.SaveScreen(screen, ProjectManager.Instance.CurrentProjectId);
+				}
+			}
+		}
+
+		/// <summary>
+		/// New screen: named in the screen dialog, sized like the project, added to the project and opened.
+		/// </summary>
+		private void RunStartCommand(bool isSaveAs)
+		{
+			Project project = ProjectManager.Instance.GetProject(ProjectManager.Instance.CurrentProjectId);
+			Screen screen = ScreenManager.Instance.GetNewScreenInfo();
+			screen.ScreenHeight = project.ProjectHeightInResolution;
+			screen.ScreenWidth = project.ProjectWidthInResolution;
+			Window dialog = new ScreenNameDialog(screen, true, isSaveAs ? DialogMode.SaveAs : DialogMode.New);
+			dialog.Owner = this;
+			dialog.ShowDialog();
+			if (dialog.DialogResult == true && !IsScreenOpenBlocked())
+			{
+				ScreenManager.Instance.CreateNewScreen(screen, ProjectManager.Instance.CurrentProjectId);
+				OpenScreen(screen, true);
+			}
+		}
+
+		/// <summary>
+		/// Screen properties: the active screen's name and description, edited on a copy.
+		/// </summary>
+		private void RunProjectCommand()
+		{
+			Screen screen = ScreenManager.Instance.ActiveScreen;
+			Screen copy = screen.Clone() as Screen;
+			Window dialog = new ScreenNameDialog(copy, true, DialogMode.Edit);
+			dialog.Owner = this;
+			dialog.ShowDialog();
+			if (dialog.DialogResult == true)
+			{
+				screen.Name = copy.Name;
+				screen.Description = copy.Description;
+				ScreenManager.Instance.SaveScreen(screen, ProjectManager.Instance.CurrentProjectId);
+				RefreshScreenList();
+			}
+		}
+
+		/// <summary>
+		/// Closes the active screen.
+		/// </summary>
+		private void RunScreenCommand()
+		{
+			ScreenDesignerView.GetSharedInstance().CloseScreenView(ScreenManager.Instance.ActiveScreen);
+		}
+
+		private ScreenDesignerView2 GetActiveScreenView()
+		{
+			return ScreenDesignerView.GetSharedInstance().FindViewForScreen(ScreenManager.Instance.ActiveScreen.ScreenId);
+		}
+
+		private void RunEditCommand1()
+		{
+			UndoRedoManager.Instance.Undo();
+		}
+
+		private void RunEditCommand2()
+		{
+			UndoRedoManager.Instance.Redo();
+		}
+
+		private void RunEditCommand3()
+		{
+			GetActiveScreenView().CutSelectedVicons();
+		}
+
+		private void RunEditCommand4()
+		{
+			GetActiveScreenView().CopySelectedVicons();
+		}
+
+		private void RunEditCommand5()
+		{
+			ScreenDesignerView2 cutSource = GetScreenPanels().Find(panel => panel.CurrentScreen.GetCutViscons().Count > 0);
+			GetActiveScreenView().PasteVicons(ClipboardAction.PasteInplace, cutSource, PasteMode.Paste);
+		}
+
+		private void RunEditCommand6()
+		{
+			ScreenDesignerView2 view = GetActiveScreenView();
+			view.DeleteSelectedVicons(new ObservableCollection<IEditGalnera>(view.CurrentScreen.GetSelectedViscons()), true);
+		}
+
+		private void RunEditCommand7()
+		{
+			ScreenDesignerView.GetSharedInstance().BringSelectedToFront();
+		}
+
+		private void RunEditCommand8()
+		{
+			GetActiveScreenView().ResizeSelectedVicons(ResizeKind.SameSize);
+		}
+
+		private void RunEditCommand9()
+		{
+			GetActiveScreenView().ResizeSelectedVicons(ResizeKind.SameAngle);
+		}
+
+		private void RunEditCommand10()
+		{
+			GetActiveScreenView().ResizeSelectedVicons(ResizeKind.StoreReference);
+		}
+
+		private void RunEditCommand11()
+		{
+			GetActiveScreenView().ResizeSelectedVicons(ResizeKind.ResizeToLast);
 		}
 	}
 }

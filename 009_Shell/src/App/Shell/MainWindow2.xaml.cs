@@ -11,27 +11,19 @@ using System.Windows.Documents;
 using System.Windows.Threading;
 using Divelements.SandRibbon;
 using EVRELIO.WELDATEC.Common;
-using EVRELIO.WELDATEC.Common.Models;
 using EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Application;
 using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.License;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Project;
-using EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Security;
 using EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication;
 using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
 using EVRELIO.WELDATEC.BririRio.Entities.PL;
 using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
 using EVRELIO.WELDATEC.EVRELIORibbon;
-using EVRELIO.WELDATEC.EVRELIORibbon.FunctionCategories;
 using EVRELIO.PLVisualIcons.GalneraUtility.Common;
 using EVRELIO.FENDETEC.Framework.PL.Controller;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Interfaces;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Theme;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo;
-using EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.Interface;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.Interface;
-using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase.Visual;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Theme;
@@ -40,7 +32,6 @@ using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller;
 using EVRELIO.FENDETEC.FendeTecSubSystem.MessageManager;
 using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
 using EVRELIO.FENDETEC.FendeTecSubSystem.ScreenManager;
-using EVRELIO.FENDETEC.FendeTecSubSystem.ToolboxManager;
 using LicenseManager = EVRELIO.WELDATEC.Framework.PL.Controller.LicenseManager;
 using MessageBoxImage = EVRELIO.WELDATEC.Common.MessageBoxImage;
 using Screen = EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen.Screen;
@@ -52,12 +43,6 @@ namespace App.Shell;
 /// </summary>
 public sealed partial class MainWindow2 : RibbonWindowBase
 {
-	/// <summary>
-	/// Set Wpf window in foreground
-	/// </summary>
-	[DllImport("user32.dll")]
-	public static extern bool SetForegroundWindow(IntPtr hWnd);
-
 	/// <summary>
 	/// Close functionlity
 	/// </summary>
@@ -76,7 +61,7 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 					iWELDATECUserControl = null;
 					ContentGrid.Children.Remove(ScreenDesignerView.GetSharedInstance());
 					ContentGrid.Children.Clear();
-					DockLayoutHelper.kf();
+					DockLayoutHelper.CollectGarbage();
 				}
 			}
 		}
@@ -102,7 +87,7 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 					iWELDATECUserControl = null;
 					ContentGrid.Children.Remove(ScreenDesignerView.GetSharedInstance());
 					ContentGrid.Children.Clear();
-					DockLayoutHelper.kf();
+					DockLayoutHelper.CollectGarbage();
 				}
 			}
 		}
@@ -116,11 +101,6 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 
 	public void OnAfterUnload()
 	{
-	}
-
-	private void HandleWindowClosing(object sender, CancelEventArgs e)
-	{
-		e.Cancel = true;
 	}
 
 	private bool HandleMenuCommand(string command)
@@ -331,20 +311,15 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 		window.ShowDialog();
 	}
 
-	private void OpenStartPage()
-	{
-		bgo(ResourceStrings.jd(904700758));
-	}
-
 	private void LoadScreens()
 	{
 		var ldsd = default(ScreenPathContext);
 		var ldsd2 = new ProgressContext();
 		ldsd2.ajv = this;
-		aej();
+		CommitAllScreens();
 		Application.Current.Dispatcher.Invoke(ldsd2.ake);
 		var ldsd3 = default(ScreenContext);
-		var list = ScreenManager.Instance.GetScreens();
+		var list = new List<Screen>(ScreenManager.Instance.GetScreens());
 		ldsd2.aka = list.Count;
 		ldsd2.ajz = 0;
 		ldsd2.akc = true;
@@ -370,7 +345,7 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 				var screenLoadingStatus = ldsd.ajq.ail.ScreenLoadingStatus;
 				if (screenLoadingStatus is ScreenLoadStatus.Loaded)
 				{
-					if (bfx())
+					if (ScreenDesignerView.GetSharedInstance().GetActiveScreen() is not null)
 					{
 						if (ldsd.ajq.aim.akb.IsDirty)
 						{
@@ -733,6 +708,6 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 	private void SaveAndCloseProject()
 	{
 		ProjectManager.Instance.SaveProject(ProjectManager.Instance.CurrentProjectId);
-		aej();
+		CommitAllScreens();
 	}
 }

@@ -302,6 +302,10 @@ namespace App.Shell
             messageList.IsEnabled = true;
         }
 
+        private void ScrollViewer_GotFocus(object sender, RoutedEventArgs e)
+        {
+        }
+
         private void DataGridView_Unloaded(object sender, RoutedEventArgs e)
         {
             addButton.Visibility = Visibility.Visible;

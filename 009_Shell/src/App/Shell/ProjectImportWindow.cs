@@ -742,5 +742,15 @@ namespace App.Shell
                 }
             }
         }
+
+        private void SelectCell_GotFocus(object sender, RoutedEventArgs e)
+        {
+            ProjectGrid.BeginEdit(e);
+        }
+
+        private void ReadZipFile(ref string filePath)
+        {
+            originalImportPackagePath = MainWindow2.UnpackProjectFile(ref filePath);
+        }
     }
 }

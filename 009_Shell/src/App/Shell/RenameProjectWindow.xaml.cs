@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Input;
 using EVRELIO.WELDATEC.Framework.PL.Controller;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Common;
-using EVRELIO.WELDATEC.Common.SndDckWPF;
 using MessageBoxImage = EVRELIO.WELDATEC.Common.MessageBoxImage;
 
 namespace App.Shell

@@ -500,7 +500,7 @@ namespace App.Shell
 
         void ShowImportResults(System.Collections.ObjectModel.ObservableCollection<ImportExportScreenStatus> statuses)
         {
-            var importExportStatusWindow = new ImportResultsWindow(statuses,
+            var importExportStatusWindow = new ImportExportStatusWindow2(statuses,
                 "SIOFACENAME_IMPORTEXPORT_ENTITYEPORTDESCRIPTION");
             importExportStatusWindow.Owner = System.Windows.Application.Current.MainWindow;
             importExportStatusWindow.Title = EVRELIO.WELDATEC.Localization.LocalizationManager.GetString(
@@ -665,6 +665,16 @@ namespace App.Shell
                     e.Handled = true;
                 }
             }
+        }
+
+        private void screensGridCell_GotFocus(object sender, RoutedEventArgs e)
+        {
+            screensGrid.BeginEdit(e);
+        }
+
+        private void PackExportFolder(string folderPath, string configFilePath)
+        {
+            MainWindow2.ZipSourceFile(folderPath, false);
         }
     }
 }

@@ -85,7 +85,7 @@ namespace App.Shell
 
         private void ShowImportResults(System.Collections.ObjectModel.ObservableCollection<ImportExportScreenStatus> statuses)
         {
-            Window wnd = new ImportResultsWindow(statuses, ResourceStrings.jd(904693396));
+            Window wnd = new ImportExportStatusWindow2(statuses, ResourceStrings.jd(904693396));
             wnd.Owner = Application.Current.MainWindow;
             wnd.Title = LocalizationManager.GetString(ResourceStrings.jd(904698555));
             wnd.ShowDialog();
@@ -749,25 +749,50 @@ namespace App.Shell
             }
         }
 
+        private void ScreenGridCell_GotFocus(object sender, RoutedEventArgs e)
+        {
+            this.screenGrid.BeginEdit(e);
+        }
+
         private sealed partial class ImportScreenCapture
         {
             public Screen Screen;
+
+            public bool IsSameScreen(Screen existing)
+            {
+                return existing.Name == Screen.Name;
+            }
         }
 
         private sealed partial class ImportFileCapture
         {
             public ScreenImportWindow2 owner;
             public string FilePath;
+
+            public void Load()
+            {
+                owner.importFolder = MainWindow2.UnpackProjectFile(ref FilePath);
+            }
         }
 
         private sealed partial class NameCapture
         {
             public string Name;
+
+            public bool HasName(Screen screen)
+            {
+                return screen.Name == Name;
+            }
         }
 
         private sealed partial class ScreenMatchCapture
         {
             public Screen Screen;
+
+            public bool IsSameScreen(Screen existing)
+            {
+                return existing.Name == Screen.Name;
+            }
         }
     }
 }

@@ -20,18 +20,18 @@ namespace App.Shell
     public sealed partial class ScreenNameDialog : RibbonWindowBase
     {
         /// <summary>
-        /// Starts as cl.New and is replaced by the constructor argument; Help_Click reads it.
+        /// Starts as DialogMode.New and is replaced by the constructor argument; Help_Click reads it.
         /// </summary>
-        cl dialogMode = cl.New;
+        DialogMode dialogMode = DialogMode.New;
 
-        public ScreenNameDialog( EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen.Screen screen, bool isScreen, cl dialogMode)
+        public ScreenNameDialog( EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen.Screen screen, bool isScreen, DialogMode dialogMode)
             : base()
         {
             this.InitializeComponent();
             this.dialogMode = dialogMode;
-            // In cl.SaveAs mode the Help button is hidden, and Help_Click has no topic for that
+            // In DialogMode.SaveAs mode the Help button is hidden, and Help_Click has no topic for that
             // mode either.
-            if (dialogMode == cl.SaveAs)
+            if (dialogMode == DialogMode.SaveAs)
                 HelpButton.Visibility = Visibility.Collapsed;
 
             this.DataContext = screen;
@@ -131,15 +131,15 @@ namespace App.Shell
         private void Help_Click(object sender, ExecutedRoutedEventArgs e)
         {
             // Only the New, Edit and Duplicate modes open a topic; any other mode does nothing.
-            if(dialogMode == cl.New)
+            if(dialogMode == DialogMode.New)
             {
                 WELDATECHelpProvider.ShowIfFaceTopic("//P8K2JeYB");
             }
-            else if (dialogMode == cl.Edit)
+            else if (dialogMode == DialogMode.Edit)
             {
                 WELDATECHelpProvider.ShowIfFaceTopic("//3ITgPwnL");
             }
-            else if (dialogMode == cl.Duplicate)
+            else if (dialogMode == DialogMode.Duplicate)
             {
                 WELDATECHelpProvider.ShowIfFaceTopic("//ucrkpsF3");
             }

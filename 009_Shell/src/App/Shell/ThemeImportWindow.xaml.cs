@@ -18,12 +18,11 @@ using System.Windows.Threading;
 using EVRELIO.WELDATEC.Framework.PL.Controller;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
 using EVRELIO.FENDETEC.Framework.PL.Controller;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.FC;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Theme;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Theme;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Project;
+using ImportExport = EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums.ImportExport;
 using EVRELIO.WELDATEC.BririRio.Entities.PL;
 using MessageBoxImage = EVRELIO.WELDATEC.Common.MessageBoxImage;
 
@@ -108,7 +107,7 @@ namespace App.Shell
         //Dump the import process status
         private void ShowImportResultScreen(ObservableCollection<ImportExportScreenStatus> pScreenResultType)
         {
-            Window resultScreen = new ImportResultsWindow(pScreenResultType, ValuesDefinition.ImportResultScreenMode);
+            Window resultScreen = new ImportExportStatusWindow2(pScreenResultType, ValuesDefinition.ImportResultScreenMode);
             resultScreen.Owner = Application.Current.MainWindow;
             resultScreen.Title = (LocalizationManager.GetString(ValuesDefinition.ImportResultTitleKey));
             resultScreen.ShowDialog();
@@ -698,6 +697,29 @@ namespace App.Shell
                 {
                     ThemeGrid.MoveFocus(new TraversalRequest(FocusNavigationDirection.Down));
                     e.Handled = true;
+                }
+            }
+        }
+
+        private void OnGridCellGotFocus(object sender, RoutedEventArgs e)
+        {
+            ThemeGrid.BeginEdit(e);
+        }
+
+        //Copy the theme folders beside the themes file into a restore folder, which the import reads and deletes afterwards
+        private void PrepareThemesFile(string themesFile)
+        {
+            _restorePath = Path.Combine(Path.GetTempPath(), ValuesDefinition.RestoreFolderName);
+            if (Directory.Exists(_restorePath))
+            {
+                Directory.Delete(_restorePath, true);
+            }
+            foreach (string themeFolder in Directory.GetDirectories(Path.GetDirectoryName(themesFile)))
+            {
+                long themeId;
+                if (long.TryParse(Path.GetFileName(themeFolder), out themeId))
+                {
+                    MainWindow2.CopyDirectoryTree(themeFolder, Path.Combine(_restorePath, Path.GetFileName(themeFolder)), true);
                 }
             }
         }

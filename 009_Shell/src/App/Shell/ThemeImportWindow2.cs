@@ -4,7 +4,6 @@ using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.Platform.Common;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
 using EVRELIO.WELDATEC.Serializer;
-using EVRELIO.FENDETEC.Framework.PL.Common;
 using EVRELIO.FENDETEC.Framework.PL.Controller;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Theme;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL;
@@ -243,7 +242,7 @@ public sealed partial class ThemeImportWindow2 : RibbonWindowBase
 
 	private void ShowReport(ObservableCollection<ImportExportScreenStatus> ats)
 	{
-		ImportResultsWindow reportWindow = new ImportResultsWindow(ats, "ImportExport_Screen");
+		ImportExportStatusWindow2 reportWindow = new ImportExportStatusWindow2(ats, "ImportExport_Screen");
 		reportWindow.Owner = System.Windows.Application.Current.MainWindow;
 		reportWindow.Title = LocalizationManager.GetString("ReportWndTitle");
 		reportWindow.ShowDialog();
@@ -388,5 +387,10 @@ public sealed partial class ThemeImportWindow2 : RibbonWindowBase
 				e.Handled = true;
 			}
 		}
+	}
+
+	private void ThemeCell_GotFocus(object sender, System.Windows.RoutedEventArgs e)
+	{
+		themesDataGrid.BeginEdit(e);
 	}
 }

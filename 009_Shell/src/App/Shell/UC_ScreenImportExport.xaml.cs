@@ -1,7 +1,6 @@
 using EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
 using EVRELIO.WELDATEC.BririRio.Entities.PL.Project;
-using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Screen;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
 using System.Collections.ObjectModel;
 using System.Linq;

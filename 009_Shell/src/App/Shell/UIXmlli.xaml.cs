@@ -7,8 +7,6 @@ using EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
 using EVRELIO.WELDATEC.Serializer;
-using EVRELIO.WELDATEC.WELDATECVariable.Entities.Enums;
-using EVRELIO.WELDATEC.SUSPRibbon;
 using EVRELIO.FENDETEC.Framework.PL.Controller.FaceController;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.JsonEntities;
@@ -36,6 +34,7 @@ namespace App.Shell
         List<Project> projectCollection;
         string projectBaseFolderPath;
         bool isReplaceAll;
+        const string DIAGNOSTIC_LOG_FILE_NAME = "ImportReleaseProject";
 
         #region Constructor
         /// <summary>
@@ -224,7 +223,7 @@ namespace App.Shell
                     long projectId = WELDATECUniqueIDGen.GetUniqueID();
                     Project projectInfo = selectedproject.Clone() as Project;
                     projectInfo.ProjectId = projectId;
-                    projectConfigXml.ProjectCollection.Add(selectedproject.ProjectId, projectInfo);
+                    projectConfigXml.ProjectCollection.Add(projectInfo.ProjectId, projectInfo);
 
                     projectPath = Path.Combine(sourceFolderPath, projectId.ToString(), WeldaTecConstants.COMPILED);
                     try
@@ -533,6 +532,11 @@ namespace App.Shell
                     e.Handled = true;
                 }
             }
+        }
+
+        private void OnEntryGotFocus(object sender, RoutedEventArgs e)
+        {
+            ProjectsGrid.BeginEdit(e);
         }
     }
 }

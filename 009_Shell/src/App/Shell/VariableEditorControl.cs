@@ -3,6 +3,7 @@ using EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.BririRio.Entities.PL.Variables;
 using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
+using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -69,6 +70,7 @@ namespace App.Shell
         {
             this.mainWindow = (System.Windows.Application.Current.MainWindow as MainWindow2);
             this.stringVariables = new ObservableCollection<StringVariables>();
+            WELDATECVariableManager.Instance.LoadWELDATECVariables(ProjectManager.Instance.CurrentProjectId);
             this.LoadGridItemsSources();
             this.AttachCellEditHandlers();
             this.IsInEditMode = true;
@@ -116,103 +118,103 @@ namespace App.Shell
             if (WELDATECVariableManager.Instance.TP_IN != null)
             {
                 this.TpInputGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.TP_IN.BooleanVariableCollection
-                                       orderby variable.UserDefinedVariableID
+                                       orderby variable.GenericName
                                        select variable).ToList<BooleanVariable>();
             }
             if (WELDATECVariableManager.Instance.TP_INT != null)
             {
                 this.TpIntegerGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.TP_INT.IntegerVariableCollection
-                                       orderby variable.UserDefinedVariableID
+                                       orderby variable.GenericName
                                        select variable).ToList<IntegerVariable>();
             }
             if (WELDATECVariableManager.Instance.TP_DECIMAL != null)
             {
                 this.TpDecimalGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.TP_DECIMAL.StringVariableCollection
-                                       orderby variable.UserDefinedVariableID
+                                       orderby variable.GenericName
                                        select variable).ToList<StringVariable>();
             }
             if (WELDATECVariableManager.Instance.TP_BARCODE != null)
             {
                 this.TpBarcodeGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.TP_BARCODE.StringVariableCollection
-                                       orderby variable.TagId
+                                       orderby variable.GenericName
                                        select variable).ToList<StringVariable>();
             }
             if (WELDATECVariableManager.Instance.TP_TIME_DATE != null)
             {
                 this.TpTimeDateGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.TP_TIME_DATE.StringVariableCollection
-                                       orderby variable.DatabaseID
+                                       orderby variable.GenericName
                                        select variable).ToList<StringVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_INPUT != null)
             {
                 this.SioInputGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_INPUT.BooleanVariableCollection
-                                       orderby variable.TagId
+                                       orderby variable.GenericName
                                        select variable).ToList<BooleanVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_OUTPUT != null)
             {
                 this.SioOutputGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_OUTPUT.BooleanVariableCollection
-                                       orderby variable.DatabaseID
+                                       orderby variable.GenericName
                                        select variable).ToList<BooleanVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_ETHER != null)
             {
                 this.SioEtherGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_ETHER.BooleanVariableCollection
-                                       orderby variable.UserDefinedVariableID
+                                       orderby variable.GenericName
                                        select variable).ToList<BooleanVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_FLAG != null)
             {
                 this.SioFlagGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_FLAG.BooleanVariableCollection
-                                       orderby variable.Address
+                                       orderby variable.GenericName
                                        select variable).ToList<BooleanVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_TIMER != null)
             {
                 this.SioTimerGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_TIMER.IntegerVariableCollection
-                                       orderby variable.TagId
+                                       orderby variable.GenericName
                                        select variable).ToList<IntegerVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_COUNTER != null)
             {
                 this.SioCounterGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_COUNTER.IntegerVariableCollection
-                                       orderby variable.DatabaseID
+                                       orderby variable.GenericName
                                        select variable).ToList<IntegerVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_SERIAL != null)
             {
                 this.SioSerialGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_SERIAL.StringVariableCollection
-                                       orderby variable.UserDefinedVariableID
+                                       orderby variable.GenericName
                                        select variable).ToList<StringVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_BARCODE != null)
             {
                 this.SioBarcodeGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_BARCODE.StringVariableCollection
-                                       orderby variable.Address
+                                       orderby variable.GenericName
                                        select variable).ToList<StringVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_BARCODELOG != null)
             {
                 this.SioBarcodeLogGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_BARCODELOG.StringVariableCollection
-                                       orderby variable.UserDefinedVariableID
+                                       orderby variable.GenericName
                                        select variable).ToList<StringVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_TIME_DATE != null)
             {
                 this.SioTimeDateGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_TIME_DATE.StringVariableCollection
-                                       orderby variable.UserDefinedVariableID
+                                       orderby variable.GenericName
                                        select variable).ToList<StringVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_BARCODE_MASTER != null)
             {
                 this.SioBarcodeMasterGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_BARCODE_MASTER.StringVariableCollection
-                                       orderby variable.TagId
+                                       orderby variable.GenericName
                                        select variable).ToList<StringVariable>();
             }
             if (WELDATECVariableManager.Instance.Sio_MATCH_NO != null)
             {
                 this.SioMatchNoGrid.ItemsSource = (from variable in WELDATECVariableManager.Instance.Sio_MATCH_NO.StringVariableCollection
-                                       orderby variable.UserDefinedVariableID
+                                       orderby variable.GenericName
                                        select variable).ToList<StringVariable>();
             }
         }

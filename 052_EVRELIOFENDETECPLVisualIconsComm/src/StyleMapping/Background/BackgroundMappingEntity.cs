@@ -22,6 +22,8 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background
         [JsonIgnore, XmlIgnore]
         public BackgroundMappingEntity _BackgroundMappingValueBackup;
 
+        public BackgroundMappingEntity() { }
+
         public BackgroundMappingEntity(ImageRotateValue bgBtnImgRotate, BgGroupBoxStatus bgGroupBx, ResetButtonStatus resetBtn, string bgText, FillBoxStatus fillBx)
             : this(bgBtnImgRotate, bgGroupBx, resetBtn, bgText, fillBx, ImageSizeType.Large, BackgroundImageSource.Style)
         {

@@ -33,6 +33,8 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Font
         private IfHorizontalAlignment _hAlignment = IfHorizontalAlignment.Center;
         private IfVerticalAlignment _vAlignment = IfVerticalAlignment.Center;
 
+        public FontMappingEntity() { }
+
         public FontMappingEntity(bool isShowFont)
         {
             IsFontColorEnabled = isShowFont;

@@ -1,0 +1,39 @@
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
+using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller;
+using EVRELIO.FENDETEC.FendeTecSubSystem.ScreenManager;
+
+namespace App.Shell
+{
+	public sealed partial class MainWindow2
+	{
+		/// <summary>
+		/// One screen of a "compile all screens" run.
+		/// </summary>
+		private sealed class ScreenContext
+		{
+			public Screen ail;
+			public ProgressContext aim;
+
+			/// <summary>
+			/// An open (and saved) screen is let go for the compilation; LoadScreens closes its view afterwards.
+			/// </summary>
+			public void ain()
+			{
+				ScreenManager.Instance.UnLoadScreen(ail);
+			}
+
+			/// <summary>
+			/// Compiles the screen from its galneras, opening it first when it has no view; the run fails
+			/// when one screen fails. LoadScreens closes the view again when the screen's status changed.
+			/// </summary>
+			public void aio()
+			{
+				if (ScreenDesignerView.GetSharedInstance().FindViewForScreen(ail.ScreenId) == null)
+				{
+					aim.ajv.OpenScreen(ail);
+				}
+				aim.akc &= ScreenCompilationManager.Instance.CompileScreen(ail, false);
+			}
+		}
+	}
+}

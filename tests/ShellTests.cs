@@ -1,0 +1,171 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Base;
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
+using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller;
+using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
+using EVRELIO.WELDATEC.Common;
+using EVRELIO.WELDATEC.Framework.PL.Controller;
+using EVRELIO.WELDATEC.Localization;
+using EVRELIO.WELDATEC.Logger;
+using Xunit;
+
+namespace EVRELIO.Tests
+{
+    /// <summary>
+    /// The shell's start data and the non-WPF classes its jobs end in (the windows themselves need WPF).
+    /// </summary>
+    [Collection("WELDATECApplicationSettings")]
+    public class ShellTests : TemporaryRootTests
+    {
+        readonly string _shipped = AppDomain.CurrentDomain.BaseDirectory;
+
+        public ShellTests()
+            : base("shell")
+        {
+        }
+
+        [Fact]
+        public void TheShippedStartDataLoadsLogsAndLetsTheAdministratorLogIn()
+        {
+            foreach (string file in new[] { "Config/Security/PrivilegeList.bin", "Security/SecurityConfiguration.bin", "Config/DiagnosticLogger.xml" })
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(_root, file)));
+                File.Copy(Path.Combine(_shipped, file), Path.Combine(_root, file));
+            }
+            Assert.True(SecurityManager.Instance.SecurityAgent.InitializeBririRio());
+            Assert.True(SecurityManager.Instance.ValidateUser("dmadmin", "dmadmin"));
+            Assert.Equal(string.Join(",", Enum.GetValues(typeof(Privileges)).Cast<Privileges>()), string.Join(",", SecurityManager.Instance.GetCurrentUserPrivileges().OrderBy(p => p)));
+            SecurityManager.Instance.Logout();
+
+            LocalizationManager.ResourceFile = Path.Combine(_shipped, "Languages", "en-US", "ScreenStudio.xml");
+            Assert.NotEmpty(LocalizationManager.GetString("TITLE_SIO_SCREEN_STUDIO"));
+
+            DiagnosticLogger.LoggerConfigurationFile = WELDATECApplicationSettings.GetWELDATECDiagnosticLogConfigFilePath();
+            DiagnosticLogger.Warning("ScreenStudio", "started");
+            DiagnosticLogger.Info("ScreenStudio", "below the level");
+            string log = File.ReadAllText(Directory.GetFiles(WELDATECApplicationSettings.DiagnosticLoggingPath, "ScreenStudio*.log").Single());
+            Assert.Contains("started", log);
+            Assert.DoesNotContain("below the level", log);
+        }
+
+        [Fact]
+        public void PortManagerRewritesTheProjectEntryAndPortOfTheConfigFile()
+        {
+            string config = typeof(PortManager).Assembly.Location + ".config";
+            string original = File.ReadAllText(config);
+            try
+            {
+                PortManager.GetInstance().WriteConfigValue("line7.prj", 5001);
+                Assert.Equal("line7.prj", PortManager.GetInstance().ReadConfigValue());
+                Assert.Contains("<add key=\"ProjectPort\" value=\"5001\" />", File.ReadAllText(config));
+
+                File.WriteAllText(config, "<configuration><appSettings /></configuration>");
+                Assert.Throws<InvalidOperationException>(() => PortManager.GetInstance().WriteConfigValue("x", 1));
+                Assert.Throws<NullReferenceException>(() => PortManager.GetInstance().ReadConfigValue());
+            }
+            finally
+            {
+                File.WriteAllText(config, original);
+            }
+        }
+
+        [Fact]
+        public void PortManagerSeesPortsInUseAndChecksAddresses()
+        {
+            PortManager ports = PortManager.GetInstance();
+            IPGlobalProperties properties = IPGlobalProperties.GetIPGlobalProperties();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using (var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                ushort tcpPort = (ushort)((IPEndPoint)listener.LocalEndpoint).Port;
+                ushort udpPort = (ushort)((IPEndPoint)udp.Client.LocalEndPoint).Port;
+                Assert.False(ports.IsTcpListenerPortFree(properties, tcpPort));
+                Assert.False(ports.IsUdpListenerPortFree(properties, udpPort));
+                using (var client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, tcpPort);
+                    Assert.False(ports.IsTcpPortFree(properties, (ushort)((IPEndPoint)client.Client.LocalEndPoint).Port));
+                }
+            }
+            listener.Stop();
+            Assert.True(ports.IsValidIpAddress("192.168.0.10"));
+            Assert.False(ports.IsValidIpAddress("192.168.0"));
+            Assert.False(ports.IsValidIpAddress("192.168.0.256"));
+        }
+
+        [Fact]
+        public void DockLayoutHelperConvertsTimespansBetweenUnits()
+        {
+            Assert.Equal(7200, DockLayoutHelper.ConvertTimespan(2, TimespanUnit.Hours, TimespanUnit.Seconds));
+            Assert.Equal(1.5, DockLayoutHelper.ConvertTimespan(1500, TimespanUnit.Millisecond, TimespanUnit.Seconds));
+            Assert.Equal(0.5, DockLayoutHelper.ConvertTimespan(30, TimespanUnit.Minutes, TimespanUnit.Hours));
+            Assert.Equal(42, DockLayoutHelper.ConvertTimespan(42, TimespanUnit.Minutes, TimespanUnit.Minutes));
+            Assert.Equal(-1.234, DockLayoutHelper.TruncateToMillis(-1.2349));
+        }
+
+        [Fact]
+        public void CompilingAScreenWritesItsRunModeFilesAndTheExecutorsScreenOrder()
+        {
+            ProjectManager.Instance.CurrentProjectId = 7;
+            Screen first = NewScreen(1, "First", 2), second = NewScreen(2, "Second", 1), hidden = NewScreen(3, "Hidden", 0);
+            hidden.ShouldExportToExecutor = false;
+            var configuration = new ScreensConfiguration();
+            foreach (Screen screen in new[] { first, second, hidden })
+            {
+                configuration.ScreenCollection[screen.ScreenId] = screen;
+            }
+            ProjectManager.Instance.ScreenConfiguration = configuration;
+            try
+            {
+                Assert.True(ScreenCompilationManager.Instance.CompileScreen(first, true));
+                Assert.True(ScreenCompilationManager.Instance.CompileScreen(second, true));
+                Assert.True(ScreenCompilationManager.Instance.CompileScreen(hidden, true));
+                string compiled = WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath("7");
+                Assert.True(first.IsCompiled);
+                Assert.Equal("[{\"ControlsDisplaySequence\":[]},{\"ControlsDisplaySequence\":[]}]", File.ReadAllText(Path.Combine(compiled, "1", "DisplaySequence.json")));
+                Assert.Contains("\"StyleMappingCollection\":{}", File.ReadAllText(Path.Combine(compiled, "1", "StyleMapping.json")));
+                Assert.Equal("{\"varMapping\":{}}", File.ReadAllText(Path.Combine(compiled, "1", "VariableMapping.json")));
+
+                ScreenCompilationManager.Instance.CreateCompileScreenConfiguration();
+                Assert.Equal("[{\"id\":2,\"name\":\"Second\",\"displayIndex\":1},{\"id\":1,\"name\":\"First\",\"displayIndex\":2}]",
+                    File.ReadAllText(Path.Combine(compiled, "ScreensConfiguration.json")));
+            }
+            finally
+            {
+                ProjectManager.Instance.ScreenConfiguration = null;
+                ProjectManager.Instance.CurrentProjectId = 0;
+            }
+        }
+
+        [Fact]
+        public void NamesAreCheckedAsFolderAndVariableNames()
+        {
+            Assert.True(StringExtensions.IsValidTaskName("Line 7"));
+            Assert.False(StringExtensions.IsValidTaskName(" "));
+            Assert.False(StringExtensions.IsValidTaskName("Line:7"));
+            Assert.True(StringExtensions.IsResevedFolderName("com1.txt"));
+            Assert.False(StringExtensions.IsResevedFolderName("console"));
+            Assert.True("Pump_2".IsValidUserDefinedName());
+            Assert.False("2Pump".IsValidUserDefinedName());
+        }
+
+        static Screen NewScreen(long id, string name, int displayIndex)
+        {
+            return new Screen
+            {
+                ScreenId = id,
+                Name = name,
+                ShouldExportToExecutor = true,
+                DisplayIndexInExecutor = displayIndex,
+                ScreenLayers = new ObservableCollection<Layer> { new Layer(), new Layer { ZIndex = 1 } }
+            };
+        }
+    }
+}
