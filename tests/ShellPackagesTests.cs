@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -18,24 +17,23 @@ namespace EVRELIO.Tests
     /// (the dialogs themselves are WPF windows and are followed through the code only).
     /// </summary>
     [Collection("WELDATECApplicationSettings")]
-    public class ShellPackagesTests : IDisposable
+    public class ShellPackagesTests : TemporaryRootTests
     {
-        readonly string _root = Path.Combine(Path.GetTempPath(), "shellpackages-" + Guid.NewGuid().ToString("N"));
         readonly ProjectManager _projects = ProjectManager.Instance;
 
         public ShellPackagesTests()
+            : base("shellpackages")
         {
-            WELDATECApplicationSettings.RootFolder = _root;
             ThemeManager._Instance = null;
             _projects.UnloadProject();
             _projects.LoadProjectConfiguration();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             _projects.UnloadProject();
             ThemeManager._Instance = null;
-            Directory.Delete(_root, true);
+            base.Dispose();
         }
 
         Project CreateProject(string name, int width, int height)

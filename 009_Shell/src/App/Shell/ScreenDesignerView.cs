@@ -46,6 +46,7 @@ namespace App.Shell
             DocumentWindowGroup.SelectionChanged += OnDocumentSelectionChanged;
             DocumentWindowGroup.PreviewMouseLeftButtonDown += OnViconMouseDown;
             DocumentWindowGroup.PreviewMouseMove += OnViconMouseMove;
+            catalog.ItemsSource = GalneraManager.Instance.GalneraCodes;
             catalog.PreviewMouseMove += OnCatalogMouseMove;
             ToolboxWindow = new DockableWindow { Child = catalog, Width = 160 };
             var dockPanel = new DockPanel();

@@ -177,6 +177,7 @@ public sealed partial class ThemeImportWindow2 : RibbonWindowBase
 				WELDATECBusyMessageProcessor.Instance.autoResetEvent.WaitOne();
 				base.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
 				{
+					MainWindow2.CopyDirectoryTree(extractDir, Path.GetDirectoryName(pathTextBox.Text), true);
 					AppResourceInitializer.LoadAppResource();
 				});
 			}

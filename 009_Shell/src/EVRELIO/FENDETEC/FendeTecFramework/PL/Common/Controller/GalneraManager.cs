@@ -1,16 +1,24 @@
 using System;
 using System.Collections.Generic;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
+using EVRELIO.FENDETEC.PLVisualIcons.BackgroundControl.EditMode;
 using EVRELIO.PLVisualIcons.AssignControl.FendeTec;
 using EVRELIO.PLVisualIcons.DateTime.FendeTec;
+using EVRELIO.PLVisualIcons.ImageControl.FendeTec.EditMode;
+using EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.EditMode;
 using EVRELIO.PLVisualIcons.InputBoxControl.FendeTec;
+using EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec;
+using EVRELIO.PLVisualIcons.RectangleShapeControl.FendeTec.EditMode;
+using EVRELIO.PLVisualIcons.ScreenJumper.FendeTec.EditMode;
 using EVRELIO.PLVisualIcons.SwitchControl.FendeTec;
+using EVRELIO.PLVisualIcons.TextControl.FendeTec.EditMode;
 
 namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller
 {
     /// <summary>
     /// Registry of the galnera kinds the designer places: each kind's code (the codes the galnera
-    /// configuration window switches on) with the factory of its icon, which makes the edit-mode galnera.
+    /// configuration window switches on) with the factory of its icon, which makes the edit-mode galnera;
+    /// a kind without a factory makes its edit-mode galnera directly.
     /// </summary>
     public class GalneraManager
     {
@@ -21,7 +29,14 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller
             { 100, InputBoxGalnera.CreateInstance },
             { 101, DateTimeGalnera.CreateInstance },
             { 102, SwitchGalnera.CreateInstance },
-            { 105, AssignGalnera.CreateInstance }
+            { 103, isEditMode => new ScreenJumperEditGalnera() },
+            { 104, isEditMode => new RectangleShapeEditGalnera() },
+            { 105, AssignGalnera.CreateInstance },
+            { 201, isEditMode => new ImageEditGalnera() },
+            { 300, isEditMode => new TextEditGalnera() },
+            { 301, NumericLabelGalnera.CreateInstance },
+            { 302, isEditMode => new IndicatorEditGalnera() },
+            { 600, isEditMode => new BackgroundEditGalnera() }
         };
 
         private GalneraManager()
@@ -31,6 +46,14 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller
         public static GalneraManager Instance
         {
             get { return _instance ?? (_instance = new GalneraManager()); }
+        }
+
+        /// <summary>
+        /// The registered kinds' codes: the designer's galnera catalog.
+        /// </summary>
+        public IEnumerable<long> GalneraCodes
+        {
+            get { return _factories.Keys; }
         }
 
         /// <summary>
