@@ -1,5 +1,6 @@
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Serializer;
+using EVRELIO.WELDATEC.BririRio.Entities.PL.Variables;
 using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
 using System;
@@ -105,6 +106,14 @@ namespace EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager
             Directory.CreateDirectory(WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath(projectId));
             CreateNewExportedProject(project);
             CurrentProjectId = project.ProjectId;
+            // A new project's variable sets start at the shipped default counts (empty without that file).
+            string defaultCounts = WELDATECApplicationSettings.GetPLConfigFilePath("Variables", "DefaultVariableCount.xml");
+            if (File.Exists(defaultCounts))
+            {
+                WELDATECVariableManager.Instance.CreateWELDATECVaraibles((DefaultVariableCount)WELDATECSerializer.DeSerialize(typeof(DefaultVariableCount), defaultCounts));
+                WELDATECVariableManager.Instance.SaveWELDATECVariables(project.ProjectId);
+            }
+            LoadMessageConfiguration();
             ScreenConfiguration = new ScreensConfiguration();
             ScreenManager.ScreenManager.Instance.SaveProjectScreenConfiguration(ScreenConfiguration, project.ProjectId);
         }
@@ -133,6 +142,8 @@ namespace EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager
         {
             CurrentProjectId = projectId;
             LoadScreenConfiguration(projectId);
+            LoadMessageConfiguration();
+            WELDATECVariableManager.Instance.LoadWELDATECVariables(projectId);
         }
 
         public void SaveProject(long projectId)

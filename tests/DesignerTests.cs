@@ -73,5 +73,15 @@ namespace EVRELIO.Tests
             Assert.Equal(master.ScreenId, screens.GetBackgroundLayerOwnerScreenID(shared));
             Assert.Equal(own.ScreenId, screens.GetBackgroundLayerOwnerScreenID(own));
         }
+
+        [Fact]
+        public void TheDesignerGridHasCellsForTheUnitsAProjectIsGivenIn()
+        {
+            // The grid overlay draws quarter-inch cells for WorkPlacementImage and 10 mm cells for Monitor.
+            var project = new Project();
+            Assert.Equal(ProjectPhysicalSize.WorkPlacementImage, project.ProjectPhysicalSize);
+            project.ProjectPhysicalSize = ProjectPhysicalSize.Mm;
+            Assert.Equal(ProjectPhysicalSize.Monitor, project.ProjectPhysicalSize);
+        }
     }
 }

@@ -24,6 +24,7 @@ namespace EVRELIO.Tests
         public ShellPackagesTests()
             : base("shellpackages")
         {
+            CopyShippedStylesheet();
             ThemeManager._Instance = null;
             _projects.UnloadProject();
             _projects.LoadProjectConfiguration();

@@ -6,9 +6,13 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Base;
+using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.MessageEntities;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
 using EVRELIO.FENDETEC.FendeTecFramework.PL.Controller;
+using EVRELIO.FENDETEC.FendeTecSubSystem.MessageManager;
 using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
+using EVRELIO.WELDATEC.BririRio.Entities.PL.Variables;
+using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Framework.PL.Controller;
 using EVRELIO.WELDATEC.Localization;
@@ -154,6 +158,63 @@ namespace EVRELIO.Tests
             Assert.False(StringExtensions.IsResevedFolderName("console"));
             Assert.True("Pump_2".IsValidUserDefinedName());
             Assert.False("2Pump".IsValidUserDefinedName());
+        }
+
+        [Fact]
+        public void OpeningAProjectLoadsItsVariablesAndMessagesBeforeTheWorkspaceReadsThem()
+        {
+            CopyShippedStylesheet();
+            ProjectManager projects = ProjectManager.Instance;
+            projects.LoadProjectConfiguration();
+            Project line = projects.GetNewProjectInfo();
+            projects.CreateNewProject(line);
+            WELDATECVariableManager.Instance.CreateWELDATECVaraibles(new DefaultVariableCount { TP_IN = 1 });
+            WELDATECVariableManager.Instance.TP_IN.BooleanVariableCollection[0].UserDefinedName = "Pump";
+            MessageManager.Instance.AddMessage(new MessageEntity { Title = "Pump", MessageType = "Project" });
+            MessageManager.Instance.SaveMessageCollection(line.ProjectId);
+            projects.SaveProject(line.ProjectId);
+            projects.UnloadProject();
+            WELDATECVariableManager.Instance.Dispose();
+            MessageManager.Instance.LoadMessageCollection(0);
+            try
+            {
+                // ValidateLicense: RefreshProjectState opens the project, then LoadWorkspace first reads the used variables.
+                projects.OpenProject(line.ProjectId);
+                ScreenCompilationManager.Instance.UpdateUsedVariables();
+                Assert.Equal("Pump", WELDATECVariableManager.Instance.TP_IN.BooleanVariableCollection[0].UserDefinedName);
+                Assert.Single(MessageManager.Instance.CollectionOfMessages.Messages, m => m.MessageType == "Project");
+            }
+            finally
+            {
+                projects.UnloadProject();
+                WELDATECVariableManager.Instance.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ANewProjectStartsFromTheDefaultMessagesAndVariableCountsNotFromThoseOfTheProjectBefore()
+        {
+            CopyShippedStylesheet();
+            string counts = WELDATECApplicationSettings.GetPLConfigFilePath("Variables", "DefaultVariableCount.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(counts));
+            File.Copy(Path.Combine(_shipped, "Config", "Variables", "DefaultVariableCount.xml"), counts);
+            ProjectManager.Instance.LoadProjectConfiguration();
+            MessageManager.Instance.AddMessage(new MessageEntity { Title = "Pump", MessageType = "Project" });
+            Project project = ProjectManager.Instance.GetNewProjectInfo();
+            ProjectManager.Instance.CreateNewProject(project);
+            ProjectManager.Instance.UnloadProject();
+            Assert.DoesNotContain(MessageManager.Instance.CollectionOfMessages.Messages, m => m.MessageType == "Project");
+            try
+            {
+                // The variable editor of the new project lists the shipped number of variables of each set.
+                ProjectManager.Instance.OpenProject(project.ProjectId);
+                Assert.Equal(100, WELDATECVariableManager.Instance.TP_IN.BooleanVariableCollection.Count);
+            }
+            finally
+            {
+                ProjectManager.Instance.UnloadProject();
+                WELDATECVariableManager.Instance.Dispose();
+            }
         }
 
         static Screen NewScreen(long id, string name, int displayIndex)

@@ -19,6 +19,7 @@ namespace EVRELIO.Tests
         public SubSystemTests()
             : base("subsystem")
         {
+            CopyShippedStylesheet();
             _projects.UnloadProject();
             _projects.LoadProjectConfiguration();
         }

@@ -532,7 +532,7 @@ namespace EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo
 
                         // for undo it means add, so we need to raise the request for controller to 
                         // add the specified viscons
-                        foreach (var galneraSpecificAction in galneraSpecificActionParams)
+                        foreach (var galneraSpecificAction in Enumerable.Reverse(galneraSpecificActionParams))
                         {
                             ProcessUndoRedoOperation(this, action, galneraSpecificAction);
 

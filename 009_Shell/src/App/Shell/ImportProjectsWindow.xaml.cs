@@ -217,7 +217,7 @@ namespace App.Shell
             if (File.Exists(lockFilePath))
             {
                 importFolder = MainWindow2.UnpackProjectFile(ref lockFilePath);
-                configFilePath = lockFilePath;
+                configFilePath = Path.Combine(importFolder, Path.GetFileNameWithoutExtension(FilePathTextBox.Text) + VLDResources.ProjectConfigFile);
             }
             else
             {

@@ -193,7 +193,7 @@ namespace App.Shell
 			Project project;
 			if (listBox != null && (project = (listBox.SelectedItem as Project)) != null)
 			{
-				ProjectManager.Instance.LoadScreenConfiguration(project.ProjectId);
+				ProjectManager.Instance.OpenProject(project.ProjectId);
 				this.LicenseStatusItem.StatusValue = string.Format(LocalizationManager.GetString(StringTable.Get(904708045)), project.Version);
 				this.LicenseStatusItem.Visibility = Visibility.Visible;
 				this.LoadWorkspace();

@@ -163,6 +163,7 @@ namespace App.Shell
                     detailsPanel.DataContext = null;
                     detailsPanel.DataContext = SelectedMessage;
                 }
+                isNewMessage = false;
 
                 addButton.Visibility = Visibility.Visible;
                 editButton.Visibility = Visibility.Visible;

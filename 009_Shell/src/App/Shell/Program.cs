@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Globalization;
 using System.Threading;
 using System.Windows;
@@ -6,6 +7,7 @@ using System.Windows.Media;
 using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Controls;
+using EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication;
 using EVRELIO.WELDATEC.Framework.PL.Controller;
 using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.Logger;
@@ -36,6 +38,12 @@ namespace App.Shell
             SecurityManager.Instance.UpdateSecurityInformation();
             // The stored licence counts only with keys that pass its check; without one the product runs as Trial.
             PlatformDiagnosticLogger.Instance.Logger.Info(ResourceIds.OBJECT_SCREEN_STUDIO, "Product version: " + LicenseManager.Instance.ProductVersion);
+
+            // The service executors download compiled projects from (closed again by MainWindow2.CloseServices),
+            // at the address the settings give and the project port.
+            ProjectDownloadWSHCommunicationHandler.Instance.WHSIPAddress = ConfigurationManager.AppSettings["ProjectHostAddress"];
+            ProjectDownloadWSHCommunicationHandler.Instance.WHSPortNumber = PortManager.GetInstance().GetPort().ToString(CultureInfo.InvariantCulture);
+            ProjectDownloadWSHCommunicationHandler.Instance.OpenWebServiceHostForProjectDownload();
 
             var application = new Application();
             // Font size and family of the ribbon buttons, looked up by their hidden keys.

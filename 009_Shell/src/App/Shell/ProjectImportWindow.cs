@@ -575,7 +575,7 @@ namespace App.Shell
         private void btnImport_Text_Click(object sender, RoutedEventArgs e)
         {
             System.Windows.Forms.OpenFileDialog fOpenFileDialog = new System.Windows.Forms.OpenFileDialog();
-            fOpenFileDialog.Filter = LocalizationManager.GetString("FENDETEC_IMPORT_EXPORT_ALL_FILE_DIALOG") + "|*.zip";
+            fOpenFileDialog.Filter = LocalizationManager.GetString("FENDETEC_IMPORT_EXPORT_ALL_FILE_DIALOG") + "|*" + VLDResources.LockFileExtention;
             if (fOpenFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 originalImportPackagePath = Path.GetDirectoryName(fOpenFileDialog.FileName);
@@ -750,7 +750,9 @@ namespace App.Shell
 
         private void ReadZipFile(ref string filePath)
         {
+            string packageName = Path.GetFileNameWithoutExtension(filePath);
             originalImportPackagePath = MainWindow2.UnpackProjectFile(ref filePath);
+            filePath = Path.Combine(originalImportPackagePath, packageName + VLDResources.ProjectConfigFile);
         }
     }
 }

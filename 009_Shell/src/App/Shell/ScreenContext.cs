@@ -32,7 +32,7 @@ namespace App.Shell
 				{
 					aim.ajv.OpenScreen(ail);
 				}
-				aim.akc &= ScreenCompilationManager.Instance.CompileScreen(ail, false);
+				aim.akc &= ScreenCompilationManager.Instance.CompileScreen(ail, true);
 			}
 		}
 	}

@@ -50,10 +50,12 @@ namespace App.Shell
             catalog.PreviewMouseMove += OnCatalogMouseMove;
             ToolboxWindow = new DockableWindow { Child = catalog, Width = 160 };
             var dockPanel = new DockPanel();
+            // the galneras title the window that holds their configuration through the grid's scroll viewer
+            var configurationWindow = new DockableWindow { Child = new ScrollViewer { Content = configurationGrid }, Width = 240 };
             DockPanel.SetDock(ToolboxWindow, Dock.Left);
-            DockPanel.SetDock(configurationGrid, Dock.Right);
+            DockPanel.SetDock(configurationWindow, Dock.Right);
             dockPanel.Children.Add(ToolboxWindow);
-            dockPanel.Children.Add(configurationGrid);
+            dockPanel.Children.Add(configurationWindow);
             dockPanel.Children.Add(DocumentWindowGroup);
             Content = dockPanel;
             UndoRedoManager.Instance.ProcessUndoRedoOperation += OnProcessUndoRedoOperation;
@@ -88,6 +90,7 @@ namespace App.Shell
                 }
                 var view = new ScreenDesignerView2(screen, OnScreenDrop, AddViconToCanvas, OnViconMouseUp, isNewScreen, true);
                 DocumentWindowGroup.Windows.Add(new DocumentWindow { Child = view, Title = screen.Name, Tag = screen.Name });
+                screen.GetSelectedViscons().CollectionChanged += OnSelectedVisconsChanged;
             }
             SetActiveScreen(screen);
             return true;
@@ -157,6 +160,7 @@ namespace App.Shell
                 screen.IsDirty = false;
             }
             view.Dispose();
+            screen.GetSelectedViscons().CollectionChanged -= OnSelectedVisconsChanged;
             ScreenManager.Instance.UnLoadScreen(screen);
             UndoRedoManager.Instance.RemoveUndoRedoEntriesForClosedScreen(screen.ScreenId);
             DocumentWindowGroup.Windows.Remove(DocumentWindowGroup.Windows.First(w => w.Child == view));
@@ -292,6 +296,14 @@ namespace App.Shell
             }
         }
 
+        /// <summary>
+        /// Cut, copy, paste, delete and their undo change the selection: the edit functions follow it.
+        /// </summary>
+        void OnSelectedVisconsChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            OnActiveWindowChanged();
+        }
+
         void OnDocumentSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (e.OriginalSource == DocumentWindowGroup)
@@ -398,6 +410,7 @@ namespace App.Shell
             {
                 UndoRedoManager.Instance.RegisterActionForUndo(ActionEnum.MOVE_GALNERA, new ObservableCollection<IEditGalnera>(view.CurrentScreen.GetSelectedViscons()));
                 hasMoved = true;
+                OnActiveWindowChanged();
             }
             foreach (IEditGalnera galnera in view.CurrentScreen.GetSelectedViscons())
             {
@@ -443,6 +456,7 @@ namespace App.Shell
             if (screen != null && FindViewForScreen(screenId) != null)
             {
                 SetActiveScreen(screen);
+                OnActiveWindowChanged();
             }
         }
 

@@ -223,6 +223,10 @@ public sealed partial class ScreenDesignerView2 : UserControl, INotifyPropertyCh
 		} else {
 			itemName = zoomComboBox.SelectedItem.ToString();
 		}
+		if (itemName == zoomLevels[4]) {
+			OnFitToScreenClick(sender, e);
+			return;
+		}
 		ApplyZoom(itemName);
 	}
 	

@@ -425,7 +425,7 @@ namespace App.Shell
             if (System.IO.File.Exists(sourceName))
             {
                 folderPath = MainWindow2.UnpackProjectFile(ref sourceName);
-                configFilePath = sourceName;
+                configFilePath = System.IO.Path.Combine(folderPath, System.IO.Path.GetFileNameWithoutExtension(filePathTextBox.Text) + ".ESC");
             }
             else
             {
@@ -672,9 +672,14 @@ namespace App.Shell
             screensGrid.BeginEdit(e);
         }
 
+        //Pack the staging folder (screens configuration and one folder per screen) into the <name>.NEW package beside it
         private void PackExportFolder(string folderPath, string configFilePath)
         {
-            MainWindow2.ZipSourceFile(folderPath, false);
+            using (Ionic.Zip.ZipFile zipFile = new Ionic.Zip.ZipFile())
+            {
+                zipFile.AddDirectory(folderPath);
+                zipFile.Save(folderPath + ".NEW");
+            }
         }
     }
 }

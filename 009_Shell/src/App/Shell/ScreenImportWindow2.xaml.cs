@@ -771,7 +771,9 @@ namespace App.Shell
 
             public void Load()
             {
+                string packageName = Path.GetFileNameWithoutExtension(FilePath);
                 owner.importFolder = MainWindow2.UnpackProjectFile(ref FilePath);
+                FilePath = Path.Combine(owner.importFolder, packageName + ".ESC");
             }
         }
 

@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 
 namespace App.Shell
 {
@@ -71,6 +72,14 @@ namespace App.Shell
             this.mainWindow = (System.Windows.Application.Current.MainWindow as MainWindow2);
             this.stringVariables = new ObservableCollection<StringVariables>();
             WELDATECVariableManager.Instance.LoadWELDATECVariables(ProjectManager.Instance.CurrentProjectId);
+            foreach (DataGrid grid in this.VariableTabs.Items.Cast<TabItem>().Select(tab => (DataGrid)tab.Content))
+            {
+                // a row a variable: its generic name, and the user-defined name that the cell edit handlers check
+                grid.AutoGenerateColumns = false;
+                grid.Columns[0].IsReadOnly = true;
+                ((DataGridTextColumn)grid.Columns[0]).Binding = new Binding("GenericName");
+                ((DataGridTextColumn)grid.Columns[1]).Binding = new Binding("UserDefinedName");
+            }
             this.LoadGridItemsSources();
             this.AttachCellEditHandlers();
             this.IsInEditMode = true;

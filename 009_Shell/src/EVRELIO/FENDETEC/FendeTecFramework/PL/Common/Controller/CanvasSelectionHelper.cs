@@ -6,8 +6,7 @@ using App.Shell;
 namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller
 {
     /// <summary>
-    /// Opens the main window's screen context menu on a layer canvas that was right-clicked; its item
-    /// brings a selected container to the front.
+    /// Opens the main window's screen context menu on a layer canvas that was right-clicked.
     /// </summary>
     public static class CanvasSelectionHelper
     {
@@ -16,7 +15,6 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Common.Controller
             var menu = Application.Current.MainWindow.TryFindResource(StringTable.jd(904706120)) as ContextMenu;
             if (menu != null)
             {
-                ((MenuItem)menu.Items[0]).Command = new ContainerSelectionCommand();
                 menu.PlacementTarget = canvas as UIElement;
                 menu.IsOpen = true;
             }
