@@ -15,7 +15,7 @@ using EVRELIO.WELDATEC.Platform.Common;
 
 namespace EVRELIO.PLVisualIcons.RectangleShapeControl.FendeTec.EditMode
 {
-    public class RectangleShapeEditGalnera : RectangleShapeUserControl, IEditGalnera, IGalnera, IBackgroundLayerGalnera
+    public class RectangleShapeEditGalnera : RectangleShapeUserControl, IEditGalnera, IGalnera
     {
         #region Constructor
         public RectangleShapeEditGalnera()
