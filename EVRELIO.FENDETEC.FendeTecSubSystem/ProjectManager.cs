@@ -106,11 +106,13 @@ namespace EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager
             Directory.CreateDirectory(WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath(projectId));
             CreateNewExportedProject(project);
             CurrentProjectId = project.ProjectId;
-            // A new project's variable sets start at the shipped default counts (empty without that file).
-            string defaultCounts = WELDATECApplicationSettings.GetPLConfigFilePath("Variables", "DefaultVariableCount.xml");
-            if (File.Exists(defaultCounts))
+            // A new project's variable sets start at the shipped default counts (empty without that file),
+            // and are the ones the variable editor shows, as OpenProject's are.
+            string defaultCountsFile = WELDATECApplicationSettings.GetPLConfigFilePath("Variables", "DefaultVariableCount.xml");
+            DefaultVariableCount defaultCounts = File.Exists(defaultCountsFile) ? (DefaultVariableCount)WELDATECSerializer.DeSerialize(typeof(DefaultVariableCount), defaultCountsFile) : null;
+            WELDATECVariableManager.Instance.CreateWELDATECVaraibles(defaultCounts);
+            if (defaultCounts != null)
             {
-                WELDATECVariableManager.Instance.CreateWELDATECVaraibles((DefaultVariableCount)WELDATECSerializer.DeSerialize(typeof(DefaultVariableCount), defaultCounts));
                 WELDATECVariableManager.Instance.SaveWELDATECVariables(project.ProjectId);
             }
             LoadMessageConfiguration();

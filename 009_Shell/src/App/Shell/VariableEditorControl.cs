@@ -3,7 +3,6 @@ using EVRELIO.WELDATEC.Controls;
 using EVRELIO.WELDATEC.Localization;
 using EVRELIO.WELDATEC.BririRio.Entities.PL.Variables;
 using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
-using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -71,7 +70,6 @@ namespace App.Shell
         {
             this.mainWindow = (System.Windows.Application.Current.MainWindow as MainWindow2);
             this.stringVariables = new ObservableCollection<StringVariables>();
-            WELDATECVariableManager.Instance.LoadWELDATECVariables(ProjectManager.Instance.CurrentProjectId);
             foreach (DataGrid grid in this.VariableTabs.Items.Cast<TabItem>().Select(tab => (DataGrid)tab.Content))
             {
                 // a row a variable: its generic name, and the user-defined name that the cell edit handlers check
