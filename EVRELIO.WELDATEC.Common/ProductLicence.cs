@@ -1,13 +1,14 @@
 namespace EVRELIO.WELDATEC.Common
 {
     /// <summary>
-    /// Licensed level of the product; Trial (also spelt TRIAL) is the unlicensed one.
+    /// Licensed level of the product; Trial (also spelt TRIAL, and named Minicomponent where the shell
+    /// gates the trial's end) is the unlicensed one.
     /// </summary>
     public enum ProductVersion
     {
         Trial,
-        Minicomponent,
-        Miniscreen,
+        Minicomponent = Trial,
+        Miniscreen = 2,
         SiOStudio,
         SIOPRO,
         Enterprise,

@@ -6,8 +6,9 @@ namespace EVRELIO.WELDATEC.Framework.PL.Controller.Managers.License
 {
     /// <summary>
     /// Trial of an unlicensed installation. The trial starts on the first check, which writes its
-    /// start time to Security\Trial.dat under the settings root, and lasts TrialDays. The file also
-    /// keeps the last time seen: a clock set back before it, or an unreadable file, ends the trial.
+    /// start time to EVRELIO.WELDATEC\Trial.dat in the user's application-data folder (which no setting of
+    /// the program moves), and lasts TrialDays. The file also keeps the last time seen: a clock set back
+    /// before it, or an unreadable file, ends the trial.
     /// </summary>
     public static class TrialManager
     {
@@ -15,7 +16,7 @@ namespace EVRELIO.WELDATEC.Framework.PL.Controller.Managers.License
 
         private static string TrialFilePath
         {
-            get { return Path.Combine(WELDATECApplicationSettings.RootFolder, "Security", "Trial.dat"); }
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "EVRELIO.WELDATEC", "Trial.dat"); }
         }
 
         /// <summary>

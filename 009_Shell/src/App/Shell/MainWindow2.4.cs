@@ -573,11 +573,13 @@ namespace App.Shell
                 autoStartProjectId = ProjectManager.Instance.ProjectConfiguration.AutoStartProjectId;
             }
 
-            if (autoStartProjectId != 0)
+            if (autoStartProjectId != 0 && (EVRELIO.WELDATEC.Framework.PL.Controller.LicenseManager.Instance.ProductVersion != ProductVersion.TRIAL || TrialManager.IsTrialValid()))
             {
                 ApplicationManager.Instance.IsHMIMode = true;
                 ApplicationManager.Instance.IsHMIAtoStart = true;
-                ProjectManager.Instance.OpenProject(autoStartProjectId);
+                ProjectManager.Instance.CurrentProjectId = autoStartProjectId;
+                this.RefreshProjectState();
+                this.LoadWorkspace();
             }
         }
 

@@ -18,7 +18,8 @@ namespace App.Shell
     /// <summary>
     /// The designer's start: readies the platform the main window relies on (diagnostic log, language
     /// saved with the projects, language file, help, security subsystem, licence), then creates and shows
-    /// the main window and, once it is loaded, runs what it offers at start.
+    /// the main window and, once it is loaded, runs what it offers at start. The run is marked under the
+    /// close status the next start reads (ShowUnexpectedCloseMessage) and marked ended when it closes normally.
     /// </summary>
     public static class Program
     {
@@ -55,9 +56,11 @@ namespace App.Shell
             window.Loaded += (sender, e) =>
             {
                 window.ShowUnexpectedCloseMessage();
+                RegistryUtility.SetApplicationCloseStatus(ApplicationExitStatus.Abnormal);
                 window.AutoStartProject();
             };
             application.Run(window);
+            RegistryUtility.SetApplicationCloseStatus(ApplicationExitStatus.Normal);
         }
     }
 }
