@@ -208,7 +208,7 @@ namespace EVRELIO.Tests
             {
                 // The variable editor of the new project lists the shipped number of variables of each set.
                 ProjectManager.Instance.OpenProject(project.ProjectId);
-                Assert.Equal(100, WELDATECVariableManager.Instance.TP_IN.BooleanVariableCollection.Count);
+                Assert.Equal(256, WELDATECVariableManager.Instance.TP_IN.BooleanVariableCollection.Count);
             }
             finally
             {

@@ -562,6 +562,7 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
 
             if (!File.Exists(bakVariableFile))
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(bakVariableFile));
                 // Create an empty WELDATECBackupVariables object
                 using (FileStream fs = new FileStream(bakVariableFile,FileMode.Create))
                 {
@@ -645,6 +646,7 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
                
                 if (!File.Exists(bakVariableFile))
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(bakVariableFile));
                     var serializer = new XmlSerializer(typeof(WELDATECBackupVariables));
                     using (FileStream fs = new FileStream(bakVariableFile,FileMode.Create))
                     {
@@ -1283,8 +1285,8 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
                     VariableMonitorInfo variableMonitor = new VariableMonitorInfo()
                     {
                         Index = variable.WELDATECVariableIndex,
-                        Value = defaultTimeDate.ToString(),
-                        CandidateValue = defaultTimeDate.ToString(),
+                        Value = CommunicationEncoding.ApplicationEncoding.GetString(defaultTimeDate),
+                        CandidateValue = CommunicationEncoding.ApplicationEncoding.GetString(defaultTimeDate),
                         ClassType = ClassType.TP_TIME_DATE,
                         UserDefinedName = variable.WELDATECUserDefinedName
                     };

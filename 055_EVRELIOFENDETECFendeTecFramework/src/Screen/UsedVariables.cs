@@ -121,6 +121,7 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen
             tP_INT.ClearVariableMapping();
             tP_DECIMAL.ClearVariableMapping();
             tP_BARCODE.ClearVariableMapping();
+            tP_TIME_DATE.ClearVariableMapping();
 
             sio_INPUT.ClearVariableMapping();
             sio_OUTPUT.ClearVariableMapping();
