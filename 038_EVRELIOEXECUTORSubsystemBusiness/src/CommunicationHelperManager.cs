@@ -98,11 +98,17 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
                 && CommunicationAgent.Instance.CommunicationInfo.CommBaudRate != 0)
                 CommunicationAgent.Instance.Open();
             else
-                ExecutorMessageBox.ShowMessage(LocalizationManager.GetString("LID_String_0"),
-                    LocalizationManager.GetString("LID_Prop_CommunicationSetting"),
-                    LocalizationManager.GetString("LID_Alert_ReConfigCommSetting"),
-                    MessageBoxButtons.YES,
-                    MessageBoxImage.Warning,System.Windows.Application.Current.MainWindow,DefaultMessageBoxButton.Button1);
+                ShowCommunicationSettingWarning();
+        }
+
+        /// Kept apart from Initialize, which then names no WPF type: a host without WPF can open the link.
+        private static void ShowCommunicationSettingWarning()
+        {
+            ExecutorMessageBox.ShowMessage(LocalizationManager.GetString("LID_String_0"),
+                LocalizationManager.GetString("LID_Prop_CommunicationSetting"),
+                LocalizationManager.GetString("LID_Alert_ReConfigCommSetting"),
+                MessageBoxButtons.YES,
+                MessageBoxImage.Warning,System.Windows.Application.Current.MainWindow,DefaultMessageBoxButton.Button1);
         }
 
 

@@ -17,6 +17,12 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL
             set { galneraName = value; }
         }
 
+        /// <summary>
+        /// The galnera's kind, by which run mode creates the galnera.
+        /// </summary>
+        [JsonProperty("code", DefaultValueHandling = DefaultValueHandling.Ignore)]
+        public int GalneraCode { get; set; }
+
         [JsonProperty("controlID")]
         public string ScreenElementID
         {
@@ -37,6 +43,7 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL
         {
             this.ScreenElementID = galnera.GetScreenElementID().ToString();
             this.GalneraName = galnera.GetGalneraName();
+            this.GalneraCode = galnera.GetGalneraCode();
             if (galnera is IContainerGalnera)
             {
                 this.Contents = new List<SerializableDisplaySeqEntity>();

@@ -4,9 +4,10 @@ using EVRELIO.WELDATEC.Common;
 namespace EVRELIO.EXECUTOR.Utilities
 {
     /// <summary>
-    /// Files of the executor runtime, all under the "Executor" folder of the application root:
-    /// the runtime variable files (one JSON file per variable class), the backup of the values
-    /// written from the screens, the message collection and the compiled screens.
+    /// Files of the executor runtime, all under the "Executor" folder of the application root: the
+    /// compiled screens of the project downloaded from the designer, unpacked as the designer compiled
+    /// them (a folder per screen, the runtime variable files Variables/&lt;class&gt;.json and the message
+    /// collection among them), the backup of the values written from the screens and the log data.
     /// </summary>
     public static class ExecutorFilePathBuilder
     {
@@ -22,7 +23,7 @@ namespace EVRELIO.EXECUTOR.Utilities
 
         private static string GetVariableFilePath(ClassType classType)
         {
-            return Path.Combine(ExecutorFolderFullPath, "Variables", classType + ".json");
+            return Path.Combine(CompiledScreensFolderFullPath, "Variables", classType + ".json");
         }
 
         public static string GetTP_INFilePath() { return GetVariableFilePath(ClassType.TP_IN); }
@@ -50,7 +51,7 @@ namespace EVRELIO.EXECUTOR.Utilities
 
         public static string GetMessageCollectionFileName()
         {
-            return Path.Combine(ExecutorFolderFullPath, "MessageCollection.xml");
+            return Path.Combine(CompiledScreensFolderFullPath, "MessageCollection.xml");
         }
 
         public static string GetSiOSDLogDataFilePath()

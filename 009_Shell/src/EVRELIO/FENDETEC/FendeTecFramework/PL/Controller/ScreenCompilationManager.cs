@@ -11,6 +11,7 @@ using EVRELIO.FENDETEC.FendeTecSubSystem.ScreenManager;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
 using EVRELIO.WELDATEC.Common;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Controller
 {
@@ -19,7 +20,9 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Controller
     /// per screen a folder named by its id holding the display sequence of each layer
     /// (DisplaySequence.json), the compiled style mapping (StyleMapping.json) and variable mapping
     /// (VariableMapping.json) of every galnera; beside them the screens the executor shows, in their
-    /// display order, and the variables they use (ScreensConfiguration.json, UsedVariables.json).
+    /// display order (ScreensConfiguration.json), the variables they use, one file per variable class
+    /// (Variables/&lt;class&gt;.json), and the project's messages (MessageCollection.xml): the folder the
+    /// download service serves and the executor reads once it is unpacked.
     /// A screen that does not compile keeps no compiled output.
     /// </summary>
     public class ScreenCompilationManager
@@ -63,6 +66,12 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Controller
             var styleMapping = new StyleMappingJSON();
             var variableMapping = new VariableMappingJSON();
             bool compiled = true;
+            // The previous output goes before the galneras compile: they copy their images into the screen's folder.
+            string screenFolder = Path.Combine(CompiledScreensFolder, screen.ScreenId.ToString());
+            if (Directory.Exists(screenFolder))
+            {
+                Directory.Delete(screenFolder, true);
+            }
             foreach (Layer layer in screen.ScreenLayers ?? new System.Collections.ObjectModel.ObservableCollection<Layer>())
             {
                 var compilationLayer = new SerializableCompilationLayer();
@@ -74,11 +83,6 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Controller
                 }
                 layers.Add(compilationLayer);
             }
-            string screenFolder = Path.Combine(CompiledScreensFolder, screen.ScreenId.ToString());
-            if (Directory.Exists(screenFolder))
-            {
-                Directory.Delete(screenFolder, true);
-            }
             if (compiled)
             {
                 Directory.CreateDirectory(screenFolder);
@@ -86,21 +90,35 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.PL.Controller
                 File.WriteAllText(Path.Combine(screenFolder, "StyleMapping.json"), JsonConvert.SerializeObject(styleMapping));
                 File.WriteAllText(Path.Combine(screenFolder, "VariableMapping.json"), JsonConvert.SerializeObject(variableMapping));
             }
+            else if (Directory.Exists(screenFolder))
+            {
+                Directory.Delete(screenFolder, true);
+            }
             screen.IsCompiled = compiled;
             return compiled;
         }
 
         /// <summary>
         /// Writes which compiled screens the executor shows and in what order (the screens marked for
-        /// export, by display index), and the variables they use.
+        /// export, by display index), the variables they use, each class's part of the used variables in
+        /// its own file, and a copy of the project's saved messages.
         /// </summary>
         public void CreateCompileScreenConfiguration()
         {
-            Directory.CreateDirectory(CompiledScreensFolder);
+            string variablesFolder = Path.Combine(CompiledScreensFolder, "Variables");
+            Directory.CreateDirectory(variablesFolder);
             var screens = ScreenManager.Instance.GetScreens().Where(s => s.ShouldExportToExecutor && s.IsCompiled).OrderBy(s => s.DisplayIndexInExecutor)
                 .Select(s => new { id = s.ScreenId, name = s.Name, displayIndex = s.DisplayIndexInExecutor });
             File.WriteAllText(Path.Combine(CompiledScreensFolder, "ScreensConfiguration.json"), JsonConvert.SerializeObject(screens));
-            File.WriteAllText(Path.Combine(CompiledScreensFolder, "UsedVariables.json"), JsonConvert.SerializeObject(_usedVariables));
+            foreach (JProperty usedClass in JObject.FromObject(_usedVariables).Properties())
+            {
+                File.WriteAllText(Path.Combine(variablesFolder, usedClass.Name.Substring("Used".Length) + ".json"), usedClass.Value.ToString(Formatting.None));
+            }
+            string messages = WELDATECApplicationSettings.GetMessageCollectionFileName(ProjectManager.Instance.CurrentProjectId.ToString());
+            if (File.Exists(messages))
+            {
+                File.Copy(messages, Path.Combine(CompiledScreensFolder, "MessageCollection.xml"), true);
+            }
         }
 
         public void PreCompilationOperations()
