@@ -12,6 +12,11 @@ namespace EVRELIO.PLVisualIcons.DateTime.FendeTec.EditMode
     /// </summary>
     public class DateTimeEditGalnera : DateTimeUserControl, IEditGalnera, IGalnera
     {
+        public DateTimeEditGalnera()
+        {
+            contentHost.Template = Resources["DesignerItemTemplate"] as System.Windows.Controls.ControlTemplate;
+        }
+
         #region IEditGalnera Members
 
         public IEditGalnera CloneGalnera()

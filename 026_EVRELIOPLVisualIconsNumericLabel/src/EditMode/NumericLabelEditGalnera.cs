@@ -23,6 +23,7 @@ namespace EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec.EditMode
         /// </summary>
         public NumericLabelEditGalnera()
         {
+            Numeric_label.Template = Resources["DesignerItemTemplate"] as ControlTemplate;
         }
 
 

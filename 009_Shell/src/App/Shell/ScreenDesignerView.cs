@@ -12,6 +12,8 @@ using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.Layout;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
 using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase;
+using EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize;
+using EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlRotate;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Base;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
@@ -376,7 +378,8 @@ namespace App.Shell
         }
 
         /// <summary>
-        /// A press on a selected galnera starts moving the selection; a double click shows the galnera's configuration.
+        /// A press on a selected galnera starts moving the selection (not while a thumb of its frame resizes or
+        /// rotates it); a double click shows the galnera's configuration.
         /// </summary>
         void OnViconMouseDown(object sender, MouseButtonEventArgs e)
         {
@@ -400,7 +403,8 @@ namespace App.Shell
         void OnViconMouseMove(object sender, MouseEventArgs e)
         {
             ScreenDesignerView2 view = GetActiveView();
-            if (!isDragging || view == null || e.LeftButton != MouseButtonState.Pressed)
+            if (!isDragging || view == null || e.LeftButton != MouseButtonState.Pressed
+                || ResizeThumb.IsResizingInProgress || RotateThumb.IsRotationInProgress)
             {
                 isDragging = false;
                 return;

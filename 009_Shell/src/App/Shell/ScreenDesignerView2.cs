@@ -254,7 +254,7 @@ public sealed partial class ScreenDesignerView2 : UserControl, INotifyPropertyCh
 			var canvas = new IfFaceWPFCanvas();
 			canvas.DataContext = layer;
 
-			canvas.MouseLeftButtonUp+=ViconMouseUpHandler;
+			canvas.AddHandler(UIElement.MouseLeftButtonUpEvent, ViconMouseUpHandler, true);
 			canvas.MouseRightButtonDown+=OnLayerRightButtonDown;
 
 			Panel.SetZIndex(canvas, layer.ZIndex);
@@ -337,7 +337,7 @@ public sealed partial class ScreenDesignerView2 : UserControl, INotifyPropertyCh
 			foreach (GalneraControlIfFaceBase galnera in layer.ScreenElements) {
 				ClearViconContent(layer, null, canvas, galnera);
 			}
-			canvas.MouseLeftButtonUp-=ViconMouseUpHandler;
+			canvas.RemoveHandler(UIElement.MouseLeftButtonUpEvent, ViconMouseUpHandler);
 			canvas.MouseRightButtonDown-=OnLayerRightButtonDown;
 			canvas.Drop-=dropHandler;
 			layer.ScreenElements.Clear();
