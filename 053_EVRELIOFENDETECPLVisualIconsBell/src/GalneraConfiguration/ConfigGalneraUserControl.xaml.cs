@@ -224,7 +224,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraConfigur
 
 
 
-            PropertyInfo backgroundMappingPropertyInfo = propertyInfos.FirstOrDefault(p => p.Name.Equals("BackgroundMappingEntity"));
+            PropertyInfo backgroundMappingPropertyInfo = propertyInfos.FirstOrDefault(p => p.Name.Equals("BackgroundMappingEntity") || p.Name.Equals("BackgroundCommonEntities"));
 
             if (backgroundMappingPropertyInfo != null)
             {
