@@ -30,5 +30,17 @@ namespace EVRELIO.Tests
             Assert.Equal("Okay", LocalizationManager.GetString("btnOk"));
             Assert.Equal("Severe", TypeDescriptor.GetConverter(typeof(AlarmSeverity)).ConvertToString(AlarmSeverity.Critical));
         }
+
+        [Fact]
+        public void AKeyTheLanguageFileLacksShowsAsTheKey()
+        {
+            string languageFile = WELDATECApplicationSettings.GetPLLanguageFile("Strings.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(languageFile));
+            File.WriteAllText(languageFile, "<AppDataSettings><Setting Key='btnOk' Value='Okay' /></AppDataSettings>");
+
+            LocalizationManager.ResourceFile = languageFile;
+
+            Assert.Equal("Title_Assign_Configuration", LocalizationManager.GetString("Title_Assign_Configuration"));
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace EVRELIO.WELDATEC.Localization
 
         public static string GetString(string key)
         {
-            return appDataSettings.GetValue(key);
+            return appDataSettings.GetValue(key, key ?? string.Empty);
         }
     }
 }

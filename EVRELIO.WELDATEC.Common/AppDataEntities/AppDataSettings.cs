@@ -3,7 +3,7 @@
  *   <AppDataSettings>
  *     <Setting Key="btnOk" Value="OK" />
  *   </AppDataSettings>
- * GetValue returns the value of a key, or an empty string when the key is absent.
+ * GetValue returns the value of a key; for a key the file lacks, an empty string or the answer the caller names.
  */
 using System.Collections.Generic;
 using System.Xml.Serialization;
@@ -24,6 +24,11 @@ namespace EVRELIO.WELDATEC.Common.AppDataEntities
 
         public string GetValue(string key)
         {
+            return GetValue(key, string.Empty);
+        }
+
+        public string GetValue(string key, string valueIfMissing)
+        {
             if (values == null)
             {
                 values = new Dictionary<string, string>();
@@ -33,7 +38,7 @@ namespace EVRELIO.WELDATEC.Common.AppDataEntities
                 }
             }
             string value;
-            return key != null && values.TryGetValue(key, out value) ? value : string.Empty;
+            return key != null && values.TryGetValue(key, out value) ? value : valueIfMissing;
         }
     }
 
