@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.SwitchBackgroundStateEntities;
+using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
 using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase;
 using EVRELIO.PLVisualIcons.AssignControl.Common.ConfigurationEntities;
 using EVRELIO.PLVisualIcons.GalneraUtility.Common;
@@ -139,6 +140,21 @@ namespace EVRELIO.Tests
             var readInputBox = (InputBoxParameter)inputBox.DeSerialize(inputBox.Serialize());
             Assert.Equal("Speed", readInputBox.DefinitionMapping.Caption);
             Assert.Equal("mm/s", readInputBox.DefinitionMapping.Unit);
+        }
+
+        [Fact]
+        public void AnImageRefusedByCompileNamesItsReasonInTheCompilationLog()
+        {
+            // ImageUserControl.Compile, through GalneraControlIfFaceBase, hands these entries to IfFaceCompilationLog.
+            BackgroundMappingEntity background = new ImageParameter().BackgroundCommonEntities;
+            background.FillType = FillType.Image;
+            Assert.False(background.IsValid);
+
+            var helper = new GalneraBaseHelper { GalneraName = "GALNERA_Image", ScreenId = 4, ScreenElementId = 9, LayerIndex = 1 };
+            IfFaceCompilationLogEntry error = Assert.Single(helper.GetCompilationErrors(background.BackgroundErroCollection));
+            Assert.Equal(new object[] { "FILENAMECANNOTEMPTY", "GALNERA_Image", 4L, 9L, 1 },
+                new object[] { error.Message, error.GalneraName, error.ScreenId, error.ScreenElementId, error.LayerId });
+            Assert.Empty(background.BackgroundErroCollection);
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
+using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
 
 namespace EVRELIO.FENDETEC.PLVisualIcons.GalneraBase
 {
@@ -139,6 +141,31 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.GalneraBase
 
 
     #region Inner Members
+
+    /// <summary>
+    /// The compilation log's errors of this galnera for the messages of an entity's error collection, which is emptied
+    /// </summary>
+    public List<IfFaceCompilationLogEntry> GetCompilationErrors(Dictionary<string, List<string>> errorCollection)
+    {
+      List<IfFaceCompilationLogEntry> errors = new List<IfFaceCompilationLogEntry>();
+      foreach (List<string> messages in errorCollection.Values)
+      {
+        foreach (string message in messages)
+        {
+          errors.Add(new IfFaceCompilationLogEntry
+          {
+            ScreenElementId = this.ScreenElementId,
+            Message = message,
+            GalneraName = this.GalneraName,
+            Details = string.Empty,
+            ScreenId = this.ScreenId,
+            LayerId = this.LayerIndex
+          });
+        }
+      }
+      errorCollection.Clear();
+      return errors;
+    }
 
     public long GetScreenElementID()
     {

@@ -1,8 +1,8 @@
+using System.Collections.Generic;
 using System.Windows.Controls;
 
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraConfiguration;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
 using EVRELIO.PLVisualIcons.BackgroundControl.Common.ConfigurationEntities;
 
 namespace EVRELIO.FENDETEC.PLVisualIcons.BackgroundControl
@@ -40,18 +40,22 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BackgroundControl
         public override bool Compile(bool generateErrorLog)
         {
             _BackgroundParameter = this.DataContext as BackgroundParameter;
-            bool bCompileSuccess = this.IsValid();
+            bool bCompileSuccess = base.Compile(generateErrorLog);
             if (bCompileSuccess)
             {
                 _BackgroundParameter.BackgroundCommonEntities.Compile();
             }
-            _BackgroundParameter.GalneraEditState = bCompileSuccess ? GalneraEditStates.Compiled : GalneraEditStates.CompilationError;
             return bCompileSuccess;
         }
 
         public override bool IsValid()
         {
             return _BackgroundParameter.BackgroundCommonEntities.IsValid;
+        }
+
+        protected override IEnumerable<Dictionary<string, List<string>>> GetErrorCollections()
+        {
+            yield return _BackgroundParameter.BackgroundCommonEntities.BackgroundErroCollection;
         }
 
         public override bool ShowGalneraConfigurationWindow(Grid grid)

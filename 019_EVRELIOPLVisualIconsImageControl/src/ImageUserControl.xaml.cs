@@ -1,7 +1,7 @@
+using System.Collections.Generic;
 using System.Windows.Controls;
 
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
-using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums;
 using EVRELIO.PLVisualIcons.ImageControl.Common.ConfigurationEntities;
 
 namespace EVRELIO.PLVisualIcons.ImageControl.FendeTec
@@ -35,19 +35,23 @@ namespace EVRELIO.PLVisualIcons.ImageControl.FendeTec
         public override bool Compile(bool generateErrorLog)
         {
             _ImageParameter = this.DataContext as ImageParameter;
-            bool bCompileSuccess = this.IsValid();
+            bool bCompileSuccess = base.Compile(generateErrorLog);
             if (bCompileSuccess)
             {
                 _ImageParameter.BackgroundCommonEntities.Compile();
                 _ImageParameter.BorderMappingEntity.Compile();
             }
-            _ImageParameter.GalneraEditState = bCompileSuccess ? GalneraEditStates.Compiled : GalneraEditStates.CompilationError;
             return bCompileSuccess;
         }
 
         public override bool IsValid()
         {
             return _ImageParameter.BackgroundCommonEntities.IsValid;
+        }
+
+        protected override IEnumerable<Dictionary<string, List<string>>> GetErrorCollections()
+        {
+            yield return _ImageParameter.BackgroundCommonEntities.BackgroundErroCollection;
         }
 
         /// <summary>

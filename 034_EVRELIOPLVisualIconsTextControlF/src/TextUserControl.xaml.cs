@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
 using EVRELIO.PLVisualIcons.TextControl.Common.ConfigurationEntities;
 
@@ -38,6 +39,11 @@ namespace EVRELIO.PLVisualIcons.TextControl.FendeTec
         public override bool IsValid()
         {
             return _TextParameter.TextVariableMappingEntity.IsValid;
+        }
+
+        protected override IEnumerable<Dictionary<string, List<string>>> GetErrorCollections()
+        {
+            yield return _TextParameter.TextVariableMappingEntity.TextVarMappingErroCollection;
         }
 
         public override object Clone()

@@ -11,6 +11,7 @@ using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Events;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Interfaces;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.UIDataStructures;
+using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
 using EVRELIO.FENDETEC.PLVisualIcons.GalneraBase;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.GalneraConfiguration;
 using EVRELIO.WELDATEC.Localization;
@@ -95,12 +96,28 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase
             _GalneraParameter = this.DataContext as GalneraParameterBase;
             bool bCompileSuccess = this.IsValid();
             _GalneraParameter.GalneraEditState = bCompileSuccess ? GalneraEditStates.Compiled : GalneraEditStates.CompilationError;
+            if (!bCompileSuccess && generateErrorLog)
+            {
+                foreach (Dictionary<string, List<string>> errorCollection in GetErrorCollections())
+                {
+                    foreach (IfFaceCompilationLogEntry error in GalneraBaseHelper.GetCompilationErrors(errorCollection))
+                    {
+                        IfFaceCompilationLog.Instance.AddErrors(error);
+                    }
+                }
+            }
             return bCompileSuccess;
         }
 
         public virtual bool IsValid()
         {
             return true;
+        }
+
+        /// <summary>the error collections of the entities IsValid checks; Compile lists their messages in the compilation log</summary>
+        protected virtual IEnumerable<Dictionary<string, List<string>>> GetErrorCollections()
+        {
+            return Enumerable.Empty<Dictionary<string, List<string>>>();
         }
 
         public virtual void DeleteResources()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase;
 using EVRELIO.PLVisualIcons.ScreenJumper.Common.ConfigurationEntities;
 
@@ -38,6 +39,11 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.FendeTec
         public override bool IsValid()
         {
             return _ScreenJumperGalneraParameter.ScreenJumperDefinitionMapping.IsValid;
+        }
+
+        protected override IEnumerable<Dictionary<string, List<string>>> GetErrorCollections()
+        {
+            yield return _ScreenJumperGalneraParameter.ScreenJumperDefinitionMapping.ScrJumperVariableMappingEntity.VarMappingErroCollection;
         }
 
         public override object Clone()
