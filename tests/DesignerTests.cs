@@ -77,11 +77,14 @@ namespace EVRELIO.Tests
         [Fact]
         public void TheDesignerGridHasCellsForTheUnitsAProjectIsGivenIn()
         {
-            // The grid overlay draws quarter-inch cells for WorkPlacementImage and 10 mm cells for Monitor.
-            var project = new Project();
+            // The grid overlay draws quarter-inch cells for WorkPlacementImage and cells of its own for Monitor;
+            // the project turns a size given in Mm into inches and leaves a Monitor size as it is.
+            var project = new Project { ProjectWidthInInches = 254 };
             Assert.Equal(ProjectPhysicalSize.WorkPlacementImage, project.ProjectPhysicalSize);
+            project.ProjectPhysicalSize = ProjectPhysicalSize.Monitor;
+            Assert.Equal(254, project.ProjectWidthInInches);
             project.ProjectPhysicalSize = ProjectPhysicalSize.Mm;
-            Assert.Equal(ProjectPhysicalSize.Monitor, project.ProjectPhysicalSize);
+            Assert.Equal(10, project.ProjectWidthInInches, 3);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace EVRELIO.Tests
             : base("executor")
         {
             // Every class holds variables 1 and 33 (33 lies on the second 32-variable page).
-            foreach (string name in Enum.GetNames(typeof(ClassType)).Where(n => n != nameof(ClassType.MassVariable)))
+            foreach (string name in Enum.GetNames(typeof(ClassType)).TakeWhile(n => n != nameof(ClassType.MassVariable)))
             {
                 string file = (string)typeof(ExecutorFilePathBuilder).GetMethod("Get" + name + "FilePath").Invoke(null, null);
                 Directory.CreateDirectory(Path.GetDirectoryName(file));

@@ -66,29 +66,32 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec
 
             switch (classType)
             {
-                case ClassType.TP_DECIMAL:
+                case ClassType.Analog:
                     List<ClassType> listAnalog = new List<ClassType>();
-                    listAnalog.Add(ClassType.TP_DECIMAL);
-                    listAnalog.Add(ClassType.TP_INT);
+                    listAnalog.Add(ClassType.Analog);
+                    listAnalog.Add(ClassType.AnalogStructure);
                     _AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = listAnalog;
                     break;
-                case ClassType.Sio_FLAG:
+                case ClassType.Digital:
                     List<ClassType> listDigital = new List<ClassType>();
-                    listDigital.Add(ClassType.Sio_FLAG);
-                    listDigital.Add(ClassType.Sio_INPUT);
-                    listDigital.Add(ClassType.Sio_OUTPUT);
+                    listDigital.Add(ClassType.Digital);
+                    listDigital.Add(ClassType.DigitalStructure);
+                    listDigital.Add(ClassType.WordStatusList);
                     _AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = listDigital;
                     break;
-                case ClassType.TP_BARCODE:
+                case ClassType.String:
                     List<ClassType> listString = new List<ClassType>();
-                    listString.Add(ClassType.TP_BARCODE);
-                    listString.Add(ClassType.Sio_BARCODE);
+                    listString.Add(ClassType.String);
+                    listString.Add(ClassType.StringStructure);
                     _AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = listString;
                     break;
-                case ClassType.Sio_TIMER:
+                case ClassType.Timer:
                     List<ClassType> listTimer = new List<ClassType>();
-                    listTimer.Add(ClassType.Sio_TIMER);
-                    listTimer.Add(ClassType.Sio_COUNTER);
+                    listTimer.Add(ClassType.Timer);
+                    listTimer.Add(ClassType.Map);
+                    listTimer.Add(ClassType.Sort);
+                    listTimer.Add(ClassType.Average);
+                    listTimer.Add(ClassType.Total);
                     _AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = listTimer;
                     break;
                 default:

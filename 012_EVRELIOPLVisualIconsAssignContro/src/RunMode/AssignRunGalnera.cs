@@ -177,21 +177,21 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec.RunMode
 
             switch (leftVariableClass)
             {
-                case ClassType.Sio_FLAG://For boolean
-                    if (rightVariableClass == ClassType.Sio_FLAG || rightVariableClass == ClassType.Sio_INPUT)
+                case ClassType.Boolean://For boolean
+                    if (rightVariableClass == ClassType.Boolean || rightVariableClass == ClassType.Digital)
                     {
                         matchFound = true;
                     }
                     break;
-                case ClassType.TP_INT://For Real and Interger
-                case ClassType.TP_DECIMAL:
-                    if (rightVariableClass == ClassType.TP_INT || rightVariableClass == ClassType.TP_DECIMAL)
+                case ClassType.Integer://For Real and Interger
+                case ClassType.Real:
+                    if (rightVariableClass == ClassType.Integer || rightVariableClass == ClassType.Real || rightVariableClass == ClassType.DINT || rightVariableClass == ClassType.REAL || rightVariableClass == ClassType.DINT_REAL)
                     {
                         matchFound = true;
                     }
                     break;
-                case ClassType.TP_BARCODE://For String
-                    if (rightVariableClass == ClassType.TP_BARCODE || rightVariableClass == ClassType.Sio_BARCODE)
+                case ClassType.String://For String
+                    if (rightVariableClass == ClassType.String || rightVariableClass == ClassType.Alpha || rightVariableClass == ClassType.STRING || rightVariableClass == ClassType.SIMATIC_STRING || rightVariableClass == ClassType.SIMATIC_WSTRING)
                     {
                         matchFound = true;
                     }

@@ -18,8 +18,11 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ValidationEntities
         InputList,
 
         // Other spellings callers use
-        None = NA, NoValidation = NA, RegEx = NA,
-        ValidateRangeOfValues = Range, MinRange = Range, MaxRange = Range,
-        SetPointValuesConfiguration = InputList, Dropdown = InputList
+        None = NA, NoValidation = NA,
+        ValidateRangeOfValues = Range,
+        SetPointValuesConfiguration = InputList, Dropdown = InputList,
+
+        // told apart from the above by the input box's checks and lists
+        RegEx = 3, MinRange = 4, MaxRange = 5
     }
 }

@@ -74,24 +74,29 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         {
             switch (assignMappingEntity.LeftVariableMappingEntity.VariableClassType)
             {
-                case EVRELIO.WELDATEC.Common.ClassType.Sio_FLAG:
+                case EVRELIO.WELDATEC.Common.ClassType.Boolean:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Sio_FLAG);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Boolean);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Expression);
                     break;
-                case EVRELIO.WELDATEC.Common.ClassType.TP_INT:
+                case EVRELIO.WELDATEC.Common.ClassType.Integer:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TP_INT);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Sio_TIMER);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Sio_COUNTER);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Integer);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TimerVariable);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Counter);
                     break;
-                case EVRELIO.WELDATEC.Common.ClassType.TP_DECIMAL:
+                case EVRELIO.WELDATEC.Common.ClassType.Real:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TP_DECIMAL);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Real);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.NumberExpression);
                     break;
-                case EVRELIO.WELDATEC.Common.ClassType.TP_IN:
+                case EVRELIO.WELDATEC.Common.ClassType.None:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TP_IN);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TP_TIME_DATE);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.None);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Object);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Complex);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Any);
+                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.DateTime);
                     break;
                 default:
                     AssignMappingEntity.VariableClassTypesReadForNumber.Clear();

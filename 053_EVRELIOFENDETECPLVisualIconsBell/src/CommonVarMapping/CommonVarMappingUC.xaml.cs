@@ -38,7 +38,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.CommonVarMappin
 
         private void cmbOPVarSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ClassType selectedClassType = default(ClassType);
+            ClassType selectedClassType = ClassType.None;
             if (classTypeComboBox.SelectedValue != null && classTypeComboBox.IsDropDownOpen)
             {
                 var typeSelected = (System.Collections.Generic.KeyValuePair<string, string>)classTypeComboBox.Items[classTypeComboBox.SelectedIndex];

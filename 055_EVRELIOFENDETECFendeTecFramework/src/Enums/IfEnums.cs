@@ -39,7 +39,6 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums
         Compiled = FullyConfigured,
         Finalized = FullyConfigured,
         Commit = FullyConfigured,
-        OkButtonPressed = FullyConfigured,
         Invalid = WronglyConfigured,
         INVALID = WronglyConfigured,
         ERROR = WronglyConfigured,
@@ -59,7 +58,8 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Enums
         Running = Run,
         ScaleRun = 10,
         NonEditable = 11,
-        Others = 12
+        Others = 12,
+        OkButtonPressed = 13
     }
 
     [TypeConverter(typeof(LocalizedEnumConverter))]

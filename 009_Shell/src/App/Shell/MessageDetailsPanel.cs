@@ -17,7 +17,7 @@ namespace App.Shell
             InitializeComponent();
             cmbMessageLevel.ItemsSource = Enum.GetValues(typeof(MessageLevel)).Cast<MessageLevel>().Distinct().ToList();
             cmbAlarmMessageType.ItemsSource = new[] { MessageTypeConstants.WarningMessage, MessageTypeConstants.ConfirmAlarmMessage };
-            cmbAlarmClassType.ItemsSource = Enum.GetValues(typeof(ClassType));
+            cmbAlarmClassType.ItemsSource = Enum.GetValues(typeof(ClassType)).Cast<ClassType>().Where(c => c <= ClassType.MassVariable).ToList();
         }
     }
 }

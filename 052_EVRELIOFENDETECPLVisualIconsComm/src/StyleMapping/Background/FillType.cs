@@ -6,9 +6,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background
         Image = 1,
         Color = 2,
 
-        // Other spellings callers use for the same three fills
-        None = NoFill, NONE = NoFill, TransparentFill = NoFill, TransparentNoBorder = NoFill, TransparentWithBorder = NoFill,
-        ImageFill = Image, Picture = Image, PictureFill = Image, PictureAndTexture = Image, USEIMAGE = Image, ImageBackground = Image, SvgMaskImageBackground = Image, Background = Image,
-        Solid = Color, SolidColor = Color, SolidColorFill = Color, PLAINCOLOR = Color, Gradient = Color, MultiColorGradient = Color, WELDATECColor = Color, UserDefined = Color, SaturationBlinking = Color, TransparentBlinking = Color
+        // The fills the galneras name: each its own value, as the fill lists and their filters tell them apart
+        None = 3, NONE, TransparentFill, TransparentNoBorder, TransparentWithBorder,
+        ImageFill, Picture, PictureFill, PictureAndTexture, USEIMAGE, ImageBackground, SvgMaskImageBackground, Background,
+        Solid, SolidColor, SolidColorFill, PLAINCOLOR, Gradient, MultiColorGradient, WELDATECColor, UserDefined, SaturationBlinking, TransparentBlinking
     }
 }

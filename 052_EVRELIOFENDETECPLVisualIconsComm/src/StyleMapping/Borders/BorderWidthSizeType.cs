@@ -7,6 +7,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Borders
         Large = 3,
 
         // Other spellings callers use
-        Minimum = Small, Maximum = Large, Thick = Large, ExtraThick = Large
+        Minimum = Small, Maximum = Large, Thick = Large,
+
+        // the run mode's line widths tell it apart from Thick
+        ExtraThick = 4
     }
 }
