@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using EVRELIO.WELDATEC.BririRio.Entities.PL.Variables;
 using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen;
@@ -37,26 +36,6 @@ namespace EVRELIO.Tests
             _projects.UnloadProject();
             WELDATECVariableManager.Instance.Dispose();
             Directory.Delete(_root, true);
-        }
-
-        [Fact]
-        public void VariableNamesAreCheckedAndSavedWithTheProject()
-        {
-            WELDATECVariableManager variables = WELDATECVariableManager.Instance;
-            variables.CreateWELDATECVaraibles(new DefaultVariableCount { TP_IN = 2, Sio_TIMER = 1 });
-
-            Assert.True("Pump_1".IsValidUserDefinedName());
-            Assert.False("1st_pump".IsValidUserDefinedName());
-            Assert.False("Pump 1".IsValidUserDefinedName());
-            Assert.False("Pump-1".IsValidUserDefinedName());
-            variables.TP_IN.BooleanVariableCollection[1].UserDefinedName = "Pump_1";
-            variables.Sio_TIMER.IntegerVariableCollection[0].UserDefinedName = "Cycle";
-            _projects.SaveProject(_project.ProjectId);
-
-            variables.Dispose();
-            WELDATECVariableManager.Instance.LoadWELDATECVariables(_project.ProjectId);
-            Assert.Equal("Pump_1", WELDATECVariableManager.Instance.TP_IN.BooleanVariableCollection[1].UserDefinedName);
-            Assert.Equal("Cycle", WELDATECVariableManager.Instance.Sio_TIMER.IntegerVariableCollection[0].UserDefinedName);
         }
 
         [Fact]

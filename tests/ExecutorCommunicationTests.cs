@@ -1,10 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -15,7 +12,6 @@ using EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers;
 using EVRELIO.EXECUTOR.Utilities;
 using EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.JsonEntities;
 using EVRELIO.WELDATEC.Common;
-using EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication;
 using EVRELIO.WELDATEC.Logger;
 using EVRELIO.WELDATEC.Platform.Common.Entities;
 using Newtonsoft.Json;
@@ -48,7 +44,6 @@ namespace EVRELIO.Tests
                 _controllerIn?.Close();
                 _controllerOut?.Close();
             }
-            ProjectDownloadWSHCommunicationHandler.Instance.CloseWebServiceHost();
             base.Dispose();
         }
 
@@ -108,30 +103,6 @@ namespace EVRELIO.Tests
             page[0] = 0xAC; page[1] = 0x01; page[6 + 2 * 3 + 1] = 0x04; page[6 + 2 * 3 + 2] = 0xD2;
             Assert.Equal(page, Receive(page.Length));
             Assert.Equal(0, variables.TP_INT_ValueChangeFlag);
-        }
-
-        [Fact]
-        public void ClientDownloadsTheConfigurationAndTheCompiledScreensFromTheService()
-        {
-            string config = WELDATECApplicationSettings.GetCommonProjectConfigFileName();
-            Directory.CreateDirectory(Path.GetDirectoryName(config));
-            File.WriteAllText(config, "<Projects />");
-            string screens = Path.Combine(WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath("P1"), "Main");
-            Directory.CreateDirectory(screens);
-            File.WriteAllText(Path.Combine(screens, "S1.bin"), "screen");
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            string port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
-            listener.Stop();
-            var host = ProjectDownloadWSHCommunicationHandler.Instance;
-            host.WHSIPAddress = "127.0.0.1";
-            host.WHSPortNumber = port;
-            host.OpenWebServiceHostForProjectDownload();
-
-            var client = CommunicationHelperManager.Instance;
-            Assert.Equal("<Projects />", new StreamReader(client.DownloadProjectConfigurationFile("127.0.0.1", port)).ReadToEnd());
-            using (var zip = new ZipArchive(client.DownloadCompiledScreenFiles("127.0.0.1", port, "[\"P1\"]")))
-                Assert.Equal("Files/P1/Main/S1.bin", zip.Entries.Single().FullName.Replace('\\', '/'));
         }
 
         void WriteVariables(ClassType classType, int count)

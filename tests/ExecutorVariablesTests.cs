@@ -91,12 +91,14 @@ namespace EVRELIO.Tests
             Assert.Equal("Door open", MessageManager.Instance.MessageCollection.Messages.Single(m => m.Index == 33).Message);
             Assert.Equal("No answer for 5 s", MessageManager.Instance.CommunicationErrorEntity.Message);
             Assert.Equal(6, MessageManager.Instance.MessageCollection.Messages.Count);
+            // Inputs no message watches, and a watched input turning false, show nothing.
             _manager.SetValue(nameof(ClassType.Sio_INPUT), 1, "true");
-            // The controller's heartbeat writes "true". The message box is shown through the WPF
-            // application dispatcher, which Mono lacks: reaching it fails to load the WPF assembly.
-            Exception shown = Record.Exception(() => _manager.SetValue(nameof(ClassType.Sio_INPUT), 33, "true"));
-            Assert.NotNull(shown);
-            Assert.Contains("Presentation", shown.ToString());
+            _manager.SetValue(nameof(ClassType.Sio_INPUT), 33, "false");
+            // The controller's heartbeat writes "true": the message manager's handler calls ShowMessageBoxForError, which
+            // goes through the WPF application dispatcher that Mono lacks, so the call fails to load the WPF assembly.
+            var shown = Assert.Throws<FileNotFoundException>(() => _manager.SetValue(nameof(ClassType.Sio_INPUT), 33, "true"));
+            Assert.StartsWith("PresentationFramework", shown.FileName);
+            Assert.Contains("MessageManager.ExecutoreMessageManager_PropertyChanged", shown.StackTrace);
         }
     }
 }

@@ -1,10 +1,9 @@
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
+using EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication;
 using EVRELIO.WELDATEC.Logger;
@@ -28,7 +27,7 @@ namespace EVRELIO.Tests
         }
 
         [Fact]
-        public void ServiceSendsTheProjectConfigurationAndZippedCompiledScreens()
+        public void ExecutorDownloadsTheProjectConfigurationAndTheZippedCompiledScreensOfTheProjectsItNames()
         {
             PlatformDiagnosticLogger.Instance.Logger = new DiagnosticLoggerAdapter();
             string config = WELDATECApplicationSettings.GetCommonProjectConfigFileName();
@@ -41,31 +40,23 @@ namespace EVRELIO.Tests
                 File.WriteAllText(Path.Combine(screens, id + ".bin"), id);
             }
 
+            // The shell's start opens the service at the configured address and the project port.
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            string port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
             listener.Stop();
-            var handler = ProjectDownloadWSHCommunicationHandler.Instance;
-            handler.WHSIPAddress = "127.0.0.1";
-            handler.WHSPortNumber = port.ToString();
-            handler.OpenWebServiceHostForProjectDownload();
+            var host = ProjectDownloadWSHCommunicationHandler.Instance;
+            host.WHSIPAddress = "127.0.0.1";
+            host.WHSPortNumber = port;
+            host.OpenWebServiceHostForProjectDownload();
 
-            string baseUri = "http://127.0.0.1:" + port;
-            Assert.Equal("<Projects />", Encoding.UTF8.GetString(Post(baseUri + "/DownloadProjectConfigurationFile/", "application/octet-stream", "")));
-            using (var zip = new ZipArchive(new MemoryStream(Post(baseUri + "/DownloadCompiledScreenFiles/", "application/json", "[\"P1\",\"P2\",\"..\"]"))))
+            // The executor's client; a name that leaves the compiled screens folder is skipped.
+            var client = CommunicationHelperManager.Instance;
+            Assert.Equal("<Projects />", new StreamReader(client.DownloadProjectConfigurationFile("127.0.0.1", port)).ReadToEnd());
+            using (var zip = new ZipArchive(client.DownloadCompiledScreenFiles("127.0.0.1", port, "[\"P1\",\"P2\",\"..\"]")))
             {
                 Assert.Equal(new[] { "Files/P1/Main/P1.bin", "Files/P2/Main/P2.bin" },
                     zip.Entries.Select(e => e.FullName.Replace('\\', '/')).OrderBy(n => n));
-            }
-        }
-
-        // Mono's WCF fails on an empty body sent as JSON, so the call without data names no JSON type.
-        static byte[] Post(string uri, string contentType, string body)
-        {
-            using (var client = new WebClient())
-            {
-                client.Headers[HttpRequestHeader.ContentType] = contentType;
-                return client.UploadData(uri, "POST", Encoding.UTF8.GetBytes(body));
             }
         }
     }

@@ -42,23 +42,31 @@ namespace EVRELIO.Tests
         }
 
         [Fact]
-        public void LoginRefusesEmptyNameWrongPasswordAndNoPrivilegeAndRecordsTheSession()
+        public void ShippedAdministratorLogsInWithEveryPrivilegeAndLogoutClosesTheSession()
         {
+            // The security data the shell ships, where the shell's start reads it.
+            string shipped = AppDomain.CurrentDomain.BaseDirectory;
+            File.Copy(Path.Combine(shipped, "Config", "Security", "PrivilegeList.bin"), WELDATECApplicationSettings.GetPLConfigFilePath(SharedSchemaConstants.FILE_NAME_PL, SharedSchemaConstants.REL_PATH_TO_FILE_ON_LOCAL), true);
+            File.Copy(Path.Combine(shipped, "Security", "SecurityConfiguration.bin"), WELDATECApplicationSettings.GetSecurityConfigurationBinFileName(), true);
             SecurityManager security = SecurityManager.Instance;
-            Assert.False(security.ValidateUser("", "Oper1"));
-            Assert.False(security.ValidateUser("oper", "oper1"));
-            Assert.True(security.ValidateUser("guest", "Guest1"));
-            // LoginWindow refuses a user whose groups grant no privilege.
-            Assert.Empty(security.SecurityAgent.GetUserPrivileges(security.SecurityAgent.GetActiveUser().Id));
-            Assert.Empty(security.GetCurrentUserPrivileges());
-            security.Logout();
+            Assert.True(security.SecurityAgent.InitializeBririRio());
 
-            Assert.True(security.ValidateUser("oper", "Oper1"));
-            Assert.Equal("oper", security.ActiveUserName);
-            Assert.Equal(Privileges.Testing, Assert.Single(security.GetCurrentUserPrivileges()));
+            // LoginWindow's check.
+            Assert.False(security.ValidateUser("", "dmadmin"));
+            Assert.False(security.ValidateUser("dmadmin", "Dmadmin"));
+            Assert.Null(security.ActiveUser);
+            Assert.True(security.ValidateUser("dmadmin", "dmadmin"));
+            Assert.Equal("dmadmin", security.ActiveUserName);
+            Assert.Equal(Enum.GetNames(typeof(Privileges)).OrderBy(n => n), security.GetCurrentUserPrivileges().Select(p => p.ToString()).OrderBy(n => n));
             Session session = security.SecurityAgent.GetUsersSessions().Sessions.Last();
-            Assert.Equal("oper", session.UserName);
+            Assert.Equal("dmadmin", session.UserName);
             Assert.Equal(string.Empty, session.LogOff);
+
+            security.Logout();
+            Assert.Null(security.ActiveUser);
+            Assert.Empty(security.GetCurrentUserPrivileges());
+            Assert.True(security.SecurityAgent.InitializeBririRio());
+            Assert.NotEqual(string.Empty, security.SecurityAgent.GetUsersSessions().Sessions.Last().LogOff);
         }
 
         [Fact]
@@ -106,21 +114,23 @@ namespace EVRELIO.Tests
         }
 
         [Fact]
-        public void SessionsListShowsTheRecordedSessionsNewestFirst()
+        public void RecordedSessionsComeBackWithTheNewLoginAfterThemAndTheirLoginTimes()
         {
+            DateTime first = new DateTime(2020, 3, 1, 8, 0, 0), second = new DateTime(2021, 1, 2, 8, 0, 0);
             var sessions = new UsersSessions();
-            sessions.Sessions.Add(new Session { UserName = "first", Login = new DateTime(2020, 3, 1, 8, 0, 0).ToString(), LogOff = new DateTime(2020, 3, 1, 9, 0, 0).ToString() });
-            sessions.Sessions.Add(new Session { UserName = "second", Login = new DateTime(2021, 1, 2, 8, 0, 0).ToString(), LogOff = new DateTime(2021, 1, 2, 9, 0, 0).ToString() });
+            sessions.Sessions.Add(new Session { UserName = "first", Login = first.ToString(), LogOff = first.AddHours(1).ToString() });
+            sessions.Sessions.Add(new Session { UserName = "second", Login = second.ToString(), LogOff = second.AddHours(1).ToString() });
             sessions.CurrentIndex = 1;
             WELDATECSerializer.BinarySerialize(WELDATECApplicationSettings.GetUserSessionBinFileName(), sessions);
             SecurityManager security = SecurityManager.Instance;
             Assert.True(security.SecurityAgent.InitializeBririRio());
             Assert.True(security.ValidateUser("oper", "Oper1"));
 
-            // The order UsersSessionsList gives its grid.
-            IEnumerable<Session> shown = security.SecurityAgent.GetUsersSessions().Sessions.OrderByDescending(i => i.LoginTime);
-
-            Assert.Equal(new[] { "oper", "second", "first" }, shown.Select(s => s.UserName));
+            // UsersSessionsList sorts its grid by LoginTime, the date of the Login text (as text, 1/2/2021 would sort before 3/1/2020).
+            List<Session> shown = security.SecurityAgent.GetUsersSessions().Sessions;
+            Assert.Equal(new[] { "first", "second", "oper" }, shown.Select(s => s.UserName));
+            Assert.Equal(new[] { first, second }, shown.Take(2).Select(s => s.LoginTime));
+            Assert.True(shown[2].LoginTime > second);
         }
     }
 }

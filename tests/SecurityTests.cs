@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.SecuritySubsystem.Entities;
@@ -37,33 +36,6 @@ namespace EVRELIO.Tests
             var group = new Group { Name = name };
             manager.CreateGroup(group, new HashSet<string>(privilegeIds), new HashSet<string>());
             return group.Id;
-        }
-
-        [Fact]
-        public void UserInTwoGroupsLogsInWithBothGroupsPrivilegesAndIsKeptOnReload()
-        {
-            SecurityManager manager = Initialized();
-            string operators = CreateGroup(manager, "Operators", "P1");
-            string designers = CreateGroup(manager, "Designers", "P2");
-            var user = new User { Name = "alice", Password = "Secret1" };
-            manager.CreateUser(user, new HashSet<string> { operators, designers });
-
-            Assert.False(manager.ValidateUser("alice", "secret1"));
-            Assert.Null(manager.GetActiveUser());
-            Assert.True(manager.ValidateUser("alice", "Secret1"));
-            Assert.Equal(new[] { "P1", "P2" }, manager.GetUserPrivileges(manager.GetActiveUser().Id).Keys.OrderBy(k => k));
-            Assert.Equal(new[] { user.Id }, manager.GetUsers(designers).Keys);
-            Session session = manager.GetUsersSessions().Sessions.Single();
-            Assert.Equal("alice", session.UserName);
-            Assert.Equal(string.Empty, session.LogOff);
-            manager.Logout();
-            Assert.Null(manager.GetActiveUser());
-            Assert.True(manager.Save());
-
-            SecurityManager reloaded = Initialized();
-            Assert.True(reloaded.UserExists("alice"));
-            Assert.Equal(new[] { designers, operators }.OrderBy(g => g), reloaded.GetGroups(user.Id).Keys.OrderBy(g => g));
-            Assert.NotEqual(string.Empty, reloaded.GetUsersSessions().Sessions.Single().LogOff);
         }
 
         [Fact]

@@ -14,9 +14,6 @@ using EVRELIO.FENDETEC.FendeTecSubSystem.ProjectManager;
 using EVRELIO.WELDATEC.BririRio.Entities.PL.Variables;
 using EVRELIO.WELDATEC.BririRio.WELDATECVariable;
 using EVRELIO.WELDATEC.Common;
-using EVRELIO.WELDATEC.Framework.PL.Controller;
-using EVRELIO.WELDATEC.Localization;
-using EVRELIO.WELDATEC.Logger;
 using Xunit;
 
 namespace EVRELIO.Tests
@@ -35,30 +32,6 @@ namespace EVRELIO.Tests
         }
 
         [Fact]
-        public void TheShippedStartDataLoadsLogsAndLetsTheAdministratorLogIn()
-        {
-            foreach (string file in new[] { "Config/Security/PrivilegeList.bin", "Security/SecurityConfiguration.bin", "Config/DiagnosticLogger.xml" })
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(_root, file)));
-                File.Copy(Path.Combine(_shipped, file), Path.Combine(_root, file));
-            }
-            Assert.True(SecurityManager.Instance.SecurityAgent.InitializeBririRio());
-            Assert.True(SecurityManager.Instance.ValidateUser("dmadmin", "dmadmin"));
-            Assert.Equal(string.Join(",", Enum.GetValues(typeof(Privileges)).Cast<Privileges>()), string.Join(",", SecurityManager.Instance.GetCurrentUserPrivileges().OrderBy(p => p)));
-            SecurityManager.Instance.Logout();
-
-            LocalizationManager.ResourceFile = Path.Combine(_shipped, "Languages", "en-US", "ScreenStudio.xml");
-            Assert.NotEmpty(LocalizationManager.GetString("TITLE_SIO_SCREEN_STUDIO"));
-
-            DiagnosticLogger.LoggerConfigurationFile = WELDATECApplicationSettings.GetWELDATECDiagnosticLogConfigFilePath();
-            DiagnosticLogger.Warning("ScreenStudio", "started");
-            DiagnosticLogger.Info("ScreenStudio", "below the level");
-            string log = File.ReadAllText(Directory.GetFiles(WELDATECApplicationSettings.DiagnosticLoggingPath, "ScreenStudio*.log").Single());
-            Assert.Contains("started", log);
-            Assert.DoesNotContain("below the level", log);
-        }
-
-        [Fact]
         public void PortManagerRewritesTheProjectEntryAndPortOfTheConfigFile()
         {
             string config = typeof(PortManager).Assembly.Location + ".config";
@@ -69,9 +42,11 @@ namespace EVRELIO.Tests
                 Assert.Equal("line7.prj", PortManager.GetInstance().ReadConfigValue());
                 Assert.Contains("<add key=\"ProjectPort\" value=\"5001\" />", File.ReadAllText(config));
 
-                File.WriteAllText(config, "<configuration><appSettings /></configuration>");
+                // Without the project entry nothing is written.
+                string withoutEntry = "<configuration><appSettings><add key=\"ProjectPort\" value=\"7\" /></appSettings></configuration>";
+                File.WriteAllText(config, withoutEntry);
                 Assert.Throws<InvalidOperationException>(() => PortManager.GetInstance().WriteConfigValue("x", 1));
-                Assert.Throws<NullReferenceException>(() => PortManager.GetInstance().ReadConfigValue());
+                Assert.Equal(withoutEntry, File.ReadAllText(config));
             }
             finally
             {
@@ -158,6 +133,7 @@ namespace EVRELIO.Tests
             Assert.False(StringExtensions.IsResevedFolderName("console"));
             Assert.True("Pump_2".IsValidUserDefinedName());
             Assert.False("2Pump".IsValidUserDefinedName());
+            Assert.False("Pump 2".IsValidUserDefinedName());
         }
 
         [Fact]
