@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using EVRELIO.EXECUTOR.Communication;
@@ -16,13 +18,14 @@ using Xunit;
 
 namespace EVRELIO.Tests
 {
-    // The controller is stood in for by the test, reading the executor's frames from one end of a socat pseudo-terminal
-    // pair while the executor's CommunicationAgent holds the other end.
+    // The controller is stood in for by the test, writing its frames into one end of a socat pseudo-terminal pair
+    // while the executor's CommunicationAgent holds the other end.
     [Collection("WELDATECApplicationSettings")]
     public class ExecutorCommunicationTests : TemporaryRootTests
     {
+        static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
         Process _socat;
-        FileStream _controllerIn;
+        FileStream _controllerIn, _controllerOut;
 
         public ExecutorCommunicationTests()
             : base("executor")
@@ -34,16 +37,49 @@ namespace EVRELIO.Tests
         {
             if (_socat != null)
             {
-                CommunicationAgent.Instance.Close();
+                CommunicationHelperManager.Instance.Dispose();
                 _socat.Kill();
                 _socat.WaitForExit(2000);
                 _controllerIn?.Close();
+                _controllerOut?.Close();
             }
             base.Dispose();
         }
 
         [Fact]
-        public void ValueSetOnAScreenIsReportedInTheAnswerToTheController()
+        public void ControllerFramesUpdateTheVariablesAndSilenceMarksTheLinkDisconnected()
+        {
+            WriteVariables(ClassType.Sio_COUNTER, 2);
+            WriteVariables(ClassType.Sio_TIME_DATE, 2);
+            WriteVariables(ClassType.Sio_INPUT, 1);
+            WriteVariables(ClassType.Sio_FLAG, 3);
+            WriteVariables(ClassType.Sio_BARCODE_MASTER, 1);
+            StartLink();
+            var variables = WELDATECVariableManager.Instance;
+
+            byte[] value = new byte[52];
+            value[0] = 0x31; value[1] = 2;
+            Latin1.GetBytes("1234").CopyTo(value, 2);
+            byte[] time = { 0x34, 1, 0, 0, 12, 0, 0, 5, 0x02, 0 };
+            byte[] heartbeat = new byte[55];
+            heartbeat[0] = 0x52; heartbeat[3] = 0x01; heartbeat[7] = 0x04;
+            heartbeat[47] = 3; heartbeat[48] = 2; heartbeat[49] = 1; heartbeat[51] = 4; heartbeat[52] = 5; heartbeat[53] = 6;
+            byte[] frames = value.Concat(time).Concat(heartbeat).ToArray();
+            Send(frames);
+
+            Assert.True(WaitFor(() => variables.Sio_BARCODE_MASTER[1].Value == "0001.0002.0003,0004.0005.0006"));
+            Assert.True(CommunicationHelperManager.Instance.IsConnected);
+            Assert.Equal("1234".PadRight(50, '\0'), variables.Sio_COUNTER[2].Value);
+            Assert.Equal("-12:5", variables.Sio_TIME_DATE[2].Value);
+            Assert.Equal("true", variables.Sio_INPUT[1].Value);
+            Assert.Equal(new[] { "false", "false", "true" }, variables.Sio_FLAGList.Select(v => v.Value));
+
+            // no frame for 16 polls of 30 ms
+            Assert.True(WaitFor(() => !CommunicationHelperManager.Instance.IsConnected));
+        }
+
+        [Fact]
+        public void ValueSetOnAScreenIsSentWhenTheControllerAsksForItsPage()
         {
             WriteVariables(ClassType.TP_IN, 256);
             WriteVariables(ClassType.TP_INT, 32);
@@ -54,11 +90,18 @@ namespace EVRELIO.Tests
             variables.SetValue(nameof(ClassType.TP_IN), 9, "1");
             variables.ValueUpdateRequestEventHandler(nameof(ClassType.TP_INT), 3, "1234", true);
 
-            // The answer the controller's password request gets: the key locks and the pages changed.
-            CommunicationHelperManager.Instance.GetUpdatedLogDataFromStart();
+            // password request: answered with the key locks and the pages changed
+            Send(new byte[] { 0x7B });
             byte[] password = new byte[46];
             password[0] = 0xAB; password[2] = 0x01; password[33] = 0x01;
             Assert.Equal(password, Receive(46));
+
+            // request of the first integer page: 32 values of 3 bytes
+            Send(new byte[] { 0x7C, 0x01, 0, 0, 0, 0 });
+            byte[] page = new byte[6 + 32 * 3];
+            page[0] = 0xAC; page[1] = 0x01; page[6 + 2 * 3 + 1] = 0x04; page[6 + 2 * 3 + 2] = 0xD2;
+            Assert.Equal(page, Receive(page.Length));
+            Assert.Equal(0, variables.TP_INT_ValueChangeFlag);
         }
 
         void WriteVariables(ClassType classType, int count)
@@ -80,10 +123,15 @@ namespace EVRELIO.Tests
                 "pty,raw,echo=0,link=" + executorEnd + " pty,raw,echo=0,link=" + controllerEnd) { UseShellExecute = false });
             Assert.True(WaitFor(() => File.Exists(executorEnd) && File.Exists(controllerEnd)));
             _controllerIn = new FileStream(controllerEnd, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+            _controllerOut = new FileStream(controllerEnd, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
             CommunicationHelperManager.Instance.UpdateCommunicationTypeInfo(new CommunicationTypeInfo { CommPortName = executorEnd, CommBaudRate = 9600 });
-            // Initialize cannot be compiled under Mono, which lacks WPF (it names Application.Current for its warning),
-            // so neither it nor the timer it starts runs here: its serial part is done here.
-            CommunicationAgent.Instance.Open();
+            CommunicationHelperManager.Instance.Initialize();
+        }
+
+        void Send(byte[] frame)
+        {
+            _controllerOut.Write(frame, 0, frame.Length);
+            _controllerOut.Flush();
         }
 
         byte[] Receive(int count)

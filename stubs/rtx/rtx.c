@@ -341,7 +341,13 @@ static int waitable(handle_t *h) { return h && (h->kind == K_EVENT || h->kind ==
 
 int RtWaitForSingleObject(void *hh, int ms)
 {
-    handle_t *h = hh;
+    handle_t hc, *h = &hc;
+    if (!hh) { errno = E_HANDLE; return -1; }
+    /* A process handle may be closed by another thread while this one waits: the wait holds the object. */
+    pthread_mutex_lock(&g);
+    hc = *(handle_t *)hh;
+    if (hc.kind == K_PROCESS) hc.o->refs++;
+    pthread_mutex_unlock(&g);
     if (!waitable(h)) { errno = E_HANDLE; return -1; }
     obj_t *o = h->o;
     struct timespec end;
@@ -353,6 +359,7 @@ int RtWaitForSingleObject(void *hh, int ms)
     while (!ready(h, 1, &gen) && r != ETIMEDOUT)
         r = ms < 0 ? pthread_cond_wait(&o->c, &o->m) : pthread_cond_timedwait(&o->c, &o->m, &end);
     pthread_mutex_unlock(&o->m);
+    if (h->kind == K_PROCESS) proc_unref(o);
     errno = 0;
     return r == ETIMEDOUT ? WAIT_TIMEOUT : 0;
 }
@@ -581,7 +588,15 @@ int RtCloseHandle(void *hh)
     if (!h) return fail(E_HANDLE);
     if (h->kind == K_TIMER) return RtDeleteTimer(h);
     if (h->kind == K_SHUTDOWN) return RtReleaseShutdownHandler(h);
-    if (h->kind == K_PROCESS) proc_unref(h->o);
+    if (h->kind == K_PROCESS) {
+        /* The handle itself is kept, marked closed: a wait that has just read it finds it so. */
+        pthread_mutex_lock(&g);
+        h->kind = 0;
+        pthread_mutex_unlock(&g);
+        proc_unref(h->o);
+        errno = 0;
+        return 1;
+    }
     else if (h->kind == K_EVENT || h->kind == K_MUTEX) obj_unmap(h->o, h->maplen);
     else if (h->kind != K_SHM) return fail(E_HANDLE);
     free(h); /* a shared memory view stays until RtUnmapSharedMemory */
