@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Controls;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ScreenJumperDefinitionEntities;
 
@@ -12,7 +13,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.ScreenJumperDef
         public DefinitionMappingUserControl(ScreenJumperDefinitionMapping mapping)
         {
             InitializeComponent();
-            screenJumperTypeComboBox.ItemsSource = Enum.GetValues(typeof(ScreenJumperType));
+            screenJumperTypeComboBox.ItemsSource = Enum.GetValues(typeof(ScreenJumperType)).Cast<ScreenJumperType>().Distinct();
             DataContext = mapping;
         }
     }

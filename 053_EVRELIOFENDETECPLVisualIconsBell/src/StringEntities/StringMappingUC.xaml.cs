@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Controls;
 using EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.VariableMapping;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StringEntities;
@@ -15,8 +16,8 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.StringEntities
             InitializeComponent();
             DataContext = stringCommonEntity;
             StartIndexOptionCombo.ItemsSource = Enum.GetValues(typeof(StartIndexOption));
-            EndIndexTypeCombo.ItemsSource = Enum.GetValues(typeof(StringEndIndexType));
-            TermCharTypeCombo.ItemsSource = Enum.GetValues(typeof(TermCharacterType));
+            EndIndexTypeCombo.ItemsSource = Enum.GetValues(typeof(StringEndIndexType)).Cast<StringEndIndexType>().Distinct();
+            TermCharTypeCombo.ItemsSource = Enum.GetValues(typeof(TermCharacterType)).Cast<TermCharacterType>().Distinct();
             StartVariableHost.Children.Add(new MappingUserControl(stringCommonEntity.StartVariableMapping, false));
             ReturnCharVariableHost.Children.Add(new MappingUserControl(stringCommonEntity.ReturnCharVariableMapping, false));
         }
