@@ -1,8 +1,6 @@
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers;
 using EVRELIO.WELDATEC.Common;
 using EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication;
@@ -41,14 +39,7 @@ namespace EVRELIO.Tests
             }
 
             // The shell's start opens the service at the configured address and the project port.
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            string port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
-            listener.Stop();
-            var host = ProjectDownloadWSHCommunicationHandler.Instance;
-            host.WHSIPAddress = "127.0.0.1";
-            host.WHSPortNumber = port;
-            host.OpenWebServiceHostForProjectDownload();
+            string port = OpenDownloadServiceOnFreePort();
 
             // The executor's client; a name that leaves the compiled screens folder is skipped.
             var client = CommunicationHelperManager.Instance;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using EVRELIO.EXECUTOR.Communication;
 using EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers;
 using EVRELIO.EXECUTOR.Utilities;
@@ -50,14 +48,7 @@ namespace EVRELIO.Tests
         public void AProjectCompiledInTheDesignerLoadsInTheExecutorOnceDownloadedFromTheService()
         {
             string projectId = CompileNewProject();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            string port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
-            listener.Stop();
-            var host = ProjectDownloadWSHCommunicationHandler.Instance;
-            host.WHSIPAddress = "127.0.0.1";
-            host.WHSPortNumber = port;
-            host.OpenWebServiceHostForProjectDownload();
+            string port = OpenDownloadServiceOnFreePort();
 
             NetworkProjectDownload.UnpackCompiledScreenFiles(CommunicationHelperManager.Instance.DownloadCompiledScreenFiles("127.0.0.1", port, "[\"" + projectId + "\"]"), projectId);
             WELDATECVariableManager.Instance.Init();

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using EVRELIO.WELDATEC.Common;
+using EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication;
 
 namespace EVRELIO.Tests
 {
@@ -26,6 +29,22 @@ namespace EVRELIO.Tests
             string stylesheet = WELDATECApplicationSettings.GetPLConfigFilePath("NamespaceName", "PLSchemaPath");
             Directory.CreateDirectory(Path.GetDirectoryName(stylesheet));
             File.Copy(shipped, stylesheet);
+        }
+
+        /// <summary>
+        /// Opens the designer's project download service on 127.0.0.1 and a free port, which it returns.
+        /// </summary>
+        protected static string OpenDownloadServiceOnFreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+            listener.Stop();
+            var host = ProjectDownloadWSHCommunicationHandler.Instance;
+            host.WHSIPAddress = "127.0.0.1";
+            host.WHSPortNumber = port;
+            host.OpenWebServiceHostForProjectDownload();
+            return port;
         }
 
         public virtual void Dispose()
