@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Windows.Controls;
 using EVRELIO.PLVisualIcons.IndicatorControl.Common;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
@@ -63,22 +62,10 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec
                 _IndicatorControlParameter.GalneraEditState = GalneraEditStates.ERROR;
                 if (generateErrorLog)
                 {
-                    foreach (List<string> messageCollection in _IndicatorControlParameter.VariableMappingEntity.VarMappingErroCollection.Values)
+                    foreach (IfFaceCompilationLogEntry error in this.GalneraBaseHelper.GetCompilationErrors(_IndicatorControlParameter.VariableMappingEntity.VarMappingErroCollection))
                     {
-                        foreach (string message in messageCollection)
-                        {
-                            IfFaceCompilationLog.Instance.AddErrors(new IfFaceCompilationLogEntry()
-                            {
-                                ScreenElementId = this.GalneraBaseHelper.ScreenElementId,
-                                Message = message,
-                                GalneraName = this.GalneraBaseHelper.GalneraName,
-                                Details = string.Empty,
-                                ScreenId = this.GalneraBaseHelper.ScreenId,
-                                LayerId = this.GalneraBaseHelper.LayerIndex
-                            });
-                        }
+                        IfFaceCompilationLog.Instance.AddErrors(error);
                     }
-                    _IndicatorControlParameter.VariableMappingEntity.VarMappingErroCollection.Clear();
                 }
                 return isValid;
             }
