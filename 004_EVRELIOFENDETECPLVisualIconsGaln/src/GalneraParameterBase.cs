@@ -270,6 +270,10 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.GalneraBase
       copyTo.Top = Top;
       copyTo.Left = Left;
       copyTo.Angle = Angle;
+      copyTo.Startx = Startx;
+      copyTo.Starty = Starty;
+      copyTo.Endx = Endx;
+      copyTo.Endy = Endy;
     }
 
     #endregion
