@@ -225,9 +225,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                         if (isAspectRatioFixed)
                         {
                             double aspectBasedDelta = transerHorizantalchange;
-                            if (VerticalAlignment == VerticalAlignment.Top)
+                            if (VerticalAlignment == VerticalAlignment.Top || VerticalAlignment == VerticalAlignment.Bottom)
                             {
-                                aspectBasedDelta = -aspectBasedDelta;
+                                aspectBasedDelta = -yDelta;
                             }
                             xDelta = aspectBasedDelta / thumbImageRatio;
 
@@ -325,7 +325,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                     {
                         case VerticalAlignment.Top:
                             {
-                                yShift = Math.Min(-yShift, widthImage.Height - (thumbEditGalnera as IGalneraControlBase).GetMinHeight());
+                                yShift = Math.Min(-yShift, widthImage.Height - (horizontalEditGalnera as IGalneraControlBase).GetMinHeight());
 
                                 widthImage.Top = widthImage.Top + yShift;
                                 widthImage.Height = widthImage.Height - yShift;
@@ -334,7 +334,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                             }
                         case VerticalAlignment.Bottom:
                             {
-                                yShift = Math.Min(-yShift, widthImage.Height - (thumbEditGalnera as IGalneraControlBase).GetMinHeight());
+                                yShift = Math.Min(-yShift, widthImage.Height - (horizontalEditGalnera as IGalneraControlBase).GetMinHeight());
                                 widthImage.Height = widthImage.Height - yShift;
                                 break;
                             }
@@ -345,7 +345,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                     {
                         case HorizontalAlignment.Left:
                             {
-                                xShift = Math.Min(-xShift, widthImage.Width - (thumbEditGalnera as IGalneraControlBase).GetMinWidth());
+                                xShift = Math.Min(-xShift, widthImage.Width - (horizontalEditGalnera as IGalneraControlBase).GetMinWidth());
                                 widthImage.Left = widthImage.Left + xShift;
                                 widthImage.Width = widthImage.Width - xShift;
                                 centerPoint.X = -xShift;
@@ -353,7 +353,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                             }
                         case HorizontalAlignment.Right:
                             {
-                                xShift = Math.Min(-xShift, widthImage.Width - (thumbEditGalnera as IGalneraControlBase).GetMinWidth());
+                                xShift = Math.Min(-xShift, widthImage.Width - (horizontalEditGalnera as IGalneraControlBase).GetMinWidth());
 
                                 widthImage.Width = widthImage.Width - xShift;
                                 break;
