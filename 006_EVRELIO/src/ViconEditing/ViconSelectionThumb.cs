@@ -149,7 +149,7 @@ namespace ViconEditing
                                 editVisiconsToBeMoved.Add(galnera);
                                 GalneraBase.GalneraParameterBase inactiveVisoconParameter = galnera.GetGalneraParameters() as GalneraBase.GalneraParameterBase;
                                 visiconsToBeMoved.Add(inactiveVisoconParameter);
-                                imageSizesOfVisiconsToBeMoved.Add(new System.Windows.Size(inactiveVisoconParameter.Endx, inactiveVisoconParameter.Startx));
+                                imageSizesOfVisiconsToBeMoved.Add(new System.Windows.Size(Math.Abs(inactiveVisoconParameter.Endx - inactiveVisoconParameter.Startx), Math.Abs(inactiveVisoconParameter.Endy - inactiveVisoconParameter.Starty)));
                             }
                         }
 
