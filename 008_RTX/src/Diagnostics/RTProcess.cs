@@ -19,7 +19,8 @@ namespace RTX.Diagnostics
     public class RTProcess : IDisposable
     {
         private ProcessStartInfo       m_startInfo;
-        private bool                   m_disposed;
+        private volatile bool          m_disposed;
+        private readonly object        m_exitLock = new object();
         /// <summary>
         /// Filled by RtCreateProcess in Start; an instance from GetProcessById has only hProcess
         /// set, so its Id stays 0.
@@ -124,20 +125,31 @@ namespace RTX.Diagnostics
         /// <summary>
         /// Each pass waits up to 500 ms. Once a wait reports the handle signalled, the exit time is
         /// stamped and the exit code is read, so the code is taken only after the process has
-        /// ended.
+        /// ended. Dispose ends the loop too.
         /// </summary>
         private void WaitProc()
         {
             do
             {
 
-            } while (WaitForExit(500) == false);
-            HasExited = true;
-            ExitTime = DateTime.Now;
+            } while (WaitForExit(500) == false && !m_disposed);
+        }
 
-            int code;
-            NativeMethods.RtGetExitCodeProcess(m_procInfo.hProcess, out code);
-            ExitCode = code;
+        private void RecordExit()
+        {
+            lock (m_exitLock)
+            {
+                if (HasExited || m_disposed)
+                {
+                    return;
+                }
+                ExitTime = DateTime.Now;
+
+                int code;
+                NativeMethods.RtGetExitCodeProcess(m_procInfo.hProcess, out code);
+                ExitCode = code;
+                HasExited = true;
+            }
         }
 
         public void Dispose()
@@ -149,12 +161,15 @@ namespace RTX.Diagnostics
         protected virtual void Dispose(bool disposing)
         {
             // A second Dispose call returns here and closes nothing twice.
-            if (m_disposed)
+            lock (m_exitLock)
             {
-                return;
+                if (m_disposed)
+                {
+                    return;
+                }
+                Close();
+                m_disposed = true;
             }
-            Close();
-            m_disposed = true;
         }
 
         /// <summary>
@@ -207,11 +222,14 @@ namespace RTX.Diagnostics
 
         /// <summary>
         /// A native result of 0 means the handle was signalled. Any other result, such as a
-        /// timeout, stores false in HasExited. Passing -1 waits without limit.
+        /// timeout, leaves HasExited as it was. Passing -1 waits without limit.
         /// </summary>
         public bool WaitForExit(int milliseconds)
         {
-            HasExited = (NativeMethods.RtWaitForSingleObject(m_procInfo.hProcess, milliseconds) == 0);
+            if (NativeMethods.RtWaitForSingleObject(m_procInfo.hProcess, milliseconds) == 0)
+            {
+                RecordExit();
+            }
 
             // give other threads a chance to respond...
             Thread.Sleep(1);
