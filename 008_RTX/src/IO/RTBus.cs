@@ -267,10 +267,15 @@ namespace RTX.IO
 						pWrite,
 						(int)Position,
 						count);
+					if (busBytesRead == 0)
+					{
+						int errorCode = Marshal.GetLastWin32Error();
+						throw new Win32Exception(errorCode);
+					}
 				}
 
-				// Advanced by the requested count once the native call returns.
-				Position = newPosition;
+				// Advanced by the byte count the native call reports.
+				Position = Position + busBytesRead;
 
 				// Returns the byte count reported by the native call.
 				return busBytesRead;
@@ -398,6 +403,7 @@ namespace RTX.IO
 					if (busBytesWritten == 0)
 					{
 						int errorCode = Marshal.GetLastWin32Error();
+						throw new Win32Exception(errorCode);
 					}
 				}
 
