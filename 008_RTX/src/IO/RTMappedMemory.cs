@@ -313,7 +313,7 @@ namespace RTX.IO
 				}
 
 				// start and end address
-				base_Renamed = new IntPtr(m_virtualAddress.ToInt32() + Position);
+				base_Renamed = new IntPtr(m_virtualAddress.ToInt64() + Position);
 				// The source is the mapping's start plus Position; count bytes land in buffer
 				// starting at buffer[offset].
 				Marshal.Copy(base_Renamed, buffer, offset, count);
@@ -440,7 +440,7 @@ namespace RTX.IO
 					throw new IOException("Attempt to write before beginning of buffer");
 				}
 
-				base_Renamed = new IntPtr(m_virtualAddress.ToInt32() + Position);
+				base_Renamed = new IntPtr(m_virtualAddress.ToInt64() + Position);
 
 				// Copies count bytes from buffer[offset] onwards straight into the mapped memory
 				// at Position; nothing is buffered, which is why Flush is empty.
