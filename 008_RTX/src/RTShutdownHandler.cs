@@ -65,6 +65,7 @@ namespace RTX
                 if (m_handle == IntPtr.Zero)
                 {
                     lastError = Marshal.GetLastWin32Error();
+                    m_pDelegate = IntPtr.Zero;
                     throw new Win32Exception(lastError);
                 }
             }
