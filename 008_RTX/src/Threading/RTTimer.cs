@@ -72,11 +72,13 @@ namespace RTX.Threading
                 int code = Marshal.GetLastWin32Error();
                 throw new Win32Exception(code);
             }
-            // If arming fails, the native timer is deleted at once: the new object is already
-            // disposed, and a later Change throws ObjectDisposedException.
+            // If arming fails, the native timer is deleted at once and the constructor throws
+            // Win32Exception.
             if (Change(dueTime, period) == false)
             {
+                int code = Marshal.GetLastWin32Error();
                 Dispose();
+                throw new Win32Exception(code);
             }
         }
 
