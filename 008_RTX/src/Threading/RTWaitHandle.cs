@@ -64,12 +64,12 @@ namespace RTX.Threading
         }
 
         /// <summary>
-        /// Any native result other than 258 gives true; -1 waits without limit.
+        /// Any non-negative native result other than 258 gives true; -1 waits without limit.
         /// </summary>
         public bool WaitOne(int millisecondsTimeout, bool exitContext)
         {
             int f = NativeMethods.RtWaitForSingleObject(SafeWaitHandle.DangerousGetHandle(), millisecondsTimeout);
-            return f != 258;
+            return f >= 0 && f != 258;
         }
 
         /// <summary>
@@ -165,7 +165,8 @@ namespace RTX.Threading
 
         public static bool WaitAll(RTSafeWaitHandle[] waitHandles, int millisecondsTimeout, bool exitContext)
         {
-            return WaitMultiple(waitHandles, millisecondsTimeout, true) >= 0;
+            int r = WaitMultiple(waitHandles, millisecondsTimeout, true);
+            return r >= 0 && r != 258;
         }
     }
 }
