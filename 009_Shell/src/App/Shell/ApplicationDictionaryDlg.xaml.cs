@@ -220,7 +220,7 @@ namespace App.Shell {
     public sealed class BoolToVisibilityConverter : System.Windows.Data.IValueConverter {
         public object Convert (object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture) {
          System.Windows.Visibility returnVisibility = System.Windows.Visibility.Visible;
-         if (value.Equals(true)) {
+         if (true.Equals(value)) {
           returnVisibility = System.Windows.Visibility.Visible;
          } else {
           returnVisibility = System.Windows.Visibility.Collapsed;
