@@ -17,7 +17,7 @@ namespace App.Shell
             {
                 if (values != DependencyProperty.UnsetValue)
                 {
-                    if (values != null)
+                    if (values != null && values[0] != DependencyProperty.UnsetValue)
                     {
                         if ((bool)values[0])
                         {
