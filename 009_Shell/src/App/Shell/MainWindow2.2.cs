@@ -430,7 +430,7 @@ namespace App.Shell
         public void RunLoginFlow()
         {
             bool unloadCancelled = UnloadCurrentControl();
-            if (EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Application.ApplicationManager.Instance.IsHMIMode)
+            if (!unloadCancelled && EVRELIO.WELDATEC.Framework.PL.Controller.Managers.Application.ApplicationManager.Instance.IsHMIMode)
             {
                 CloseProject();
             }
@@ -472,6 +472,7 @@ namespace App.Shell
             loginWindow.Owner = Application.Current.MainWindow;
             loginWindow.ShowInTaskbar = false;
             SecurityManager.Instance.Logout();
+            loginWindow.ShowDialog();
             List<string> categories = new List<string> { StringTable.jd(904703652), StringTable.jd(904703618) };
             List<Privileges> privileges = SecurityManager.Instance.GetCurrentUserPrivileges();
             if (privileges.Contains((Privileges)10))
@@ -482,7 +483,6 @@ namespace App.Shell
             {
                 categories.Add(StringTable.jd(904703320));
             }
-            loginWindow.ShowDialog();
             if (loginWindow.DialogResult == true)
             {
                 HideUserGroups();
@@ -713,7 +713,7 @@ namespace App.Shell
             catch (Exception ex)
             {
                 PlatformDiagnosticLogger.Instance.Logger.Critical(StringTable.jd(904702452), StringTable.jd(904706930) + ex.Message, ex.StackTrace);
-                throw ex;
+                throw;
             }
         }
     }
