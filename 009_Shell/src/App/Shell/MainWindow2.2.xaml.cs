@@ -46,9 +46,19 @@ namespace App.Shell
 			{
 				Process[] proc = Process.GetProcessesByName("WELDATECShellLauncher");
 
-				if(proc.Length > 0)
+				try
 				{
-					proc[0].Kill();
+					if(proc.Length > 0)
+					{
+						proc[0].Kill();
+					}
+				}
+				finally
+				{
+					foreach(Process p in proc)
+					{
+						p.Dispose();
+					}
 				}
 			}
 		}
