@@ -727,6 +727,7 @@ namespace App.Shell
 				PlatformDiagnosticLogger.Instance.Logger.Error(MethodBase.GetCurrentMethod().DeclaringType.Namespace, ex.Message, ex.StackTrace);
 				EMDPMessageBox.ShowMessage(ex.Message, LocalizationManager.GetString(StringTable.Get(904704646)), MessageBoxButtons.OK, MessageBoxImage.Hand, Application.Current.MainWindow, DefaultMessageBoxButton.Button1);
 				MainWindow2.DeleteStaleDirectory(extractDestinationPath, extractDestinationPath, StringTable.Get(904704664));
+				throw;
 			}
 			finally
 			{
