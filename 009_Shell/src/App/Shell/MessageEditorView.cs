@@ -46,7 +46,13 @@ namespace App.Shell
         {
             InitializeComponent();
             DataContext = this;
-            MessageManager.Instance.MessageCollectionReloaded += OnMessageCollectionReloaded;
+            Loaded += (s, e) =>
+            {
+                MessageManager.Instance.MessageCollectionReloaded -= OnMessageCollectionReloaded;
+                MessageManager.Instance.MessageCollectionReloaded += OnMessageCollectionReloaded;
+                OnPropertyChanged(nameof(Messages));
+            };
+            Unloaded += (s, e) => MessageManager.Instance.MessageCollectionReloaded -= OnMessageCollectionReloaded;
         }
 
         private void OnMessageCollectionReloaded()
