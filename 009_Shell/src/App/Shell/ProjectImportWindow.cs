@@ -149,7 +149,7 @@ namespace App.Shell
                             Status = ImportExport.FAILED
                         });
                         string message = LocalizationManager.GetString("FENDETEC_COULD_NOT_FIND_PROJECT_FOLDER_WIHTIN_PACKAGE");
-                        message = string.Format(message, strID);
+                        message = string.Format(message, project.ProjectId.ToString());
                         DisplayErrorMessageBox(message);
                         continue;
                     }
