@@ -195,7 +195,7 @@ namespace App.Shell
                         string prompstring = ProjectManager.Instance.ProjectConfiguration.ProjectCollection[ProjectManager.Instance.ProjectConfiguration.AutoStartProjectId].ProjectName;
                         string AutoStartCaption = LocalizationManager.GetString("ProjectAlreadyAutoStarted");
                         string AutoStart = string.Format(LocalizationManager.GetString("AutoStartChange"), prompstring);
-                        EMDPMessageBox.ShowMessage(AutoStartCaption, AutoStart, this.Title, EVRELIO.WELDATEC.Common.MessageBoxButtons.OK,
+                        EMDPMessageBox.ShowMessage(AutoStart, AutoStartCaption, this.Title, EVRELIO.WELDATEC.Common.MessageBoxButtons.OK,
                                 EVRELIO.WELDATEC.Common.MessageBoxImage.Error, this, EVRELIO.WELDATEC.Common.DefaultMessageBoxButton.Button1);
 
                         bSucceeded = false;
@@ -242,7 +242,8 @@ namespace App.Shell
                 this.pixelWidthTextBox.Text = "0";
             }
 
-            if (Convert.ToDouble(this.pixelWidthTextBox.Text) <= 0)
+            double pixelWidth;
+            if (!double.TryParse(this.pixelWidthTextBox.Text, out pixelWidth) || pixelWidth <= 0)
             {
                 this.pixelWidthTextBox.Text = "1.00";
             }
@@ -273,7 +274,8 @@ namespace App.Shell
                 this.pixelHeightTextBox.Text = "0";
             }
 
-            if (Convert.ToDouble(this.pixelHeightTextBox.Text) <= 0)
+            double pixelHeight;
+            if (!double.TryParse(this.pixelHeightTextBox.Text, out pixelHeight) || pixelHeight <= 0)
             {
                 this.pixelHeightTextBox.Text = "1.00";
             }
