@@ -66,8 +66,8 @@ public sealed partial class ScreenDesignerView2 : UserControl, INotifyPropertyCh
 	public MouseButtonEventHandler ViconMouseUpHandler;
 	public event PropertyChangedEventHandler PropertyChanged;
 	List<IfFaceWPFCanvas> layerCanvases;
-	public Rect GridViewPort { get { return gridViewPort; } set { gridViewPort = value; SetProperty(ref gridViewPort, value); } }
-	public double GridCellSizeInPixels { get { return gridCellSizeInPixels; } set { gridCellSizeInPixels = value; SetProperty(ref gridCellSizeInPixels, value); } }
+	public Rect GridViewPort { get { return gridViewPort; } set { SetProperty(ref gridViewPort, value); } }
+	public double GridCellSizeInPixels { get { return gridCellSizeInPixels; } set { SetProperty(ref gridCellSizeInPixels, value); } }
 	public void SetOverlayVisibility(bool show) {
 		if (show) {
 			overlayGrid.Visibility = Visibility.Visible;
@@ -76,8 +76,8 @@ public sealed partial class ScreenDesignerView2 : UserControl, INotifyPropertyCh
 		}
 	}
 	
-	public double ScaleZoomX { get { return scaleZoomX; } set { scaleZoomX = value; SetProperty(ref scaleZoomX, value); } }
-	public double ScaleZoomY { get { return scaleZoomY; } set { scaleZoomY = value; SetProperty(ref scaleZoomY, value); } }
+	public double ScaleZoomX { get { return scaleZoomX; } set { SetProperty(ref scaleZoomX, value); } }
+	public double ScaleZoomY { get { return scaleZoomY; } set { SetProperty(ref scaleZoomY, value); } }
 	double scaleZoomX;
 	double scaleZoomY;
 	TextBox zoomTextBox;
@@ -117,7 +117,13 @@ public sealed partial class ScreenDesignerView2 : UserControl, INotifyPropertyCh
 		if (item.Contains("%")) {
 			item = item.Remove(item.IndexOf('%'));
 		}
-		var percentage = Convert.ToDouble(item);
+		double percentage;
+		if (!double.TryParse(item, out percentage)) {
+			if (item == zoomLevels[zoomLevels.Count - 1]) {
+				OnFitToScreenClick(this, null);
+			}
+			return;
+		}
 		var scaleX=percentage/100.0;
 		var scaleY = percentage/100.0;
 		zoomTransform.ScaleX = scaleX;
@@ -151,7 +157,7 @@ public sealed partial class ScreenDesignerView2 : UserControl, INotifyPropertyCh
 	void OnZoomPreviewKeyUp(object sender, KeyEventArgs e) {
 		zoomTextBox = zoomComboBox.Template.FindName("PART_EditableTextBox", zoomComboBox) as TextBox;
 		if (e.Key == Key.Delete || e.Key == Key.Return || e.Key == Key.Back || (e.KeyboardDevice.Modifiers == ModifierKeys.None && (((e.Key >= Key.D0 && e.Key <= Key.D9)) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)) && IsZoomTextWithinLimit())) {
-			var regex = new System.Text.RegularExpressions.Regex("[^0-9]");
+			var regex = new System.Text.RegularExpressions.Regex("^[0-9]+%?$");
 			if (!regex.IsMatch(zoomComboBox.Text)) {
 				if (zoomComboBox.SelectedValue!=null){
 						zoomComboBox.Text = zoomComboBox.SelectedValue.ToString();
@@ -374,7 +380,7 @@ public sealed partial class ScreenDesignerView2 : UserControl, INotifyPropertyCh
 	bool AddSerializableVicons(Layer layer, GalneraControlIfFaceBase parentGalnera, IfFaceWPFCanvas canvas, ObservableCollection<SerializableGalnera> vicons, PasteMode mode) {
 		bool result = true;
 		foreach (SerializableGalnera galnera in vicons) {
-			result = result && AddSerializableVicon(layer, parentGalnera, canvas, galnera, mode);
+			result = AddSerializableVicon(layer, parentGalnera, canvas, galnera, mode) && result;
 		}
 		return result;
 	} 
@@ -412,7 +418,7 @@ public sealed partial class ScreenDesignerView2 : UserControl, INotifyPropertyCh
 			}
 			GalneraToSerializableGalneraConvertor.ConvertBack(ref galnera, ref serializableGalnera);
 			var project = ProjectManager.Instance.GetProject(ProjectManager.Instance.CurrentProjectId);
-			var layerIndex = CurrentScreen.ScreenLayers.IndexOf(CurrentScreen.ActiveLayer);
+			var layerIndex = CurrentScreen.ScreenLayers.IndexOf(layer);
 			bool updateDataModel = false;
 			childMode = PasteMode.None;
 			switch(mode) {
