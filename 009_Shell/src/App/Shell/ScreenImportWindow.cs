@@ -59,6 +59,7 @@ namespace App.Shell
             var importExportStatus = new System.Collections.ObjectModel.ObservableCollection<ImportExportScreenStatus>();
             string destinationScreenPath = null;
             bool replaceExisting = false;
+            bool skipAll = false;
 
             try
             {
@@ -102,7 +103,11 @@ namespace App.Shell
                             msgFormat = string.Format(msgFormat, existingScreen.Name);
                             WELDATECMessageBoxResult messageBoxResult;
 
-                            if (selectedScreens.Count > 1)
+                            if (skipAll)
+                            {
+                                messageBoxResult = WELDATECMessageBoxResult.NoAll;
+                            }
+                            else if (selectedScreens.Count > 1)
                             {
                                 messageBoxResult = EMDPMessageBox.ShowMessage(msgFormat,
                                     LocalizationManager.GetString("SIOFACENAME_IMPORTEXPORT_SCREENEXISTMSGBXTITLE"),
@@ -148,6 +153,7 @@ namespace App.Shell
                                     Status = ImportExport.error
                                 });
                                 isScreenExists = true;
+                                skipAll = messageBoxResult == WELDATECMessageBoxResult.NoAll;
                             }
                         }
                     }
@@ -190,6 +196,10 @@ namespace App.Shell
             }
             catch (Exception ex)
             {
+                EMDPMessageBox.ShowMessage(
+                    LocalizationManager.GetString("SIOFACENAME_IMPORTEXPORT_UNEXPECTED_ERROR"),
+                    LocalizationManager.GetString("SIOFACENAME_IMPORTEXPORT_EXPORTDIALOGTITLE"),
+                    MessageBoxButtons.OK, MessageBoxImage.Error, this, DefaultMessageBoxButton.Second);
                 PlatformDiagnosticLogger.Instance.Logger.Error(
                     System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Namespace,
                     ex.Message, ex.StackTrace);
@@ -231,6 +241,7 @@ namespace App.Shell
         {
             var operationStatus = new System.Collections.ObjectModel.ObservableCollection<ImportExportScreenStatus>();
             ScreensConfiguration sourceConfiguration = new ScreensConfiguration();
+            bool skipAll = false;
             string sourceScreenPath = null;
             string destinationScreenPath = null;
 
@@ -290,7 +301,11 @@ namespace App.Shell
                         WELDATECMessageBoxResult messageBoxResult;
                         if (!overwriteAll)
                         {
-                            if (selectedScreens.Count > 1)
+                            if (skipAll)
+                            {
+                                messageBoxResult = WELDATECMessageBoxResult.NoAll;
+                            }
+                            else if (selectedScreens.Count > 1)
                             {
                                 messageBoxResult = EMDPMessageBox.ShowMessage(msgFormat,
                                     LocalizationManager.GetString("SIOFACENAME_IMPORTEXPORT_SCREENEXISTMSGBXTITLE"),
@@ -330,6 +345,7 @@ namespace App.Shell
                                     Entity = selectedEntity.Name,
                                     Status = ImportExport.error
                                 });
+                                skipAll = messageBoxResult == WELDATECMessageBoxResult.NoAll;
                                 continue;
                             }
                         }
