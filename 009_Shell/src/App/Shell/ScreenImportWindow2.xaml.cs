@@ -164,7 +164,7 @@ namespace App.Shell
                         this.ConfirmOverwrite(screen, selectedScreensLat);
                     }
                 }
-                else if (this.skipAll)
+                else if ((screen != null) && this.skipAll)
                 {
                     this.skipCurrentScreen = true;
                 }
@@ -247,7 +247,7 @@ namespace App.Shell
                         }
                     }
                 }
-                if (this.skipAll)
+                if (this.skipAll && this.skipCurrentScreen)
                 {
                     this.importStatuses.Add(new ImportExportScreenStatus
                     {
