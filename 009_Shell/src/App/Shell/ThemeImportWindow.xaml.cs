@@ -208,7 +208,7 @@ namespace App.Shell
                                 {
                                     if (Path.GetFileName(tempDirName) != ValuesDefinition.ThemeRecordFolderName)
                                     {
-                                        break;
+                                        continue;
                                     }
 
                                     string lastKnownFormPositionFilePath = Path.Combine(projectDirectory, ValuesDefinition.ThemeRecordFileName);
@@ -334,7 +334,20 @@ namespace App.Shell
         //Show the fail message
         private void ShowFailMessage(string pMessage)
         {
-            EMDPMessageBox.ShowMessage(LocalizationManager.GetString(ValuesDefinition.FailMessageTitleKey), pMessage, Title, MessageBoxButtons.OK, MessageBoxImage.Error, Application.Current.MainWindow, DefaultMessageBoxButton.Button2);
+            EMDPMessageBox.ShowMessage(pMessage, LocalizationManager.GetString(ValuesDefinition.FailMessageTitleKey), Title, MessageBoxButtons.OK, MessageBoxImage.Error, Application.Current.MainWindow, DefaultMessageBoxButton.Button2);
+        }
+
+        //Get the folder of the given file path, or null if it cannot be determined
+        private static string GetFolderOfPath(string pPath)
+        {
+            try
+            {
+                return Path.GetDirectoryName(pPath);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         //Load the themes from the selected file
@@ -667,7 +680,7 @@ namespace App.Shell
             string sourceFileFullPath = FilePathTextBox.Text;
 
             //If new file path is gven/present
-            if (_restorePath != null && string.Compare(sourceFileFullPath, _restorePath) != 0) //Compare strings
+            if (_restorePath != null && string.Compare(GetFolderOfPath(sourceFileFullPath), _restorePath) != 0) //Compare strings
             {
                 MainWindow2.DeleteStaleDirectory(_restorePath, _restorePath, ValuesDefinition.RestoreFolderName);
             }
