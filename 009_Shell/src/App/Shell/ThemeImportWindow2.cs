@@ -151,8 +151,12 @@ public sealed partial class ThemeImportWindow2 : RibbonWindowBase
 			});
 			MainWindow2.CopyDirectoryTree(text, newThemeDataFolder, true);
 			string[] directories = Directory.GetDirectories(newThemeDataFolder);
-			for (int j = 0; j < directories.Length && !(Path.GetFileName(directories[j]) != "Common"); j++)
+			for (int j = 0; j < directories.Length; j++)
 			{
+				if (Path.GetFileName(directories[j]) != "Common")
+				{
+					continue;
+				}
 				string text4 = Path.Combine(newThemeDataFolder, "Common\\params.cfg");
 				if (!(WELDATECSerializer.DeSerialize(typeof(SerializableDictionary<int, GalneraThemeRecord>), text4) is SerializableDictionary<int, GalneraThemeRecord> dictionary) || !(dictionary.Values.FirstOrDefault((GalneraThemeRecord r) => r.GalneraParametersString.StartsWith($"{theme.ThemeID}@")) is GalneraThemeRecord galneraThemeRecord))
 				{
