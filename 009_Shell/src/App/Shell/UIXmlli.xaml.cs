@@ -242,8 +242,12 @@ namespace App.Shell
                             R.Write(JsonConvert.SerializeObject(projectinfoJson));
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        PlatformDiagnosticLogger.Instance.Logger.Critical(DIAGNOSTIC_LOG_FILE_NAME, "Copy of compiled screens failed for project :  " + ex.Message, ex.StackTrace);
+                        projectConfigXml.ProjectCollection.Remove(projectInfo.ProjectId);
+                        importExportProjectStatusCollection.Add(new ImportExportProjectStatus() { Entity = selectedproject.ProjectName, Status = ImportExport.FAILED });
+                        continue;
                     }
                     importExportProjectStatusCollection.Add(new ImportExportProjectStatus() { Entity = selectedproject.ProjectName, Status = ImportExport.IMPORTED });
 
@@ -270,8 +274,8 @@ namespace App.Shell
                 }
                 catch (Exception ex)
                 {
-                    PlatformDiagnosticLogger.Instance.Logger.Critical(DIAGNOSTIC_LOG_FILE_NAME, "DeSerialize failed for project :  " + ex.Message, ex.StackTrace);
-
+                    PlatformDiagnosticLogger.Instance.Logger.Critical(DIAGNOSTIC_LOG_FILE_NAME, "Import of release project files failed :  " + ex.Message, ex.StackTrace);
+                    throw;
                 }
                 finally
                 {
