@@ -210,13 +210,19 @@ public sealed class DockLayoutHelper
             string @description = @binPath;
             String @iconFilePath = WELDATECApplicationSettings.GetPLImageFilePath(@"UOAZMqAyZujhIdnUyVaS", @"PLProjectDownloader_Light.ico");
             var @shortcut = new ShellLink();
-            @shortcut.Arguments = @"-profile=""RunOnly""";
-            @shortcut.WorkingDirectory = System.IO.Path.GetDirectoryName(@applicationPath);
-            @shortcut.Target = @applicationPath;
-            @shortcut.Description = @description;
-            @shortcut.IconPath = @iconFilePath;
-            @shortcut.Save(@shotcutFilePath);
-            @shortcut.Dispose();
+            try
+            {
+                @shortcut.Arguments = @"-profile=""RunOnly""";
+                @shortcut.WorkingDirectory = System.IO.Path.GetDirectoryName(@applicationPath);
+                @shortcut.Target = @applicationPath;
+                @shortcut.Description = @description;
+                @shortcut.IconPath = @iconFilePath;
+                @shortcut.Save(@shotcutFilePath);
+            }
+            finally
+            {
+                @shortcut.Dispose();
+            }
         }
     }
 
