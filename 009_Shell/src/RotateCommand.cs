@@ -40,7 +40,7 @@ public sealed class RotateCommand : ICommand
 
     public void Execute(Object @parameter)
     {
-        String @orientationAngle = @parameter.ToString();
+        String @orientationAngle = @parameter != null ? @parameter.ToString() : null;
         if (@orientationAngle != null)
         {
             double @angle = 0.0;
