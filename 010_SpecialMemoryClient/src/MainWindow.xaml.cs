@@ -331,7 +331,20 @@ namespace SpecialMemoryClient
                     _HAckEvent = MainWindow.OpenEvent(EVENT_ALL_ACCESS, false, MainWindow.SPL_ACK_EVENT_NAME);
                     // Set only here. Once it is true, the click handler never calls
                     // InitSpecialMemory again.
-                    _IsSharedMemoryOpened = true;
+                    _IsSharedMemoryOpened = _HRequestEvent != IntPtr.Zero && _HAckEvent != IntPtr.Zero;
+                    if (!_IsSharedMemoryOpened)
+                    {
+                        if (_HRequestEvent != IntPtr.Zero) MainWindow.CloseHandle(_HRequestEvent);
+                        if (_HAckEvent != IntPtr.Zero) MainWindow.CloseHandle(_HAckEvent);
+                        _HRequestEvent = IntPtr.Zero;
+                        _HAckEvent = IntPtr.Zero;
+                        MainWindow.UnmapViewOfFile(_SpecialMemoryBaseLocPointer);
+                        _SpecialMemoryBaseLocPointer = IntPtr.Zero;
+                    }
+                }
+                if (!_IsSharedMemoryOpened)
+                {
+                    MainWindow.CloseHandle(pMemoryMap);
                 }
             }
         }
@@ -450,8 +463,8 @@ namespace SpecialMemoryClient
             }
             else
             {
-                // Reached when the mapping or the view still cannot be opened after the retry
-                // above.
+                // Reached when the mapping, the view or the events still cannot be opened after
+                // the retry above.
                 MessageBox.Show("EMDP application shared memory for writing is not initialized. Request cannot be processed!!");
             }
         }
