@@ -220,6 +220,7 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec
                 }
 
                 _AssignParameter.AccessMappingEntity.DefinitionErroCollection.Clear();
+                varMappingErroCollection.Clear();
             }
         }
 
