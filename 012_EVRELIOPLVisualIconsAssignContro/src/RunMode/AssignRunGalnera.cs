@@ -133,7 +133,11 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec.RunMode
                     {
                         if (this._AssignSerializableBase.VariableTypes == FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities.VariableTypes.OneToOneResToLocal || this._AssignSerializableBase.VariableTypes == FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities.VariableTypes.OneToOneLocalToLocal)
                         {
-                            modifiedValue = WELDATECVariableManager.Instance.GetVariableBaseonClassAndIndex(this._AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassType.ToString(), this._AssignParameter.AssignMappingEntity.RightVariableMappingEntity.Index.GetValueOrDefault()).Value;
+                            VariableMonitorInfo rightVariableInfo = WELDATECVariableManager.Instance.GetVariableBaseonClassAndIndex(this._AssignParameter.AssignMappingEntity.RightVariableMappingEntity.VariableClassType.ToString(), this._AssignParameter.AssignMappingEntity.RightVariableMappingEntity.Index.GetValueOrDefault());
+                            if (rightVariableInfo != null)
+                            {
+                                modifiedValue = rightVariableInfo.Value;
+                            }
                         }
                         else if (this._AssignSerializableBase.VariableTypes == FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities.VariableTypes.DirectValue)
                         {
@@ -143,7 +147,8 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec.RunMode
                         if (this._AssignParameter.AssignMappingEntity.LeftVariableMappingEntity.VariableClassType == ClassType.TP_INT)
                         {
                             int parsedIntValue = 0;
-                            if (int.TryParse(Math.Truncate(Convert.ToDouble(modifiedValue) * (1 / 1)).ToString(), out parsedIntValue))
+                            double parsedDoubleValue = 0;
+                            if (double.TryParse(modifiedValue, out parsedDoubleValue) && int.TryParse(Math.Truncate(parsedDoubleValue * (1 / 1)).ToString(), out parsedIntValue))
                             {
                                 modifiedValue = parsedIntValue.ToString();
                             }
@@ -151,7 +156,6 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec.RunMode
 
                         this.RaiseVariableValueUpdateRequestEvent(this._AssignParameter.AssignMappingEntity.LeftVariableMappingEntity.VariableClassType.ToString(), this._AssignParameter.AssignMappingEntity.LeftVariableMappingEntity.Index.GetValueOrDefault(), modifiedValue, false);
 
-                        this._AssignParameter.AssignBackgroundMapping.OffStateAssignBackgroundCommonEntity = this._AssignParameter.AssignBackgroundMapping.OnStateAssignBackgroundCommonEntity;
                         this.SetOFFStateBackgroundEntity(_AssignSerializableStyle.AssignBackgroundEntities.OnStateBgSerializableEntities);
                         this._AssignParameter.AssignBackgroundMapping.OffStateAssignBackgroundCommonEntity.Caption = this._AssignSerializableBase.OnCaption;
                     }
