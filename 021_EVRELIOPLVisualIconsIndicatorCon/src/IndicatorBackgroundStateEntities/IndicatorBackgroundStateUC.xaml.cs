@@ -236,6 +236,10 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.IndicatorBackgroundSta
             }
             finally
             {
+                if (img != null)
+                {
+                    img.Dispose();
+                }
                 img = null;
             }
             return valid;
@@ -260,7 +264,7 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.IndicatorBackgroundSta
                 previousFillType = this.mIndicatorBackgroundMapping.OffStateIndicatorBackgroundCommonEntity.FillType;
             }
 
-            if (previousFillType == FillType.TransparentFill)
+            if (previousFillType == FillType.ImageFill)
             {
                 this.offColorComboBox.Visibility = Visibility.Collapsed;
                 this.onColorComboBox.Visibility = Visibility.Collapsed;
