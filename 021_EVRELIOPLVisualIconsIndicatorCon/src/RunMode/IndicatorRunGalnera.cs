@@ -56,6 +56,12 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.RunMode
             // filled during loading. A language change that arrives before loading builds the
             // tooltip from whatever values that entity holds at that moment.
             ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
+            Loaded += (s, e) =>
+            {
+                ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
+                ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
+            };
+            Unloaded += (s, e) => ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
         }
 
         /// <summary>
@@ -143,7 +149,7 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.RunMode
             var variable = WELDATECVariableManager.Instance.GetVariableBaseonClassAndIndex(varclass, varIndex);
             // Each call adds one more subscription; calling SetDeserializedParameterToRunGalnera
             // twice makes the handler run twice for every change.
-            variable.SubscribeValueChangedEvent(Variable_PropertyChanged);
+            variable?.SubscribeValueChangedEvent(Variable_PropertyChanged);
         }
 
         private void Variable_PropertyChanged(object sender, PropertyChangedEventArgs e)
