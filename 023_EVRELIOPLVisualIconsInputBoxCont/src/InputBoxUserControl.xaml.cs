@@ -364,7 +364,7 @@ using System.Linq;
                     });
                 }
             }
-            _InputBoxParameter.AccessMappingEntity.DefinitionErroCollection.Clear();
+            _InputBoxParameter.AccessMappingEntity.VariableMappingEntity.VarMappingErroCollection.Clear();
         }
 
         /// <summary>
