@@ -57,7 +57,7 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
         private void InputTxtInput_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             var typeOfValidation = _InputBoxParameter.VariableMappingEntity.VariableClassType.ToString();
-            var newText = InputTextBox.Text.Insert(InputTextBox.SelectionStart, e.Text);
+            var newText = InputTextBox.Text.Remove(InputTextBox.SelectionStart, InputTextBox.SelectionLength).Insert(InputTextBox.SelectionStart, e.Text);
             e.Handled = !IsValidInput(typeOfValidation, newText);
         }
 
@@ -83,7 +83,7 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
             {
                 string clipboard = e.DataObject.GetData(typeof(String)) as string;
                 var typeOfValidation = _InputBoxParameter.VariableMappingEntity.VariableClassType.ToString();
-                var newText = InputTextBox.Text.Insert(InputTextBox.SelectionStart, clipboard);
+                var newText = InputTextBox.Text.Remove(InputTextBox.SelectionStart, InputTextBox.SelectionLength).Insert(InputTextBox.SelectionStart, clipboard);
                 if (!IsValidInput(typeOfValidation, newText))
                 {
                     e.CancelCommand();
@@ -112,6 +112,7 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
                 {
                     return result >= -99999.99999 && result <= 99999.99999;
                 }
+                return true;
             }
             else if (variableType == FendeTecVarConstants.WeldatecStringVar)
             {
@@ -161,7 +162,6 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
         {
             if (_InputBoxParameter.AccessMappingEntity.CanUserProvideInputToGalnera && InputComboBox.SelectedItem != null)
             {
-                double.Parse(InputComboBox.SelectedItem.ToString());
                 var variableNameVar_Indexn = _InputBoxParameter.VariableMappingEntity.VariableClassType.ToString();
                 var varIndex = _InputBoxParameter.VariableMappingEntity.Index.GetValueOrDefault();
                 RaiseVariableValueUpdateRequestEvent(variableNameVar_Indexn, varIndex, InputComboBox.SelectedItem.ToString());
@@ -311,8 +311,8 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
                 catch (Exception)
                 {
                 }
+                BaseVar.SubscribeValueChangedEvent(new PropertyChangedEventHandler(AccessMonitorEntityInfo_PropertyChanged));
             }
-            BaseVar.SubscribeValueChangedEvent(new PropertyChangedEventHandler(AccessMonitorEntityInfo_PropertyChanged));
             if (CheckAndSetCanUserProvideInputToGalneraVar())
             {
                 ContentRoot.Opacity = 1.0;
