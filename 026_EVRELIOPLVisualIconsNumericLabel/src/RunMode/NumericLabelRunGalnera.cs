@@ -4,7 +4,7 @@
  * strings, copies their values onto _NumericLabelParameter, binds it as DataContext and subscribes
  * to the monitored variable. After that, each value change writes new text into
  * OptionMapping.DummyInput, and date-time values are reformatted for the current culture. A
- * subscription made in the constructor keeps tooltip settings in step with the shared
+ * subscription held while the control is loaded keeps tooltip settings in step with the shared
  * ExecutorUIController. The default-style and default-text methods replay parts of the stored
  * settings on the UI thread.
  */
@@ -51,9 +51,21 @@ namespace EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec.RunMode
 
         public NumericLabelRunGalnera()
         {
-            // The handler is attached for the life of the instance, before any mapping is loaded,
-            // so it can fire before the variable settings exist.
+            // The handler is attached while the control is loaded, possibly before any mapping is
+            // loaded, so it can fire before the variable settings exist.
+            Loaded += NumericLabelRunGalnera_Loaded;
+            Unloaded += NumericLabelRunGalnera_Unloaded;
+        }
+
+        private void NumericLabelRunGalnera_Loaded(object sender, RoutedEventArgs e)
+        {
+            ExecutorUIController.Instance.PropertyChanged -= ExecutorUIController_PropertyChanged;
             ExecutorUIController.Instance.PropertyChanged += ExecutorUIController_PropertyChanged;
+        }
+
+        private void NumericLabelRunGalnera_Unloaded(object sender, RoutedEventArgs e)
+        {
+            ExecutorUIController.Instance.PropertyChanged -= ExecutorUIController_PropertyChanged;
         }
         
         #endregion
