@@ -244,7 +244,7 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.Common.ConfigurationEntities
             set
             {
                 _accessMapping = value;
-                this.Notify("AccessMapping");
+                this.Notify("AccessMappingEntity");
             }
         }
 
