@@ -23,6 +23,12 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.FendeTec.RunMode
             this.MouseLeave += this.ScreenJumperRunGalnera_MouseLeave;
             this.MouseEnter += this.ScreenJumperRunGalnera_MouseEnter;
             ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
+            this.Loaded += (s, args) =>
+            {
+                ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
+                ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
+            };
+            this.Unloaded += (s, args) => ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
         }
 
         private void Instance_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -70,10 +76,14 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.FendeTec.RunMode
                     string variableClassTypeToString = _ScreenJumperGalneraParameter.ScreenJumperDefinitionMapping.ScrJumperVariableMappingEntity.VariableClassType.ToString();
                     int variableIndex = _ScreenJumperGalneraParameter.ScreenJumperDefinitionMapping.ScrJumperVariableMappingEntity.Index.GetValueOrDefault();
                     VariableMonitorInfo var = WELDATECVariableManager.Instance.GetVariableBaseonClassAndIndex(variableClassTypeToString, variableIndex);
-                    int jumpToScreenId = (int)double.Parse(var.Value);
-                    if (jumpToScreenId > 0)
+                    double jumpValue;
+                    if (var != null && double.TryParse(var.Value, out jumpValue))
                     {
-                        ExecutorUIController.Instance.BringScreenToFocus(jumpToScreenId);
+                        int jumpToScreenId = (int)jumpValue;
+                        if (jumpToScreenId > 0)
+                        {
+                            ExecutorUIController.Instance.BringScreenToFocus(jumpToScreenId);
+                        }
                     }
                 }
 
@@ -135,6 +145,7 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.FendeTec.RunMode
             bool accessFlag = IsUserAllowToBringScreenIntoFocus();
             this.Dispatcher.BeginInvoke(new Action(delegate
             {
+                _ScreenJumperGalneraParameter.AccessMappingEntity.CanUserProvideInputToGalnera = accessFlag;
                 if (accessFlag)
                 {
                     this.Opacity = 1;
