@@ -102,6 +102,7 @@ namespace EVRELIO.PLVisualIcons.SwitchControl.FendeTec.RunMode
             {
                 if (_IsBackgroundChanged)
                 {
+                    RaiseVariableValueUpdateRequestEvent(_SwitchControlParameter.VariableMappingEntity.VariableClassType.ToString(), _SwitchControlParameter.VariableMappingEntity.Index.GetValueOrDefault(), _LastWeldatecInstructionValue, false);
                     RollBackCurrstate();
                     VariableMonitorInfo ivarableInformation = WELDATECVariableManager.Instance.GetVariableBaseonClassAndIndex(_SwitchControlParameter.VariableMappingEntity.VariableClassType.ToString(), _SwitchControlParameter.VariableMappingEntity.Index.GetValueOrDefault());
 
@@ -147,7 +148,7 @@ namespace EVRELIO.PLVisualIcons.SwitchControl.FendeTec.RunMode
         {
             if (_SwitchControlParameter.AccessMappingEntity.CanUserProvideInputToGalnera)
             {
-                if (_SwitchControlParameter.SwitchType == SwitchType.TypeOne)
+                if (_SwitchControlParameter.SwitchType == SwitchType.TypeOne && _IsBackgroundChanged)
                 {
                     Thread.Sleep(500);
                     string strState = _LastWeldatecInstructionValue;
@@ -324,8 +325,8 @@ namespace EVRELIO.PLVisualIcons.SwitchControl.FendeTec.RunMode
             if (ivarableMonitorInfo != null)
             {
                 _SwitchControlParameter.AccessMappingEntity.CanUserProvideInputToGalnera = string.Equals(ivarableMonitorInfo.Value.ToLower(), _SwitchControlParameter.AccessMappingEntity.AllowAccessFlagType.ToString().ToLower());
+                ivarableMonitorInfo.SubscribeValueChangedEvent(this.Vs_PropertyChanged);
             }
-            ivarableMonitorInfo.SubscribeValueChangedEvent(this.Vs_PropertyChanged);
 
             if (CheckAndChangeOpacityOfSwitchControl())
             {
