@@ -115,7 +115,7 @@ namespace EVRELIO.PLVisualIcons.SwitchControl.FendeTec.SwitchBackgroundStateEnti
                 if (dc.OffStateSwitchBackgroundCommonEntity.ImageSizeType == EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background.ImageSizeType.StretchedToFill || dc.OnStateSwitchBackgroundCommonEntity.ImageSizeType == EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background.ImageSizeType.StretchedToFill)
                 {
                     
-                    if (imgSize.Height >= 12000 && imgSize.Width >= 12000)
+                    if (imgSize.Height >= 12000 || imgSize.Width >= 12000)
                     {
                         EMDPMessageBox.ShowMessage(EVRELIO.WELDATEC.Localization.LocalizationManager.GetString("EMSUICOM0321"), LocalizationManager.GetString(EVRELIO.PLVisualIcons.GalneraUtility.Base.Constants.PreDefinedData_Temp.KeyError), EVRELIO.WELDATEC.Common.MessageBoxButtons.OK, EVRELIO.WELDATEC.Common.MessageBoxImage.Error, Application.Current.MainWindow, EVRELIO.WELDATEC.Common.DefaultMessageBoxButton.Button1);
                         result = false;
@@ -125,7 +125,7 @@ namespace EVRELIO.PLVisualIcons.SwitchControl.FendeTec.SwitchBackgroundStateEnti
                 else
                 {
                     string errorMessage = EVRELIO.WELDATEC.Localization.LocalizationManager.GetString("EMSUICOM0015");
-                    if (imgSize.Height >= 7000 && imgSize.Width >= 7000)
+                    if (imgSize.Height >= 7000 || imgSize.Width >= 7000)
                     {
                         EMDPMessageBox.ShowMessage(errorMessage, LocalizationManager.GetString(EVRELIO.PLVisualIcons.GalneraUtility.Base.Constants.PreDefinedData_Temp.KeyError), EVRELIO.WELDATEC.Common.MessageBoxButtons.OK, EVRELIO.WELDATEC.Common.MessageBoxImage.Error, Application.Current.MainWindow, EVRELIO.WELDATEC.Common.DefaultMessageBoxButton.Button1);
                         result = false;
