@@ -100,7 +100,7 @@ namespace EVRELIO.PLVisualIcons.TextControl.FendeTec.ConfigurationPL
             }
             else
             {
-                _TextParameter.GalneraEditState = FENDETEC.FendeTecFramework.Entities.PL.Enums.GalneraEditStates.Cut;
+                _TextParameter.GalneraEditState = FENDETEC.FendeTecFramework.Entities.PL.Enums.GalneraEditStates.CompilationError;
             }
 
             _TextParameter.BackgroundMappingEntity.DeleteUnusedImagesFromResourceFolderWhenOkChoose(_TextParameter.BackgroundMappingEntity.FillType, _TextParameter.BackgroundMappingEntity.BackgroundPathCollection);
