@@ -337,6 +337,8 @@ namespace EVRELIO.WELDATEC.Controls
             }
             finally             
             {
+                if (bitmap != null)
+                    bitmap.Dispose();
                 bitmap = null;
                 memoryStream = null;
                 decoder = null;
