@@ -363,7 +363,7 @@ namespace EVRELIO.WELDATEC.Controls
                 this.Title = caption;
                 txt_Problem.Text = problem;
                 txt_Reason.Text = reason + ConstantVariables.NEW_LINE_SYMBOL + solution;
-                if (string.IsNullOrEmpty(txt_Reason.Text))
+                if (string.IsNullOrEmpty(reason) && string.IsNullOrEmpty(solution))
                 {
                     txt_Reason.Visibility = System.Windows.Visibility.Collapsed;
                 }
@@ -371,13 +371,13 @@ namespace EVRELIO.WELDATEC.Controls
                 switch (buttons)
                 {
                     case MessageBoxButtons.YesNoCancel:
-                        InitializeButtons(defaultButton, new string[] { Strings.WELDATECMessageBoxButton_NONE, Strings.WELDATECMessageBoxButton_Yes, Strings.WELDATECMessageBoxButton_No });
+                        InitializeButtons(defaultButton, new string[] { Strings.WELDATECMessageBoxButton_Yes, Strings.WELDATECMessageBoxButton_No, Strings.WELDATECMessageBoxButton_Cancel });
                         break;
                     case MessageBoxButtons.AbortRetryContinue:
                         InitializeButtons(defaultButton, new string[] { Strings.WELDATECMessageBoxButton_Retry, Strings.WELDATECMessageBoxButton_Continue, Strings.WELDATECMessageBoxButton_Cancel });
                         break;
                     case MessageBoxButtons.YesNo:
-                        InitializeButtons(defaultButton, new string[] { Strings.WELDATECMessageBoxButton_Yes, Strings.WELDATECMessageBoxButton_Cancel });                          
+                        InitializeButtons(defaultButton, new string[] { Strings.WELDATECMessageBoxButton_Yes, Strings.WELDATECMessageBoxButton_No });                          
                         break;
                     case MessageBoxButtons.OK:                       
                         InitializeButtons(defaultButton, new string[] { Strings.OK });                       
@@ -421,6 +421,7 @@ namespace EVRELIO.WELDATEC.Controls
         {
             stream = new MemoryStream();
             bmp.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            bmp.Dispose();
             stream.Seek(0, SeekOrigin.Begin);
             decoder = new PngBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
             image_Icon.Source = decoder.Frames[0];
@@ -446,7 +447,7 @@ namespace EVRELIO.WELDATEC.Controls
             this.Width = 480;
             txt_Reason.Visibility = System.Windows.Visibility.Visible;
             btn_OK.Visibility = System.Windows.Visibility.Visible;
-            if (string.IsNullOrEmpty(txt_Reason.Text))
+            if (string.IsNullOrEmpty(reason) && string.IsNullOrEmpty(solution))
             {
                 this.Height = 210 - 25;
                 txt_Reason.Visibility = System.Windows.Visibility.Collapsed;
