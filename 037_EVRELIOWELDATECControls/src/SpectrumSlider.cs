@@ -2,8 +2,8 @@
  * A Slider painted with a vertical rainbow gradient whose position is kept in step with a Hue
  * dependency property, mirrored so that Hue = 360 - Value. A change to either one writes the
  * other. The shared _storeHueChange flag stops that write from coming back and starting another
- * update. When Hue is data-bound, moving the slider does not write Hue, so the binding keeps
- * control of it.
+ * update. Moving the slider writes Hue as a current value, so a binding on Hue stays in place
+ * and a two-way binding receives the new hue.
  */
 using System;
 using System.Reflection;
@@ -75,13 +75,13 @@ namespace EVRELIO.WELDATEC.Controls
         {
             base.OnValueChanged(oldValue, newValue);
 
-            // Skipping a bound Hue means a slider move never replaces the binding with a local
-            // value.
-            if (!_storeHueChange && !BindingOperations.IsDataBound(this, HueProperty))
+            // Writing Hue as a current value means a slider move never replaces a binding with a
+            // local value.
+            if (!_storeHueChange)
             {
                 _storeHueChange = true;
                 // Example: Value 90 gives Hue 270.
-                Hue = 360 - newValue;
+                SetCurrentValue(HueProperty, 360 - newValue);
                 _storeHueChange = false;
             }
         }
