@@ -63,6 +63,12 @@ namespace EVRELIO.WELDATEC.Controls
 
         public void ShowWindow(bool isEMDPAppVisible = true)
         {
+            // A window thread that has started but not yet assigned its window is waited for, so
+            // that the window it creates is closed below rather than left open.
+            if (busyMessageWindow == null && autoResetEvent != null && _thread != null && _thread.IsAlive)
+            {
+                autoResetEvent.WaitOne();
+            }
             if (busyMessageWindow != null)
             {
                 CloseWindow();
@@ -116,7 +122,6 @@ namespace EVRELIO.WELDATEC.Controls
             if (autoResetEvent != null && busyMessageWindow != null)
             {
 
-                autoResetEvent.Close();
                 // This is an equality test, so the teardown runs only when the thread's state is
                 // exactly Background, with no other flag combined.
                 if (_thread != null && _thread.ThreadState == ThreadState.Background)
@@ -132,6 +137,13 @@ namespace EVRELIO.WELDATEC.Controls
                         dispatcher.ShutdownFinished += KillThread;
                         dispatcher.InvokeShutdown();
 
+                        // Returns only after KillThread sets the private event.
+                        are.WaitOne();
+                        // The window thread set autoResetEvent before its dispatcher ran, so it
+                        // can be closed now.
+                        autoResetEvent.Close();
+                        autoResetEvent = null;
+
                         //Activate Hub once EMDP architecture is loaded
                         if (System.Windows.Application.Current.MainWindow.IsVisible)
                         {
@@ -140,11 +152,6 @@ namespace EVRELIO.WELDATEC.Controls
 
                         //Keyboard operations to be focused on Hub
                         System.Windows.Application.Current.MainWindow.Focus();
-
-
-                        // Returns only after KillThread sets the private event.
-                        are.WaitOne();
-
                     }
                     catch
                     {
