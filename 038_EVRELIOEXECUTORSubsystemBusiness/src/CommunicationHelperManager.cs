@@ -27,6 +27,7 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
         private bool m_ConnState;
         private int NoResonpseCountForDisConnect = 0;
         private bool _isFirstNetworkErrorAlarm = false;
+        private int timerBusy = 0;
         #endregion
         #region INotifyPropertyChanged implemntation - Is Connected
 
@@ -119,6 +120,10 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
         /// This event is fired on every Timer interval
         private void timer_Elapsed(object sender, ElapsedEventArgs e)
         {
+            if (System.Threading.Interlocked.CompareExchange(ref timerBusy, 1, 0) != 0)
+                return;
+            try
+            {
             ///* Get the Recieved Data. */
             List<string> list = CommunicationAgent.Instance.Read();
 
@@ -156,6 +161,11 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
             ///* Process each command in data. */
             foreach (string cmd in list)
                 SerialRecvMsg(cmd);
+            }
+            finally
+            {
+                System.Threading.Interlocked.Exchange(ref timerBusy, 0);
+            }
         }
 
         /// <summary>
@@ -706,7 +716,7 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
                     }
 
                     int intValue = Convert.ToInt32(Math.Truncate(sendValue));
-                    int signOperator = intValue < 0 ? 1 : 0;
+                    int signOperator = sendValue < 0 ? 1 : 0;
                     intValue = Math.Abs(intValue);
                     var value = sendValue - Math.Truncate(sendValue);
                     int decimalValue = Convert.ToInt32(Math.Abs(value * 100000));
