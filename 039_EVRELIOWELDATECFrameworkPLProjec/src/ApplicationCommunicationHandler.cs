@@ -23,8 +23,9 @@ namespace EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication
         {
             Stream stream = null;
             bool isDirCopyToTmpSuccessfull = false;
-            string targetTempWorkPath = Path.GetTempPath() + @"temp";
-            string zipToSendPath = Path.GetTempPath() + @"downloadTemp.zip";
+            string uniqueSuffix = Guid.NewGuid().ToString("N");
+            string targetTempWorkPath = Path.GetTempPath() + @"temp" + uniqueSuffix;
+            string zipToSendPath = Path.GetTempPath() + @"downloadTemp" + uniqueSuffix + @".zip";
             //Remove existing temporary files first
             if (Directory.Exists(targetTempWorkPath))
             {
@@ -44,14 +45,18 @@ namespace EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication
                 }
                 string source = WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath(projectIdentifier);
                 string target = Path.Combine(targetTempWorkPath, "Files", projectIdentifier) + Path.DirectorySeparatorChar;
-                isDirCopyToTmpSuccessfull =  CopyDirectory(target, source);
+                isDirCopyToTmpSuccessfull =  CopyDirectory(target, source) || isDirCopyToTmpSuccessfull;
             }
          
             //if copy is successful then create the zip file
             if (isDirCopyToTmpSuccessfull)
             {
                 ZipFile.CreateFromDirectory(targetTempWorkPath, zipToSendPath);
-                stream = File.OpenRead(zipToSendPath);
+                stream = new FileStream(zipToSendPath, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Delete, 4096, FileOptions.DeleteOnClose);
+            }
+            if (Directory.Exists(targetTempWorkPath))
+            {
+                Directory.Delete(targetTempWorkPath, recursive: true);
             }
             //Then send this stream to the client
             return stream;
@@ -76,8 +81,9 @@ namespace EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication
             
             bool isSuccessfull = false;
             var subDirectories = Directory.GetDirectories(source, "*.*", SearchOption.AllDirectories);
-            if (subDirectories.Length > 0)
+            if (subDirectories.Length > 0 || Directory.GetFiles(source, "*.*", SearchOption.AllDirectories).Length > 0)
             {
+                Directory.CreateDirectory(target);
                 foreach (string dirPath in subDirectories)
                 {
                     Directory.CreateDirectory(dirPath.Replace(source, target));
@@ -163,6 +169,10 @@ namespace EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication
             }
             var baseAddress =
               new Uri("http://" + wHSIPAddress + ":" + wHSPortNumber);
+            if (host != null)
+            {
+                host.Close();
+            }
             host = new WebServiceHost(typeof(FileTransferService), baseAddress);
             try
             {
@@ -183,19 +193,20 @@ namespace EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication
             {
                 if (host.State != CommunicationState.Opened)
                 {
-                    properPropertiesSet = false;
+                    host.Abort();
+                    host = null;
                 }
+            }
 
-                //host is not null so check other properties
-                if (wHSIPAddress == string.Empty || wHSIPAddress == null)
-                {
-                    properPropertiesSet = false;
-                }
+            //check other properties
+            if (wHSIPAddress == string.Empty || wHSIPAddress == null)
+            {
+                properPropertiesSet = false;
+            }
 
-                if (wHSPortNumber == string.Empty || wHSPortNumber == null)
-                {
-                    properPropertiesSet = false;
-                }
+            if (wHSPortNumber == string.Empty || wHSPortNumber == null)
+            {
+                properPropertiesSet = false;
             }
             return properPropertiesSet;
         }
