@@ -98,6 +98,7 @@ namespace EVRELIO.WELDATEC.Framework.PL.Security
             catch (Exception ex)
             {
                 PlatformDiagnosticLogger.Instance.Logger.Error(MethodBase.GetCurrentMethod().DeclaringType.Namespace, ex.Message, ex.StackTrace);
+                throw;
             }
         }
 
@@ -475,6 +476,7 @@ namespace EVRELIO.WELDATEC.Framework.PL.Security
             }
             catch (Exception ex)
             {
+                this.Cursor = null;
                 PlatformDiagnosticLogger.Instance.Logger.Critical(StringLookup.bx(238345262), StringLookup.bx(238344639) + ex.Message, ex.StackTrace);
                 EMDPException.ShowMessage(LocalizationManager.GetString(StringLookup.bx(238345311)), ex.Message, LocalizationManager.GetString(StringLookup.bx(238344583)), MessageBoxButtons.OK, MessageBoxImage.Error, Application.Current.MainWindow, DefaultMessageBoxButton.None);
             }
