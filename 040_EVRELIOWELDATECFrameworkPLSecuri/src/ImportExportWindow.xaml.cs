@@ -333,7 +333,7 @@ namespace EVRELIO.WELDATEC.Framework.PL.Security
         /// <param name="e"></param>
         private void FileName_Changed(object sender, RoutedEventArgs e)
         {
-            string fileName = filePathTextBox.Text;
+            string fileName = filePathTextBox.Text.Trim();
             if (!string.IsNullOrWhiteSpace(fileName) && !isTextboxMouseHoverEntered)
             {
                 if (IsValidImportFileType(fileName))
