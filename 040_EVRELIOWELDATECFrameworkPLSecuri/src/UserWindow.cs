@@ -96,7 +96,7 @@ namespace EVRELIO.WELDATEC.Framework.PL.Security
 
 			groupsGrid.ItemsSource = availableGroupCollection;
 			Dictionary<string, Group> allGroup = SecurityManager.Instance.SecurityAgent.GetAllGroups();
-			tempCollection = new ObservableCollection<Group>(allGroup.Values);
+			tempCollection = allGroup != null ? new ObservableCollection<Group>(allGroup.Values) : new ObservableCollection<Group>();
 			groupCollection = new ObservableCollection<Group>();
 			RegisterEscapeCommand();
 
@@ -349,7 +349,7 @@ namespace EVRELIO.WELDATEC.Framework.PL.Security
 		/// <param name="availableGroupCollection">holds the collection to be bound with groupsGrid.</param>
 		public void BindAvailableGroups(ObservableCollection<Group> availableGroupCollection)
 		{
-			this.groupsGrid.ItemsSource = this.availableGroupCollection;
+			this.groupsGrid.ItemsSource = availableGroupCollection;
 		}
 
 		#endregion
@@ -445,7 +445,8 @@ namespace EVRELIO.WELDATEC.Framework.PL.Security
 			{
 				// To Check whether the dmadmin privilege is not removed
 				Group group = new Group();
-				group = this.groupsGrid.SelectedItem as Group;
+				CheckBox rowBox = sender as CheckBox;
+				group = rowBox != null && rowBox.Tag != null ? this.groupsGrid.Items.OfType<Group>().FirstOrDefault(g => g.Id == rowBox.Tag.ToString()) : this.groupsGrid.SelectedItem as Group;
 
 				CheckBox checkBox = sender as CheckBox;
 				if (checkBox != null)
@@ -514,6 +515,11 @@ namespace EVRELIO.WELDATEC.Framework.PL.Security
 				// To Check whether the dmadmin privilege is not removed
 				bool isGroup = false;
 				bool hasAdmin = CheckIsLoggedinUserHasAdminPrevilages();
+				if (checkBox != null && checkBox.Tag != null)
+				{
+					this.groupsGrid.SelectedItem = this.groupsGrid.Items.OfType<Group>().FirstOrDefault(g => g.Id == checkBox.Tag.ToString());
+				}
+
 				foreach (Group grp in this.groupsGrid.SelectedItems)
 				{
 					if (grp.Id == "dmadmin")
