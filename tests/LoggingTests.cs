@@ -46,7 +46,7 @@ namespace EVRELIO.Tests
                 "Information|Platform|started",
                 "Warning|Platform|slow",
                 "Error|Platform|failed \t at A",
-                "Error|Platform|broken \t at B",
+                "Critical|Platform|broken \t at B",
                 "Error|Security|denied \t at C"
             }, ReadLines(Path.Combine(WELDATECApplicationSettings.DiagnosticLoggingPath, "Platform.log")));
             Assert.Equal(new[] { "denied \t at C" },

@@ -97,6 +97,10 @@ namespace EVRELIO.WELDATEC.Logger
             XmlDocument configDoc = new XmlDocument();
             configDoc.Load(loggerConfigFilePath);
 
+            // release listeners and files held by the previous configuration
+            if (_logWriter != null)
+                _logWriter.Dispose();
+
             //Parse listeners from the configuration file 
             List<TraceListener> listeners = ParseListeners(configDoc.DocumentElement.SelectNodes(LoggerConstants.SELECT_NODE_LISTENER));
 
@@ -354,7 +358,7 @@ namespace EVRELIO.WELDATEC.Logger
         public static void Critical(string assemblyName, string message, string stackTrace)
         {
             message = string.Format(LoggerConstants.DIAGNOSTIC_LOGGER_CRITICAL_LOG_FORMAT, message, stackTrace);
-            HandleInfo(assemblyName, TraceEventType.Error, message);
+            HandleInfo(assemblyName, TraceEventType.Critical, message);
         }      
 
         #endregion

@@ -1,10 +1,11 @@
 // Stand-in for Enterprise Library Logging: a named category that hands entries at or above its level to its trace listeners.
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
 namespace Microsoft.Practices.EnterpriseLibrary.Logging
 {
-    public class LogSource
+    public class LogSource : IDisposable
     {
         private readonly List<TraceListener> listeners;
         private readonly SourceLevels level;
@@ -42,6 +43,14 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
                         listener.Flush();
                     }
                 }
+            }
+        }
+
+        public void Dispose()
+        {
+            foreach (TraceListener listener in listeners)
+            {
+                listener.Dispose();
             }
         }
     }

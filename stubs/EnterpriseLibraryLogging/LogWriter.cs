@@ -1,11 +1,12 @@
 // Stand-in for Enterprise Library Logging: routes an entry through the filters to the log sources of its categories.
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Microsoft.Practices.EnterpriseLibrary.Logging.Filters;
 
 namespace Microsoft.Practices.EnterpriseLibrary.Logging
 {
-    public class LogWriter
+    public class LogWriter : IDisposable
     {
         private readonly ICollection<ILogFilter> filters;
         private readonly IDictionary<string, LogSource> sources;
@@ -70,6 +71,17 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
                     errors.TraceData(warning);
                 }
             }
+        }
+
+        public void Dispose()
+        {
+            foreach (LogSource source in sources.Values)
+            {
+                source.Dispose();
+            }
+            allEvents.Dispose();
+            notProcessed.Dispose();
+            errors.Dispose();
         }
     }
 }
