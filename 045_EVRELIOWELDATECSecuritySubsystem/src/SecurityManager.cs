@@ -186,7 +186,9 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
                 }
                 else
                 {
-                    if (_usersSessions.CurrentIndex == 100)
+                    _usersSessions.CurrentIndex++;
+
+                    if (_usersSessions.CurrentIndex >= 100)
                     {
                         _usersSessions.CurrentIndex = 0;
                     }
@@ -205,8 +207,6 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
                         activeUser.Id = SharedSchemaConstants.USER_ID_PLTADMIN;
                         _activeUser = activeUser;
                     }
-
-                    _usersSessions.CurrentIndex++;
                 }
 
                 WELDATECSerializer.BinarySerialize(_userSessionFilePath, _usersSessions);
@@ -231,6 +231,10 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
                 if(registrationKeyMetadata!=null)
                 {
                     metadata = registrationKeyMetadata.ProjectMetadata;
+                }
+                if (_remoteUsersSessions == null)
+                {
+                    _remoteUsersSessions = new RemoteUsersSessions();
                 }
                 if (_remoteUsersSessions.Sessions.Count < 100)
                 {
@@ -366,7 +370,7 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
 
             if (group.MemberUserIds != null)
             {
-                HashSet<string> memberUserIds = new HashSet<string>(group.MemberUserIds.Split(',').ToList());
+                HashSet<string> memberUserIds = new HashSet<string>(group.MemberUserIds.Split(_GroupMemberSplitter).ToList());
 
                 var users = _masterConfiguration.Users.Where(u => memberUserIds.Contains(u.Key));
 
@@ -398,7 +402,7 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
         /// <returns>true if success. Else false</returns>
         public bool UpdateGroup(Group group, HashSet<string> privilegeIds, HashSet<string> userIds)
         {
-            bool status = false;
+            bool status = true;
 
             Group grp = _masterConfiguration.Groups[group.Id];
 
@@ -432,7 +436,7 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
                 {
                     if (!String.IsNullOrEmpty(_masterConfiguration.Users[userId].MemberGroupIds))
                     {
-                        var buffer = _masterConfiguration.Users[userId].MemberGroupIds.Split(_MemberIdSplitter).ToList();
+                        var buffer = _masterConfiguration.Users[userId].MemberGroupIds.Split(_GroupMemberSplitter).ToList();
                         if (buffer.Contains(group.Id))
                         {
                             buffer.Remove(group.Id);
@@ -497,7 +501,7 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
                     tempGroupMemberUserIds = tempGroup.MemberUserIds.Split(_MemberIdSplitter);
                 }
 
-                _masterConfiguration.Groups.Remove(groupId);
+                status = _masterConfiguration.Groups.Remove(groupId);
 
                 if (tempGroupMemberUserIds != null)
                 {
@@ -552,14 +556,16 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
 
                 if (_masterConfiguration.Users.Remove(userId))
                 {
+                    status = true;
+
                     if (!String.IsNullOrEmpty(user.MemberGroupIds))
                     {
-                        var groupIds = user.MemberGroupIds.Split(_MemberIdSplitter);
+                        var groupIds = user.MemberGroupIds.Split(_GroupMemberSplitter);
 
                         // remove the user from the member groups
                         foreach (var groupId in groupIds)
                         {
-                            string[] Users = _masterConfiguration.Groups[groupId].MemberUserIds.Split(_MemberIdSplitter);
+                            string[] Users = _masterConfiguration.Groups[groupId].MemberUserIds.Split(_GroupMemberSplitter);
 
                             List<string> oUserBuffer = null;
 
@@ -598,7 +604,7 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
         /// <returns>true if success. Else false</returns>
         public bool UpdateUser(User user, HashSet<string> groupIds)
         {
-            bool status = false;
+            bool status = true;
 
             User userBuffer = _masterConfiguration.Users[user.Id];
 
@@ -681,7 +687,7 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
             if (_masterConfiguration.Groups.ContainsKey(groupId))
             {
                 string data = _masterConfiguration.Groups[groupId].MemberPrivilegeIds;
-                oCollection = data.Split(_MemberIdSplitter);
+                oCollection = data.Split(_GroupMemberSplitter);
             }
 
             IEnumerable<KeyValuePair<string, Privilege>> privileges = null;
@@ -867,13 +873,13 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
 
             if (_masterConfiguration.Users.ContainsKey(userId) && !string.IsNullOrEmpty(_masterConfiguration.Users[userId].MemberGroupIds))
             {
-                string[] memberGroupIds = _masterConfiguration.Users[userId].MemberGroupIds.Split(_MemberIdSplitter);
+                string[] memberGroupIds = _masterConfiguration.Users[userId].MemberGroupIds.Split(_GroupMemberSplitter);
 
                 foreach (var groupId in memberGroupIds)
                 {
                     if (_masterConfiguration.Groups.ContainsKey(groupId) && !string.IsNullOrEmpty(_masterConfiguration.Groups[groupId].MemberPrivilegeIds))
                     {
-                        string[] memberPrivilegeIds = _masterConfiguration.Groups[groupId].MemberPrivilegeIds.Split(_MemberIdSplitter);
+                        string[] memberPrivilegeIds = _masterConfiguration.Groups[groupId].MemberPrivilegeIds.Split(_GroupMemberSplitter);
 
                         foreach (var item in memberPrivilegeIds)
                         {
@@ -893,6 +899,11 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
         /// <returns>true, if success. Else false</returns>
         public bool Initialize()
         {
+            if (string.IsNullOrEmpty(_securityConfigurationFilePath))
+            {
+                InitializeBririRioFilePaths();
+            }
+
             bool status = true;
 
             try
@@ -1063,8 +1074,11 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
         public bool SetSecurityConfiguration(SecurityConfiguration securityConfiguration)
         {
             //First clean all user and group object.
-            _masterConfiguration.Groups.Clear();
-            _masterConfiguration.Users.Clear();
+            if (!ReferenceEquals(_masterConfiguration, securityConfiguration))
+            {
+                _masterConfiguration.Groups.Clear();
+                _masterConfiguration.Users.Clear();
+            }
 
             _masterConfiguration = securityConfiguration;
 
