@@ -34,7 +34,6 @@ namespace EVRELIO.WELDATEC.BririRio.Entities.PL.BLEntities
         /// <summary>
         /// Gets or Sets all the Integer Variables
         /// </summary>
-        [XmlElement("RealVariables")]
         [XmlElement("SpecialIntegerVariables")]
         public IntegerVariablesBL SpecialIntegerVariableCollection
         { 
@@ -58,8 +57,6 @@ namespace EVRELIO.WELDATEC.BririRio.Entities.PL.BLEntities
         /// <summary>
         /// Gets or Sets all the String Variables
         /// </summary>
-        [XmlElement("SpecialRealVariables")]
-        [XmlElement("TimespanVariables")]
         [XmlElement("StringVariables")]
         public StringVariableBL StringVariables
         { 
@@ -71,9 +68,6 @@ namespace EVRELIO.WELDATEC.BririRio.Entities.PL.BLEntities
         /// <summary>
         /// Gets or Sets a boolean flag indicating whether Alarm flag is Used
         /// </summary>
-        [XmlElement("DigitalInputs")]
-        [XmlElement("DigitalOutputs")]
-        [XmlElement("AnalogInputs")]
         public bool IsAlarmFlagUsed
         { 
             get { return isAlarmFlagUsed; }
