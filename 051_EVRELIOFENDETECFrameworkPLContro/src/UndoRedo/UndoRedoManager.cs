@@ -136,8 +136,8 @@ namespace EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo
                         {
                             indexList.Add(index);
                         }
-                        index++;
                     }
+                    index++;
                 }
 
                 //convert to list so that we can remove desired enteries
@@ -225,6 +225,15 @@ namespace EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo
         /// <param name="action"></param>
         /// <param name="viscons"></param>
         public void RegisterActionForUndo(ActionEnum action,
+            System.Collections.ObjectModel.ObservableCollection<IEditGalnera> viscons)
+        {
+            this.PushUndoAction(action, viscons);
+
+            // a new action makes the pending redo entries outdated
+            this._RedoStack.Clear();
+        }
+
+        private void PushUndoAction(ActionEnum action,
             System.Collections.ObjectModel.ObservableCollection<IEditGalnera> viscons)
         {
             DesignerUndoRedoAction undoAction = new DesignerUndoRedoAction()
@@ -490,7 +499,7 @@ namespace EVRELIO.FENDETEC.Framework.PL.Controller.Managers.UndoRedo
             ActionEnum antiAction = GetAntiAction(redoAction.Action);
 
             //we need to push the action for undo being this is redo action
-            RegisterActionForUndo(antiAction, redoAction.AffectedViscons);
+            PushUndoAction(antiAction, redoAction.AffectedViscons);
 
             // raise the event for all viscons, so that controller can take necessary action
             this.PublishCaptureUndoRedoOperation(antiAction, redoAction.AffectedViscons,
