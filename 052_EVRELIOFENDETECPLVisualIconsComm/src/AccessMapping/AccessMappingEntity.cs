@@ -146,6 +146,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AccessMapping
         {
             this.VariableMappingEntity.VariableClassType = _DisabledAccessMappingValue.VariableMappingEntity.VariableClassType;
             this.VariableMappingEntity.Index = _DisabledAccessMappingValue.VariableMappingEntity.Index;
+            this.VariableMappingEntity.UDNIndex = _DisabledAccessMappingValue.VariableMappingEntity.UDNIndex;
         }
 
         private void OnAccessMappingValueChanged(object sender, PropertyChangedEventArgs e)
@@ -158,6 +159,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AccessMapping
                 }
                 else
                 {
+                    OnAccessMappingValueChanged();
                     SetDisabledValues();
                 }
             }
