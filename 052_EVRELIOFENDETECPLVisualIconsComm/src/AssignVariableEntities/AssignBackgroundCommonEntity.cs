@@ -737,13 +737,13 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities
             {
                 foreach (string item2 in backPathCollection.ToList())
                 {
-                    for (int num = backPathCollection.Count; num > 1; num--)
+                    if (backPathCollection.Count > 1)
                     {
                         if (File.Exists(item2))
                         {
                             File.Delete(item2);
-                            backPathCollection.RemoveAt(backPathCollection.Count - 1);
                         }
+                        backPathCollection.Remove(item2);
                     }
                 }
             }
@@ -784,7 +784,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities
             {
             case "Opacity":
                 result = LocalizationManager.GetString("OpacityMVMessage");
-                if (Opacity > 1.0)
+                if (Opacity > 1.0 || Opacity < 0.0)
                 {
                     HandlePropertyValidationFailure("Opacity", result);
                 }
