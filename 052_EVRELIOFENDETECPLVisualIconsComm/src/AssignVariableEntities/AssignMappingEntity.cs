@@ -199,6 +199,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities
                 VarTypes = VarTypes,
                 LeftVariableMappingEntity = LeftVariableMappingEntity.Clone() as VariableMappingEntity,
                 RightVariableMappingEntity = RightVariableMappingEntity.Clone() as VariableMappingEntity,
+                DirectValue = DirectValue,
                 IsValid = IsValid,
             };
             return clone;
@@ -224,7 +225,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities
                 }
                 else
                 {
-                    RemoveAssignEntityWarningItem(nameof(VarTypes), error);
+                    RemoveAssignEntityWarningItem(nameof(VarTypes), LocalizationManager.GetString("ReadVariableTypeMSV_MustBeLargerAssignVariableTypeSMSV"));
                     error = null;
                 }
             }
