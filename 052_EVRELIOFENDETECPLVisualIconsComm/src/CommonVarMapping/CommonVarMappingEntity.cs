@@ -412,7 +412,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.CommonVarMapping
                     {
                         if (VarInputType == InputType.GenericName || VarInputType == InputType.UserDefinedName)
                         {
-                            _commonVarMappingErroCollection.Clear();
+                            _commonVarMappingErroCollection.Remove("VarPosition");
                             string _posStr = VarPosition.ToString();
                             CommonGalneraValidationStatus _validationStatus = new CommonGalneraValidationStatus();
                             _validationStatus.Status = _IsValid.ToString();
@@ -420,7 +420,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.CommonVarMapping
                                 || VarPosition == 0
                                 || Index == 0)
                             {
-                                _errorCode = "EMPTY";
+                                _errorCode = LocalizationManager.GetString("GalneRa_Error_Common_EmptyVariabesPosition");
                                 _validationStatus.Status = "EMPTY";
                                 _validationStatus.Message = LocalizationManager.GetString("GalneRa_Error_Common_EmptyVariabesPosition");
                             }
