@@ -73,6 +73,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.DateVariableEntities
             _DateClassType = DateClassType.GlobalString;
             _VarDateFormat = DateFormatType.DATE_FORMAT_1;
             _Index = 0;
+            PropertyChanged += new PropertyChangedEventHandler(On_PropertyChanged);
         }
         #endregion
 
@@ -370,13 +371,12 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.DateVariableEntities
             {
                 DateClassType = this.DateClassType,
                 DateFormat = this.DateFormat,
-                Index = this._Index,
                 VariableClassType = this._ClassType,
                 UDNIndex = this._userDefinedNameIndex,
+                Index = this._Index,
             };
             _cloneEntity.UpdateUserDefinedName();
             _cloneEntity.IsValid = this.IsValid;
-            _cloneEntity.PropertyChanged += new PropertyChangedEventHandler(_cloneEntity.On_PropertyChanged);
             return _cloneEntity;
         }
     }
