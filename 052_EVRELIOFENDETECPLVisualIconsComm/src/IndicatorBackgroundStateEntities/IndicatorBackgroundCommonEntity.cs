@@ -654,6 +654,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.IndicatorBackgroundState
             catch (Exception e)
             {
                 PlatformDiagnosticLogger.Instance.Logger.Error(MethodBase.GetCurrentMethod().DeclaringType.Namespace, e.Message, e.StackTrace);
+                errors = e.Message;
             }
 
             return errors;
@@ -797,6 +798,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.IndicatorBackgroundState
             catch (Exception e)
             {
                 PlatformDiagnosticLogger.Instance.Logger.Error(MethodBase.GetCurrentMethod().DeclaringType.Namespace, e.Message, e.StackTrace);
+                errors = e.Message;
             }
 
             return errors;
@@ -882,15 +884,12 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.IndicatorBackgroundState
 
             if ((fillType == FillType.Image) && (backPathCollection.Count > 1))
             {
+                string finalImage = backPathCollection.Last();
                 foreach (string imagename in backPathCollection.ToList())
                 {
-                    for (int i = backPathCollection.Count; i > 1; i--)
+                    if (!string.Equals(imagename, finalImage) && File.Exists(imagename))
                     {
-                        if (File.Exists(imagename))
-                        {
-                            File.Delete(imagename);
-                            backPathCollection.RemoveAt(backPathCollection.Count - 1);
-                        }
+                        File.Delete(imagename);
                     }
 
                     this.FinalBackgroundImageFilePath = imagename;
@@ -1054,6 +1053,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.IndicatorBackgroundState
             if (FillType == FillType.Image)
             {
                 CopyFileToCompiledFolder();
+                return File.Exists(CompiledBackgroundImageFullPath);
             }
 
             return true;
