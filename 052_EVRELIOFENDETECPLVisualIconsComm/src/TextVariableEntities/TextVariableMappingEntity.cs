@@ -438,7 +438,6 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.TextEntities
                 {
                     if (GetValidationError(property) != null)
                     {
-                        ClearData(property);
                         isValid = false;
                     }
                 }
