@@ -152,7 +152,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ValidationEntities
             set
             {
                 m_ValidationErroCollection = value;
-                OnPropertyChanged("VariableMappingErroCollection");
+                OnPropertyChanged("ValidationErroCollection");
             }
         }
 
@@ -246,14 +246,18 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.ValidationEntities
                 var varEditMode = GalneraValidationUtilityEditMode.Instance;
 
                 //Check Input String Value
-                ListOfInput.Replace(" ", string.Empty);
+                string inputToValidate = string.Join(",", Array.ConvertAll(ListOfInput.Split(','), item => item.Trim(' ')));
 
                 /*
                  * When configured with values
                  * validate data to be a format of Number,Number,Number
                  */
-                GalneraValidationStatus status = varEditMode.ValidateRegex(ListOfInput, GalneraConstants.REGEX_COMMA_SEPARATED_REALS);
-                status = varEditMode.ValidateRegex(ListOfInput, GalneraConstants.REGEX_GENERIC_INPUT_NOT_COMMA_WITH_ZERO);
+                GalneraValidationStatus status = varEditMode.ValidateRegex(inputToValidate, GalneraConstants.REGEX_COMMA_SEPARATED_REALS);
+                if (status.Status == CompilationStatusInfo.Compiled ||
+                    status.Status == CompilationStatusInfo.Warning)
+                {
+                    status = varEditMode.ValidateRegex(inputToValidate, GalneraConstants.REGEX_GENERIC_INPUT_NOT_COMMA_WITH_ZERO);
+                }
                 if (status.Status == CompilationStatusInfo.Compiled ||
                     status.Status == CompilationStatusInfo.Warning)
                 {
