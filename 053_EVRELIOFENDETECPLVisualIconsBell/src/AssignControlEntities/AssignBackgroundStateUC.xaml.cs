@@ -39,6 +39,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
 
             this.DataContext = this.assignBackgroundMapping;
 
+            this.assignBackgroundMapping.OffStateAssignBackgroundCommonEntity.PropertyChanged += this.OffStateAssignBackgroundCommon_PropertyChanged;
+            this.assignBackgroundMapping.OnStateAssignBackgroundCommonEntity.PropertyChanged += this.OnStateAssignBackgroundCommon_PropertyChanged;
+
             var values = Enum.GetValues(typeof(FillType))
                         .Cast<FillType>()
                         .Where(fill =>  fill != FillType.SvgMaskImageBackground)
@@ -191,7 +194,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
                 if (this.assignBackgroundMapping.OffStateAssignBackgroundCommonEntity.ImageSizeType == ImageSizeType.ShowActualSize ||
                     this.assignBackgroundMapping.OnStateAssignBackgroundCommonEntity.ImageSizeType == ImageSizeType.ShowActualSize)
                 {
-                    if (image.Height >= 12000 && image.Width >= 12000)
+                    if (image.Height >= 12000 || image.Width >= 12000)
                     {
                         EMDPMessageBox.ShowMessage(LocalizationManager.GetString("BackgroundImgActSizeValidation"), LocalizationManager.GetString("Error"), MessageBoxButtons.OK, MessageBoxImage.Error, Application.Current.MainWindow);
                         validationResult = false;
@@ -201,7 +204,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
                 {
                     string validationpassingInformation = LocalizationManager.GetString("BackgroundImgSizeValidation");
 
-                    if (image.Height >= 7000 && image.Width >= 7000)
+                    if (image.Height >= 7000 || image.Width >= 7000)
                     {
                         EMDPMessageBox.ShowMessage(validationpassingInformation, LocalizationManager.GetString("Error"), MessageBoxButtons.OK, MessageBoxImage.Error, Application.Current.MainWindow);
                         validationResult = false;
@@ -259,6 +262,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
 
             if (this.fillTypeComboBox.SelectedValue != null)
             {
+                values = (KeyValuePair<string, string>)this.fillTypeComboBox.SelectedValue;
+                sourceFillType = (FillType)Enum.Parse(typeof(FillType), values.Key);
+
                 if (sourceFillType == FillType.ImageBackground)
                 {
                     this.offFillColorPicker.Visibility = Visibility.Hidden;
