@@ -24,6 +24,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         VariableTypes varTypes;
         public event PropertyChangedEventHandler PropertyChanged;
         bool isControlLoaded;
+        DirectValueContext directValueContext;
         #endregion
 
         #region Constructor
@@ -45,7 +46,11 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
             if (assignMappingEntity.LeftVariableMappingEntity != null)
+            {
                 assignMappingEntity.LeftVariableMappingEntity.PropertyChanged -= OnLeftMappingPropertyChanged;
+                if (directValueContext != null)
+                    assignMappingEntity.LeftVariableMappingEntity.PropertyChanged -= directValueContext.OnDirectValueEvent;
+            }
         }
 
         private void InitializeMappingControls()
@@ -122,6 +127,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         {
             DirectValueContext context = new DirectValueContext();
             context.owner = this;
+            directValueContext = context;
             leftContent.Content = new MappingUserControl(assignMappingEntity.LeftVariableMappingEntity, false);
             TextBox tv = new TextBox()
             {
@@ -174,6 +180,16 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             isControlLoaded = true;
+            if (assignMappingEntity.LeftVariableMappingEntity != null)
+            {
+                assignMappingEntity.LeftVariableMappingEntity.PropertyChanged -= OnLeftMappingPropertyChanged;
+                assignMappingEntity.LeftVariableMappingEntity.PropertyChanged += OnLeftMappingPropertyChanged;
+                if (directValueContext != null)
+                {
+                    assignMappingEntity.LeftVariableMappingEntity.PropertyChanged -= directValueContext.OnDirectValueEvent;
+                    assignMappingEntity.LeftVariableMappingEntity.PropertyChanged += directValueContext.OnDirectValueEvent;
+                }
+            }
         }
 
         protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName=null)
@@ -195,6 +211,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
 
             leftContent.Content = null;
             rightContent.Content = null;
+            directValueContext = null;
             assignMappingEntity.LeftVariableMappingEntity = new VariableMappingEntity(EVRELIO.WELDATEC.Localization.LocalizationManager.GetString(WXAVyBG3DNyDG.Wt9a8TF3p8a));
             assignMappingEntity.RightVariableMappingEntity = new VariableMappingEntity(EVRELIO.WELDATEC.Localization.LocalizationManager.GetString(WXAVyBG3DNyDG.Wt9a8TF3p8a));
             //Event subscription
