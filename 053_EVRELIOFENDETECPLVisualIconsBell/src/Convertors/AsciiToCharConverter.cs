@@ -19,8 +19,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.Convertors
                 var asciiValues = strAscii.Split(',').Select(int.Parse).ToList();
                 foreach (var i in asciiValues)
                 {
-                    strHexExpresion = ((char)i).ToString();
-                    return strHexExpresion;
+                    strHexExpresion += ((char)i).ToString();
                 }
             }
 
