@@ -26,7 +26,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.Convertors
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             if ((bool)value == false)
-                return null;
+                return Binding.DoNothing;
 
             string parameterString = parameter as string;
             if (parameterString == null)
