@@ -47,16 +47,16 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.Decorator
             switch (e.Property.Name)
             {
                 case nameof(IsEditMode):
-                    ad.IsEditMode = (bool)e.NewValue;
+                    ad.SetCurrentValue(IsEditModeProperty, (bool)e.NewValue);
                     break;
                 case nameof(BGOpacity):
-                    ad.BGOpacity = (double)e.NewValue;
+                    ad.SetCurrentValue(BGOpacityProperty, (double)e.NewValue);
                     break;
                 case nameof(BGFillType):
-                    ad.BGFillType = (FillType)e.NewValue;
+                    ad.SetCurrentValue(BGFillTypeProperty, (FillType)e.NewValue);
                     break;
                 case nameof(IsBGChecked):
-                    ad.IsBGChecked = (bool)e.NewValue;
+                    ad.SetCurrentValue(IsBGCheckedProperty, (bool)e.NewValue);
                     break;
             }
 
