@@ -77,7 +77,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls
                 bi.BeginInit();
                 bi.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
                 bi.CreateOptions = System.Windows.Media.Imaging.BitmapCreateOptions.IgnoreImageCache;
-                bi.UriSource = new Uri(backgroundImagePath);
+                bi.UriSource = new Uri(Path.GetFullPath(backgroundImagePath));
                 bi.EndInit();
                 loadedImg.Source = bi as System.Windows.Media.ImageSource;
                 
