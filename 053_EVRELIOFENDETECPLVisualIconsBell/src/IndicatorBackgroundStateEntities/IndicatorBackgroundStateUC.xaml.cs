@@ -185,7 +185,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.IndicatorBackgr
                 tmpImage = Image.FromFile(bgImage);
                 if (this.indicatorBackgroundMapping.OffStateIndicatorBackgroundCommonEntity.ImageSizeType == ImageSizeType.Stretch || this.indicatorBackgroundMapping.OnStateIndicatorBackgroundCommonEntity.ImageSizeType == ImageSizeType.Stretch)
                 {
-                    if (tmpImage.Height >= 12000 && tmpImage.Width >= 12000)
+                    if (tmpImage.Height >= 12000 || tmpImage.Width >= 12000)
                     {
                         EMDPMessageBox.ShowMessage(LocalizationManager.GetString(StringLiterals.ImageExceedsMaxDimension), LocalizationManager.GetString(StringLiterals.TitleInvalidImage), MessageBoxButtons.OK, MessageBoxImage.Error, Application.Current.MainWindow);
                         isValid = false;
@@ -196,7 +196,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.IndicatorBackgr
                 {
                     //// Proportional Size - check size
                     string maxSizeProportional = LocalizationManager.GetString(StringLiterals.ImageExceedsproportionalMaxDimension);
-                    if (tmpImage.Height >= 7000 && tmpImage.Width >= 7000)
+                    if (tmpImage.Height >= 7000 || tmpImage.Width >= 7000)
                     {
                         EMDPMessageBox.ShowMessage(maxSizeProportional, LocalizationManager.GetString(StringLiterals.TitleInvalidImage), MessageBoxButtons.OK, MessageBoxImage.Error, Application.Current.MainWindow);
                         isValid = false;
