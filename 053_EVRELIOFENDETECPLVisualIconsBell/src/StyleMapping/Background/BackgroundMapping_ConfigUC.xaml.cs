@@ -188,7 +188,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.StyleMapping.Ba
                 backgroundImage = System.Drawing.Image.FromFile(backgroundImgPath);
                 if (_backgroundMappingEntity.ImageSizeType == ImageSizeType.Stretched)
                 {
-                    if (backgroundImage.Height >= 12000 && backgroundImage.Width >= 12000)
+                    if (backgroundImage.Height >= 12000 || backgroundImage.Width >= 12000)
                     {
                         EMDPMessageBox.ShowMessage(LocalizationManager.GetString("BackgroundLowWidthEplHeightValidationPopup"), LocalizationManager.GetString("BackgroundImgValidatonPopupTitle"), MessageBoxButtons.OK, MessageBoxImage.Information, Application.Current.MainWindow, DefaultMessageBoxButton.Button3);
                         imageExtensionValidated = false;
@@ -198,7 +198,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.StyleMapping.Ba
                 else
                 {
                     string message = LocalizationManager.GetString("BackgroundHighWidthEplHeightValidationPopup");
-                    if (backgroundImage.Height >= 4000 && backgroundImage.Width >= 4000)
+                    if (backgroundImage.Height >= 4000 || backgroundImage.Width >= 4000)
                     {
                         EMDPMessageBox.ShowMessage(message, LocalizationManager.GetString("BackgroundImgValidatonPopupTitle"), MessageBoxButtons.OK, MessageBoxImage.Information, Application.Current.MainWindow, DefaultMessageBoxButton.Button3);
                         imageExtensionValidated = false;
@@ -402,14 +402,20 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.StyleMapping.Ba
 
                 BitmapImage preview = new BitmapImage();
                 var stream = File.OpenRead(imagePath);
-                preview.BeginInit();
-                preview.CacheOption = BitmapCacheOption.OnLoad;
-                preview.StreamSource = stream;
-                preview.DecodePixelWidth = 1000;
-                preview.EndInit();
-                preview.Freeze();//Freezing is done so the image file can be changed
-                stream.Close();
-                stream.Dispose();
+                try
+                {
+                    preview.BeginInit();
+                    preview.CacheOption = BitmapCacheOption.OnLoad;
+                    preview.StreamSource = stream;
+                    preview.DecodePixelWidth = 1000;
+                    preview.EndInit();
+                    preview.Freeze();//Freezing is done so the image file can be changed
+                }
+                finally
+                {
+                    stream.Close();
+                    stream.Dispose();
+                }
                 result = preview;
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
