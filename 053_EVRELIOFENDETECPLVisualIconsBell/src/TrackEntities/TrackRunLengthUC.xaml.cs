@@ -70,7 +70,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.TrackEntities
                         }
                         else
                         {
-                            val = Convert.ToDouble(img.Width) / img.Height;
+                            val = Convert.ToDouble(img.Height) / img.Width;
                         }
 
                         Double newhght = wdth * val;
@@ -251,7 +251,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.TrackEntities
                 this.trackEntity.ThumbHeightSelector = new IfGridLength(gridLength);
 
                 gridLength.GridUnitType = IfGridUnitType.Pixel;
-                gridLength.Value = trackEntity.TrackWidth - (newY + thumbHeight);
+                gridLength.Value = trackEntity.TrackHeight - (newY + thumbHeight);
                 trackEntity.ThumbSelectorBottomMargin = new IfGridLength(this.gridLength);
             }
         }
