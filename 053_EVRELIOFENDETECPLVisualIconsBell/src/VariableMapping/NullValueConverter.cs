@@ -23,7 +23,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.VariableMapping
         {
             int val;
 
-            if (Int32.TryParse(value.ToString(), out val))
+            if (value != null && Int32.TryParse(value.ToString(), out val))
             {
                 if (val == -1)
                 {
