@@ -21,12 +21,12 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.VariableMapping
             {
                 string strVal = value as string;
 
-                if (strVal != string.Empty)
+                if (!string.IsNullOrEmpty(strVal))
                 {
                     strVal = strVal.Replace(StringCache.ca(-724312448), string.Empty);
                     strVal = strVal.Replace(StringCache.ca(-724312440), string.Empty);
                     string[] splitData = strVal.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                    data = LocalizationManager.GetString(StringCache.ca(-724312720)) + splitData[0];
+                    data = LocalizationManager.GetString(StringCache.ca(-724312720)) + (splitData.Length > 0 ? splitData[0] : string.Empty);
                 }
             }
 
