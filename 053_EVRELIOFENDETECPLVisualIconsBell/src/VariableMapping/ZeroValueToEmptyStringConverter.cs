@@ -23,7 +23,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.VariableMapping
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
 
-            if (value.Equals(string.Empty))
+            if ((value != null) && (value.Equals(string.Empty)))
             {
                 return 0;
             }
