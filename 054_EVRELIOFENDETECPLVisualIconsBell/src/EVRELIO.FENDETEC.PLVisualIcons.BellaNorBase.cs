@@ -58,6 +58,24 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNorBase
 
             element.Unloaded -= OnDispose;
             element.PreviewKeyDown -= OnPressed;
+            element.Loaded -= OnRestore;
+            element.Loaded += OnRestore;
+        }
+
+        private static void OnRestore(object sender, RoutedEventArgs e)
+        {
+            var element = sender as FrameworkElement;
+            if (element == null)
+                return;
+
+            element.Loaded -= OnRestore;
+            if (GetIsEnabled(element))
+            {
+                element.Unloaded -= OnDispose;
+                element.PreviewKeyDown -= OnPressed;
+                element.Unloaded += OnDispose;
+                element.PreviewKeyDown += OnPressed;
+            }
         }
 
         private static void OnPressed(DependencyObject sender, DependencyPropertyChangedEventArgs e)
