@@ -57,13 +57,13 @@ namespace EVRELIO.Tests
         public void TheDesignerGridHasCellsForTheUnitsAProjectIsGivenIn()
         {
             // The grid overlay draws quarter-inch cells for WorkPlacementImage and cells of its own for Monitor;
-            // the project turns a size given in Mm into inches and leaves a Monitor size as it is.
-            var project = new Project { ProjectWidthInInches = 254 };
+            // the project shows a size in inches in Mm when that unit is picked and leaves a Monitor size as it is.
+            var project = new Project { ProjectWidthInInches = 10 };
             Assert.Equal(ProjectPhysicalSize.WorkPlacementImage, project.ProjectPhysicalSize);
             project.ProjectPhysicalSize = ProjectPhysicalSize.Monitor;
-            Assert.Equal(254, project.ProjectWidthInInches);
+            Assert.Equal(10, project.ProjectWidthInInches);
             project.ProjectPhysicalSize = ProjectPhysicalSize.Mm;
-            Assert.Equal(10, project.ProjectWidthInInches, 3);
+            Assert.Equal(254, project.ProjectWidthInInches, 3);
         }
     }
 }

@@ -209,9 +209,8 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen
             get { return _MasterScreen; }
             set
             {
-                _MasterScreen = value;
-                updateMasterScreenId();
                 SetField(ref _MasterScreen, value, "MasterScreen");
+                updateMasterScreenId();
             }
         }
 
@@ -249,12 +248,12 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen
             switch (p_ProjectPhysicalSizeInches)
             {
                 case EVRELIO.WELDATEC.Common.ProjectPhysicalSize.Centimeters:
-                    this.ProjectWidthInInches = this.ProjectWidthInInches * 0.0393701;
-                    this.ProjectHeightInInches = this.ProjectHeightInInches * 0.0393701;
-                    break;
-                case EVRELIO.WELDATEC.Common.ProjectPhysicalSize.Inches:
                     this.ProjectWidthInInches = this.ProjectWidthInInches / 0.0393701;
                     this.ProjectHeightInInches = this.ProjectHeightInInches / 0.0393701;
+                    break;
+                case EVRELIO.WELDATEC.Common.ProjectPhysicalSize.Inches:
+                    this.ProjectWidthInInches = this.ProjectWidthInInches * 0.0393701;
+                    this.ProjectHeightInInches = this.ProjectHeightInInches * 0.0393701;
                     break;
             }
         }
