@@ -35,7 +35,6 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen
             get { return _IPAddress; }
             set
             {
-                _IPAddress = value;
                 SetField(ref _IPAddress, value, "IPAddress");
             }
         }
@@ -46,7 +45,6 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen
             get { return _PortNumber; }
             set
             {
-                _PortNumber = value;
                 SetField(ref _PortNumber, value, "PortNumber");
             }
         }
