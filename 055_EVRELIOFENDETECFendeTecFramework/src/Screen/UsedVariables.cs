@@ -147,6 +147,7 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen
             CopyToUsedTP_INT(usedVariablesToBeCopied);
             CopyToUsedTP_DECIMAL(usedVariablesToBeCopied);
             CopyToUsedTP_BARCODE(usedVariablesToBeCopied);
+            CopyToUsedTP_TIME_DATE(usedVariablesToBeCopied);
 
             CopyToUsedSio_INPUT(usedVariablesToBeCopied);
             CopyToUsedSio_OUTPUT(usedVariablesToBeCopied);
@@ -160,6 +161,26 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Screen
             CopyToUsedSio_BARCODELOG(usedVariablesToBeCopied);
             CopyToUsedSio_TIME_DATE(usedVariablesToBeCopied);
             CopyToUsedSio_MATCH_NO(usedVariablesToBeCopied);
+        }
+
+        /// <summary>
+        /// copy the content to TP_TIME_DATE
+        /// </summary>
+        /// <param name="x"></param>
+        private void CopyToUsedTP_TIME_DATE(UsedVariables x)
+        {
+            foreach (var variable in x.tP_TIME_DATE.TP_TIME_DATECollection)
+            {
+                if (!tP_TIME_DATE.TP_TIME_DATECollection.ContainsKey(variable.Key))
+                {
+                    SerializableWELDATECVariable serVariable = GetNewSerialzableWELDATECVariable(variable.Value);
+                    tP_TIME_DATE.AddVariableMapping(serVariable.WELDATECVariableIndex, serVariable);
+                }
+                else
+                {
+                    tP_TIME_DATE.TP_TIME_DATECollection[variable.Key].IsDataLog = tP_TIME_DATE.TP_TIME_DATECollection[variable.Key].IsDataLog || variable.Value.IsDataLog;
+                }
+            }
         }
 
         /// <summary>
