@@ -75,7 +75,16 @@ namespace EVRELIO.FENDETEC.FendeTecFramework.Entities.PL.Theme
 
         public object Clone()
         {
-            return new IfFaceTheme() { ThemeID = this.ThemeID, ThemeName = this.ThemeName, GalneraThemes = this.GalneraThemes};
+            SerializableDictionary<int, GalneraThemeRecord> galneraCopy = null;
+            if (this.GalneraThemes != null)
+            {
+                galneraCopy = new SerializableDictionary<int, GalneraThemeRecord>();
+                foreach (var entry in this.GalneraThemes)
+                {
+                    galneraCopy.Add(entry.Key, entry.Value);
+                }
+            }
+            return new IfFaceTheme() { ThemeID = this.ThemeID, ThemeName = this.ThemeName, GalneraThemes = galneraCopy};
         }
 
         private void SetField<T>(ref T field, T value, [CallerMemberName]string propertyName = "")
