@@ -29,7 +29,7 @@ namespace App.Shell
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             string retVal = string.Empty;
-            if (value.Equals(true))
+            if (true.Equals(value))
             {
                 retVal = "*";
             }
