@@ -164,8 +164,12 @@ namespace App.Shell
                     {
                         MainWindow2.CopyDirectoryTree(sourcePath, destinationPath, true);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        PlatformDiagnosticLogger.Instance.Logger.Critical("ImportProject", "Exception Occurred:" + ex.Message, ex.StackTrace);
+                        projectsConfiguration.ProjectCollection.Remove(clonedProject.ProjectId);
+                        statuses.Add(new ImportExportProjectStatus() { Entity = project.ProjectName, Status = ImportExport.Failed });
+                        continue;
                     }
 
                     statuses.Add(new ImportExportProjectStatus() { Entity = project.ProjectName, Status = (ImportExport)BririRioErrorCode.Success });
@@ -189,6 +193,7 @@ namespace App.Shell
                 catch (Exception ex)
                 {
                     PlatformDiagnosticLogger.Instance.Logger.Critical("ImportProject", "Exception Occurred:" + ex.Message, ex.StackTrace);
+                    throw;
                 }
                 finally
                 {
