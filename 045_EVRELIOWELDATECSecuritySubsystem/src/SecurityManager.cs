@@ -246,7 +246,9 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
                 }
                 else
                 {
-                    if (_remoteUsersSessions.CurrentIndex == 100)
+                    _remoteUsersSessions.CurrentIndex++;
+
+                    if (_remoteUsersSessions.CurrentIndex >= 100)
                     {
                         _remoteUsersSessions.CurrentIndex = 0;
                     }
@@ -257,8 +259,6 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
                     session.UserName = userId;
                     session.Login = DateTime.Now.ToString();
                     session.ProjectMetadata = metadata;
-
-                    _remoteUsersSessions.CurrentIndex++;
                 }
 
                 WELDATECSerializer.BinarySerialize(_remoteUserSessionFilePath, _remoteUsersSessions);
