@@ -104,6 +104,20 @@ namespace EVRELIO.Tests
             Assert.Equal(0, variables.TP_INT_ValueChangeFlag);
         }
 
+        [Fact]
+        public void NegativeDecimalAboveMinusOneIsSentWithTheMinusSign()
+        {
+            WriteVariables(ClassType.TP_DECIMAL, 32);
+            StartLink();
+            ExecutorApplicationSettings.Instance.ExecutionMode = null;   // a controller is attached
+            WELDATECVariableManager.Instance.ValueUpdateRequestEventHandler(nameof(ClassType.TP_DECIMAL), 3, "-0.5", true);
+
+            // request of the first decimal page: 32 values of integer part, fraction (5 digits) and sign (2 = minus)
+            Send(new byte[] { 0x7C, 0, 0x01, 0, 0, 0 });
+            byte[] page = Receive(6 + 32 * 7);
+            Assert.Equal(new byte[] { 0, 0, 0, 0x00, 0xC3, 0x50, 0x02 }, page.Skip(6 + 2 * 7).Take(7));
+        }
+
         void WriteVariables(ClassType classType, int count)
         {
             var mapping = (UsedVariableMapping)Activator.CreateInstance(typeof(TP_IN).Assembly.GetType(typeof(TP_IN).Namespace + "." + classType));
