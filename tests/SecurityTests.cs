@@ -55,5 +55,19 @@ namespace EVRELIO.Tests
             Assert.Equal(new[] { designers }, manager.GetGroups(user.Id).Keys);
             Assert.Equal(new[] { "P2", "P3" }, manager.GetUserPrivileges(user.Id).Keys.OrderBy(k => k));
         }
+
+        [Fact]
+        public void ConfigurationEditedInPlaceIsSavedWithItsUsersAndGroups()
+        {
+            SecurityManager manager = Initialized();
+            string operators = CreateGroup(manager, "Operators", "P1");
+            SecurityConfiguration configuration = manager.GetSecurityConfiguration();
+            configuration.Users["u1"] = new User { Id = "u1", Name = "bob", Password = "pw", MemberGroupIds = operators };
+            Assert.True(manager.SetSecurityConfiguration(configuration));
+
+            SecurityManager reloaded = Initialized();
+            Assert.Equal(new[] { "bob" }, reloaded.GetAllUsers().Values.Select(u => u.Name));
+            Assert.Equal(new[] { "P1" }, reloaded.GetUserPrivileges("u1").Keys);
+        }
     }
 }
