@@ -50,5 +50,21 @@ namespace EVRELIO.Tests
                     zip.Entries.Select(e => e.FullName.Replace('\\', '/')).OrderBy(n => n));
             }
         }
+
+        [Fact]
+        public void ProjectWithNothingCompiledYetLeavesTheOtherProjectsInTheDownload()
+        {
+            PlatformDiagnosticLogger.Instance.Logger = new DiagnosticLoggerAdapter();
+            string screens = Path.Combine(WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath("P1"), "Main");
+            Directory.CreateDirectory(screens);
+            File.WriteAllText(Path.Combine(screens, "P1.bin"), "P1");
+            Directory.CreateDirectory(WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath("P2"));
+            string port = OpenDownloadServiceOnFreePort();
+
+            using (var zip = new ZipArchive(CommunicationHelperManager.Instance.DownloadCompiledScreenFiles("127.0.0.1", port, "[\"P1\",\"P2\"]")))
+            {
+                Assert.Equal(new[] { "Files/P1/Main/P1.bin" }, zip.Entries.Select(e => e.FullName.Replace('\\', '/')));
+            }
+        }
     }
 }
