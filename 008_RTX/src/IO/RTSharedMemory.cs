@@ -169,9 +169,7 @@ namespace RTX.IO
                 throw new ArgumentOutOfRangeException("count");
             }
 
-            // The base goes through ToInt32, so it must fit a signed 32-bit value; the long sum
-            // with the position then builds the IntPtr.
-            IntPtr addr = new IntPtr(((IntPtr)m_targetBaseAddress).ToInt32() + m_position);
+            IntPtr addr = new IntPtr(((IntPtr)m_targetBaseAddress).ToInt64() + m_position);
             Marshal.Copy(addr, buffer, offset, count);
             Position += count;
             // Always returns the full count: a read copies everything or throws, and is never
@@ -205,7 +203,7 @@ namespace RTX.IO
                 throw new ArgumentOutOfRangeException("count");
             }
 
-            IntPtr addr = new IntPtr(((IntPtr)m_targetBaseAddress).ToInt32() + m_position);
+            IntPtr addr = new IntPtr(((IntPtr)m_targetBaseAddress).ToInt64() + m_position);
             Marshal.Copy(buffer, offset, addr, count);
             Position += count;
             return ;
