@@ -138,7 +138,7 @@ namespace RTX.Runtime.InteropServices
 		public IntPtr GetVirtualAddress()
 		{
 			// make a copy of this first
-			return new IntPtr(m_virtualAddress.ToInt32());
+			return new IntPtr(m_virtualAddress.ToInt64());
 		}
 
 		#endregion
