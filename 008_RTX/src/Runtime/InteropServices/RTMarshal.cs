@@ -9,9 +9,8 @@ namespace RTX.Runtime.InteropServices
     {
         public static uint PhysicalAddressFromVirtualAddress(System.IntPtr virtualAddress)
         {
-            // Converts through ToInt32, which throws OverflowException in a 64-bit process for an
-            // address outside the signed 32-bit range.
-            return (uint)PhysicalAddressFromVirtualAddress((uint)virtualAddress.ToInt32());
+            ulong v = (ulong)virtualAddress.ToInt64();
+            return (uint)NativeMethods.RtGetPhysicalAddress(ref v);
         }
 
         public static uint PhysicalAddressFromVirtualAddress(uint virtualAddress)
