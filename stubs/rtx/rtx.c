@@ -6,7 +6,7 @@
  * clocks read clock_gettime in 100 ns ticks. Port I/O, bus data and physical memory work over
  * simulated tables (a sparse 4 GB memory file stands for physical memory). Bools cross as 4-byte
  * ints; the last error (errno) carries Win32 codes: 183 when a named object already existed, 0 on
- * a fresh create. Mapped addresses stay below 2 GB (MAP_32BIT), as the callers use ToInt32.
+ * a fresh create.
  */
 #define _GNU_SOURCE
 #include <errno.h>
@@ -113,7 +113,7 @@ static handle_t *obj_map(int kind, const char *name, long size, int create, int 
     obj_t *o;
     *existed = 0;
     if (!name) {
-        o = mmap(NULL, len, PROT_READ | PROT_WRITE, MAP_SHARED | MAP_ANONYMOUS | MAP_32BIT, -1, 0);
+        o = mmap(NULL, len, PROT_READ | PROT_WRITE, MAP_SHARED | MAP_ANONYMOUS, -1, 0);
         if (o == MAP_FAILED) return failp(E_NOMEM);
         path[0] = 0;
     } else {
@@ -132,7 +132,7 @@ static handle_t *obj_map(int kind, const char *name, long size, int create, int 
             shm_unlink(path);
             return failp(E_NOMEM);
         }
-        o = mmap(NULL, len, PROT_READ | PROT_WRITE, MAP_SHARED | MAP_32BIT, fd, 0);
+        o = mmap(NULL, len, PROT_READ | PROT_WRITE, MAP_SHARED, fd, 0);
         close(fd);
         if (o == MAP_FAILED) return failp(E_NOMEM);
     }
@@ -650,7 +650,7 @@ static void *phys_map(unsigned long long phys, size_t len)
         phys_fd = -1;
     }
     char *v = phys_fd < 0 ? MAP_FAILED
-        : mmap(NULL, phys + len - base, PROT_READ | PROT_WRITE, MAP_SHARED | MAP_32BIT, phys_fd, base);
+        : mmap(NULL, phys + len - base, PROT_READ | PROT_WRITE, MAP_SHARED, phys_fd, base);
     map_t *m = NULL;
     if (v != MAP_FAILED) {
         m = malloc(sizeof *m);
