@@ -44,6 +44,24 @@ namespace EVRELIO.Tests
         }
 
         [Fact]
+        public void MappedMemoryWrittenAtAPhysicalAddressIsReadThroughAnotherMapping()
+        {
+            using (var first = new RTMappedMemory(0x100000, 64, MemoryCachingType.NonCached))
+            using (var second = new RTMappedMemory(0x100000, 64, MemoryCachingType.NonCached))
+            {
+                byte[] data = Encoding.ASCII.GetBytes("physical");
+                first.Position = 8;
+                first.Write(data, 0, data.Length);
+
+                byte[] back = new byte[data.Length];
+                second.Seek(8, SeekOrigin.Begin);
+                Assert.Equal(data.Length, second.Read(back, 0, back.Length));
+
+                Assert.Equal("physical", Encoding.ASCII.GetString(back));
+            }
+        }
+
+        [Fact]
         public void EventWakesItsWaiterResetsItselfAndTimesOut()
         {
             OnOwnThread(() =>
