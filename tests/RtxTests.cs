@@ -62,6 +62,23 @@ namespace EVRELIO.Tests
         }
 
         [Fact]
+        public void WaitAllTimesOutUntilEveryEventIsSet()
+        {
+            OnOwnThread(() =>
+            {
+                using (var set = new RTEventWaitHandle(true, EventResetMode.ManualReset))
+                using (var unset = new RTEventWaitHandle(false, EventResetMode.ManualReset))
+                {
+                    var both = new[] { set.SafeWaitHandle, unset.SafeWaitHandle };
+                    Assert.False(RTWaitHandle.WaitAll(both, 20, false));
+
+                    Assert.True(unset.Set());
+                    Assert.True(RTWaitHandle.WaitAll(both, 20, false));
+                }
+            });
+        }
+
+        [Fact]
         public void EventWakesItsWaiterResetsItselfAndTimesOut()
         {
             OnOwnThread(() =>
