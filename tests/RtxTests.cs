@@ -175,7 +175,7 @@ namespace EVRELIO.Tests
                 using (RTProcess process = RTProcess.Start(script, "3"))
                 {
                     Assert.True(process.WaitForExit(5000));
-                    Assert.True(SpinWait.SpinUntil(() => process.ExitCode == 3, 5000));
+                    Assert.Equal(3, process.ExitCode);
                 }
                 using (RTProcess process = RTProcess.Start(script, "wait"))
                 {
