@@ -49,7 +49,6 @@ namespace RtxExample
             using (RTProcess process = RTProcess.Start(script, "one two"))
             {
                 bool exited = process.WaitForExit(5000);
-                Thread.Sleep(100); // the library's watcher thread stores the exit code just after the exit
                 Console.WriteLine("Process {0} exited: {1}, exit code {2}", process.Id, exited, process.ExitCode);
             }
             File.Delete(script);
