@@ -189,8 +189,8 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.IndicatorBackgroundSta
 
         /// <summary>
         /// Check if image is valid to use as BackgroundImage
-        /// Rule: If the image size type is EMF, an image of 12,000px or more in both width and height is rejected,
-        ///       otherwise an image of 7,000px or more in both width and height is rejected.
+        /// Rule: If the image size type is EMF, an image of 12,000px or more in width or height is rejected,
+        ///       otherwise an image of 7,000px or more in width or height is rejected.
         ///       An image that cannot be loaded is rejected.
         /// </summary>
         /// <param name="fileName">File path of Image.</param>
@@ -204,7 +204,7 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.IndicatorBackgroundSta
                 img = System.Drawing.Image.FromFile(fileName);
                 if (this.mIndicatorBackgroundMapping.OffStateIndicatorBackgroundCommonEntity.ImageSizeType == ImageSizeType.EMF || this.mIndicatorBackgroundMapping.OnStateIndicatorBackgroundCommonEntity.ImageSizeType == ImageSizeType.EMF)
                 {
-                    if (img.Height >= 12000 && img.Width >= 12000)
+                    if (img.Height >= 12000 || img.Width >= 12000)
                     {
                         EMDPMessageBox.ShowMessage(LocalizationManager.GetString("Lang_Platform_Warning_Image_Max_12000"), LocalizationManager.GetString("Lang_Platform_Image_Browse_Error"), MessageBoxButtons.OK, MessageBoxImage.Error, Application.Current.MainWindow, DefaultMessageBoxButton.Button1);
                         valid = false;
@@ -213,7 +213,7 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.IndicatorBackgroundSta
                 else
                 {
                     string warningMessage = LocalizationManager.GetString("Lang_Platform_Warning_Image_Max_7000");
-                    if (img.Height >= 7000 && img.Width >= 7000)
+                    if (img.Height >= 7000 || img.Width >= 7000)
                     {
                         EMDPMessageBox.ShowMessage(warningMessage, LocalizationManager.GetString("Lang_Platform_Image_Browse_Error"), MessageBoxButtons.OK, MessageBoxImage.Error, Application.Current.MainWindow, DefaultMessageBoxButton.Button1);
                         valid = false;
