@@ -52,6 +52,12 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
             DataObject.AddPastingHandler(InputTextBox, OnPaste);
             captionWidth = new IfGridLength();
             ExecutorUIController.Instance.PropertyChanged += ExecutorUIContrll_PropertyChanged;
+            Loaded += (s, e) =>
+            {
+                ExecutorUIController.Instance.PropertyChanged -= ExecutorUIContrll_PropertyChanged;
+                ExecutorUIController.Instance.PropertyChanged += ExecutorUIContrll_PropertyChanged;
+            };
+            Unloaded += (s, e) => ExecutorUIController.Instance.PropertyChanged -= ExecutorUIContrll_PropertyChanged;
         }
 
         private void InputTxtInput_PreviewTextInput(object sender, TextCompositionEventArgs e)
