@@ -406,7 +406,7 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
                                                               .ToString();
             int varIndex = _InputBoxParameter.VariableMappingEntity.Index.GetValueOrDefault();
             var BaseVar = WELDATECVariableManager.Instance.GetVariableBaseonClassAndIndex(variableNameVar_Indexn, varIndex);
-            BaseVar.SubscribeValueChangedEvent(new PropertyChangedEventHandler(VaribleMonitorEntityInfo_PropertyChanged));
+            BaseVar?.SubscribeValueChangedEvent(new PropertyChangedEventHandler(VaribleMonitorEntityInfo_PropertyChanged));
         }
 
         private void VaribleMonitorEntityInfo_PropertyChanged(object sender, PropertyChangedEventArgs e)
