@@ -169,7 +169,7 @@ namespace EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec.RunMode
             // subscribes to index 0.
             int indexValue = _NumericLabelParameter.VariableMappingEntity.Index.GetValueOrDefault();
             WELDATECVariableManager.Instance.GetVariableBaseonClassAndIndex(className, indexValue)
-                .SubscribeValueChangedEvent(DataChangeEvent);
+                ?.SubscribeValueChangedEvent(DataChangeEvent);
         }
         /// <summary>
         /// Runs for each value change of the subscribed variable and writes the new text into
