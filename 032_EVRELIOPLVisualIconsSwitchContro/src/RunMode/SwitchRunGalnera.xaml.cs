@@ -417,7 +417,7 @@ namespace EVRELIO.PLVisualIcons.SwitchControl.FendeTec.RunMode
                 SubscribeAccessVarValueChangedEvent();
             }
 
-            WELDATECVariableManager.Instance.GetVariableBaseonClassAndIndex(_SwitchControlParameter.VariableMappingEntity.VariableClassType.ToString(), _SwitchControlParameter.VariableMappingEntity.Index.GetValueOrDefault()).SubscribeValueChangedEvent(VariablesMonitorDataBase_PropertyChanged);
+            WELDATECVariableManager.Instance.GetVariableBaseonClassAndIndex(_SwitchControlParameter.VariableMappingEntity.VariableClassType.ToString(), _SwitchControlParameter.VariableMappingEntity.Index.GetValueOrDefault())?.SubscribeValueChangedEvent(VariablesMonitorDataBase_PropertyChanged);
 
         }
         /// <summary>
