@@ -366,6 +366,8 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
             this.Dispatcher.BeginInvoke(
                 new Action(() =>
                 {
+                    _InputBoxParameter.AccessMappingEntity.CanUserProvideInputToGalnera = flag;
+                    ApplyAccessStateToInput();
                     if (flag)
                     {
                         ContentRoot.Opacity = 1.0;
