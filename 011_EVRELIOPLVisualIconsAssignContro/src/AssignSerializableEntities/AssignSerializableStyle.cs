@@ -83,7 +83,7 @@ namespace EVRELIO.PLVisualIcons.AssignControl.Common.AssignSerializableEntities
             set
             {
                 _BorderMappingEntity = value;
-                Notify("BorderMapping");
+                Notify("BorderMappingEntity");
             }
         }
 

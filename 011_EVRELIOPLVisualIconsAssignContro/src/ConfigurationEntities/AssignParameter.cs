@@ -188,7 +188,7 @@ namespace EVRELIO.PLVisualIcons.AssignControl.Common.ConfigurationEntities
             set
             {
                 _BorderMappingEntity = value;
-                Notify("BorderMapping");
+                Notify("BorderMappingEntity");
             }
         }
 
