@@ -950,7 +950,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.IndicatorBackgroundState
                 case CommonControls.Constants.IndicatorBackground.ParameterName.BG_IMG_OPACITY_PROPERTY:
                     {
                         errorMessage = LocalizationManager.GetString(CommonControls.Constants.IndicatorBackground.CompulsoryPropertiesInImageFill.OPACITYCANNOTEMPTY);
-                        if (Opacity > 1)
+                        if (Opacity > 1 || Opacity < 0)
                         {
                             SetErrorMsg(CommonControls.Constants.IndicatorBackground.ParameterName.BG_IMG_OPACITY_PROPERTY, errorMessage);
                         }
