@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.SwitchBackgroundStateEntities;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
@@ -140,6 +141,21 @@ namespace EVRELIO.Tests
             var readInputBox = (InputBoxParameter)inputBox.DeSerialize(inputBox.Serialize());
             Assert.Equal("Speed", readInputBox.DefinitionMapping.Caption);
             Assert.Equal("mm/s", readInputBox.DefinitionMapping.Unit);
+        }
+
+        [Fact]
+        public void ACopiedAssignKeepsItsDirectValue()
+        {
+            // As the shell's main window does on start; copy and paste of a galnera clones its parameter.
+            GalneraValidationUtilityEditMode.Instance.GalneraValidationUtility = new GalneraValidationUtility();
+            GalneraValidationUtilityEditMode.Instance.GalneraHelper = new GalneraHelper();
+            var assign = new AssignParameter();
+            assign.AssignMappingEntity.VarTypes = VariableTypes.DirectValue;
+            assign.AssignMappingEntity.DirectValue = "7";
+
+            var copy = (AssignParameter)assign.Clone();
+            Assert.Equal(VariableTypes.DirectValue, copy.AssignMappingEntity.VarTypes);
+            Assert.Equal("7", copy.AssignMappingEntity.DirectValue);
         }
 
         [Fact]
