@@ -407,47 +407,47 @@ namespace App.Shell
 			}
 			else if (command == StringTable.Get(904700107))
 			{
-				RunEditCommand1();
+				UndoEdit();
 			}
 			else if (command == StringTable.Get(904700141))
 			{
-				RunEditCommand2();
+				RedoEdit();
 			}
 			else if (command == StringTable.Get(904699910))
 			{
-				RunEditCommand3();
+				CutSelectedVicons();
 			}
 			else if (command == StringTable.Get(904699930))
 			{
-				RunEditCommand4();
+				CopySelectedVicons();
 			}
 			else if (command == StringTable.Get(904699961))
 			{
-				RunEditCommand5();
+				PasteCutVicons();
 			}
 			else if (command == StringTable.Get(904699986))
 			{
-				RunEditCommand6();
+				DeleteSelectedVicons();
 			}
 			else if (command == StringTable.Get(904700023))
 			{
-				RunEditCommand7();
+				BringSelectedToFront();
 			}
 			else if (command == StringTable.Get(904700304))
 			{
-				RunEditCommand8();
+				MakeSelectedSameSize();
 			}
 			else if (command == StringTable.Get(904700348))
 			{
-				RunEditCommand9();
+				MakeSelectedSameAngle();
 			}
 			else if (command == StringTable.Get(904700369))
 			{
-				RunEditCommand10();
+				StoreSelectedSizeReference();
 			}
 			else if (command == StringTable.Get(904700413))
 			{
-				RunEditCommand11();
+				ResizeSelectedToLast();
 			}
 			else if (command == StringTable.Get(904700184))
 			{
@@ -459,35 +459,35 @@ namespace App.Shell
 			}
 			else if (command == StringTable.Get(904700242))
 			{
-				RunRoleTwo();
+				AlignCenter();
 			}
 			else if (command == StringTable.Get(904700287))
 			{
-				RunRoleZero();
+				AlignLeft();
 			}
 			else if (command == StringTable.Get(904700569))
 			{
-				RunRoleOne();
+				AlignRight();
 			}
 			else if (command == StringTable.Get(904700613))
 			{
-				RunRoleFour();
+				CenterHorizontally();
 			}
 			else if (command == StringTable.Get(904700640))
 			{
-				RunDispatchZero();
+				AlignTop();
 			}
 			else if (command == StringTable.Get(904700419))
 			{
-				RunDispatchTwo();
+				AlignMiddle();
 			}
 			else if (command == StringTable.Get(904700463))
 			{
-				RunDispatchOne();
+				AlignBottom();
 			}
 			else if (command == StringTable.Get(904700491))
 			{
-				RunDispatchFour();
+				CenterVertically();
 			}
 			else if (command == StringTable.Get(904700534))
 			{
@@ -510,42 +510,42 @@ namespace App.Shell
 			}
 		}
 
-		private void RunDispatchOne()
+		private void AlignBottom()
 		{
 			ScreenDesignerView.GetSharedInstance().ApplyGalneraOperation(ActionKindOne);
 		}
 
-		private void RunDispatchTwo()
+		private void AlignMiddle()
 		{
 			ScreenDesignerView.GetSharedInstance().ApplyGalneraOperation(ActionKindTwo);
 		}
 
-		private void RunDispatchZero()
+		private void AlignTop()
 		{
 			ScreenDesignerView.GetSharedInstance().ApplyGalneraOperation(ActionKindZero);
 		}
 
-		private void RunRoleOne()
+		private void AlignRight()
 		{
 			ScreenDesignerView.GetSharedInstance().ApplyGalneraCommand(ActionScopeOne);
 		}
 
-		private void RunRoleZero()
+		private void AlignLeft()
 		{
 			ScreenDesignerView.GetSharedInstance().ApplyGalneraCommand(ActionScopeZero);
 		}
 
-		private void RunRoleTwo()
+		private void AlignCenter()
 		{
 			ScreenDesignerView.GetSharedInstance().ApplyGalneraCommand(ActionScopeTwo);
 		}
 
-		private void RunRoleFour()
+		private void CenterHorizontally()
 		{
 			ScreenDesignerView.GetSharedInstance().DistributeHorizontally(ActionScopeFour);
 		}
 
-		private void RunDispatchFour()
+		private void CenterVertically()
 		{
 			ScreenDesignerView.GetSharedInstance().DistributeVertically(ActionKindFour);
 		}
@@ -759,59 +759,59 @@ namespace App.Shell
 			return ScreenDesignerView.GetSharedInstance().FindViewForScreen(ScreenManager.Instance.ActiveScreen.ScreenId);
 		}
 
-		private void RunEditCommand1()
+		private void UndoEdit()
 		{
 			UndoRedoManager.Instance.Undo();
 		}
 
-		private void RunEditCommand2()
+		private void RedoEdit()
 		{
 			UndoRedoManager.Instance.Redo();
 		}
 
-		private void RunEditCommand3()
+		private void CutSelectedVicons()
 		{
 			GetActiveScreenView().CutSelectedVicons();
 		}
 
-		private void RunEditCommand4()
+		private void CopySelectedVicons()
 		{
 			GetActiveScreenView().CopySelectedVicons();
 		}
 
-		private void RunEditCommand5()
+		private void PasteCutVicons()
 		{
 			ScreenDesignerView2 cutSource = GetScreenPanels().Find(panel => panel.CurrentScreen.GetCutViscons().Count > 0);
 			GetActiveScreenView().PasteVicons(ClipboardAction.PasteInplace, cutSource, PasteMode.Paste);
 		}
 
-		private void RunEditCommand6()
+		private void DeleteSelectedVicons()
 		{
 			ScreenDesignerView2 view = GetActiveScreenView();
 			view.DeleteSelectedVicons(new ObservableCollection<IEditGalnera>(view.CurrentScreen.GetSelectedViscons()), true);
 		}
 
-		private void RunEditCommand7()
+		private void BringSelectedToFront()
 		{
 			ScreenDesignerView.GetSharedInstance().BringSelectedToFront();
 		}
 
-		private void RunEditCommand8()
+		private void MakeSelectedSameSize()
 		{
 			GetActiveScreenView().ResizeSelectedVicons(ResizeKind.SameSize);
 		}
 
-		private void RunEditCommand9()
+		private void MakeSelectedSameAngle()
 		{
 			GetActiveScreenView().ResizeSelectedVicons(ResizeKind.SameAngle);
 		}
 
-		private void RunEditCommand10()
+		private void StoreSelectedSizeReference()
 		{
 			GetActiveScreenView().ResizeSelectedVicons(ResizeKind.StoreReference);
 		}
 
-		private void RunEditCommand11()
+		private void ResizeSelectedToLast()
 		{
 			GetActiveScreenView().ResizeSelectedVicons(ResizeKind.ResizeToLast);
 		}
