@@ -251,32 +251,32 @@ namespace App.Shell
             firstButton = value;
         }
 
-        public EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton GetSecondButton()
+        public EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton GetOpenButton()
         {
             return openButton;
         }
 
-        public void SetSecondButton(EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton value)
+        public void SetOpenButton(EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton value)
         {
             openButton = value;
         }
 
-        public EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton GetThirdButton()
+        public EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton GetSaveButton()
         {
             return saveButton;
         }
 
-        public void SetThirdButton(EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton value)
+        public void SetSaveButton(EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton value)
         {
             saveButton = value;
         }
 
-        public EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton GetFourthButton()
+        public EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton GetCompileButton()
         {
             return compileButton;
         }
 
-        public void SetFourthButton(EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton value)
+        public void SetCompileButton(EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton value)
         {
             compileButton = value;
         }
@@ -301,12 +301,12 @@ namespace App.Shell
             sixthButton = value;
         }
 
-        public EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton GetSeventhButton()
+        public EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton GetLoginButton()
         {
             return loginButton;
         }
 
-        public void SetSeventhButton(EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton value)
+        public void SetLoginButton(EVRELIO.WELDATEC.EVRELIORibbon.WELDATECRibbonButton value)
         {
             loginButton = value;
         }
@@ -372,12 +372,12 @@ namespace App.Shell
 
                 if (function.RibbonButton != null && string.Compare(function.RibbonButton.FunctionName, StringTable.jd(904704878)) == 0)
                 {
-                    this.SetThirdButton(function.RibbonButton);
+                    this.SetSaveButton(function.RibbonButton);
                 }
 
                 if (function.RibbonButton != null && string.Compare(function.RibbonButton.FunctionName, StringTable.jd(904705166)) == 0)
                 {
-                    this.SetSeventhButton(function.RibbonButton);
+                    this.SetLoginButton(function.RibbonButton);
                 }
             }
         }

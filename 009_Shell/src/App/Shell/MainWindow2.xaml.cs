@@ -118,36 +118,36 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 		}
 		else if (command == ResourceStrings.jd(904707264))
 		{
-			ShowSettingsDialog();
+			ShowThemeDeleteWindow();
 			flag = true;
 		}
 		else if (command == ResourceStrings.jd(904707300))
 		{
-			ShowHelpDialog();
+			ShowThemeSelectionWindow();
 			flag = true;
 		}
 		else if (command == ResourceStrings.jd(904707321))
 		{
-			ShowFirstDialog();
+			ShowThemeImportWindow();
 			flag = true;
 		}
 		else if (command == ResourceStrings.jd(904707101))
 		{
-			ShowSecondDialog();
+			ShowThemeImportWindow2();
 			flag = true;
 		}
 
 		return flag;
 	}
 
-	private void ShowFirstDialog()
+	private void ShowThemeImportWindow()
 	{
 		Window window = new ThemeImportWindow();
 		window.Owner = this;
 		window.ShowDialog();
 	}
 
-	private void ShowSecondDialog()
+	private void ShowThemeImportWindow2()
 	{
 		Window window = new ThemeImportWindow2();
 		window.Owner = this;
@@ -173,14 +173,14 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 		}
 	}
 
-	private void ShowSettingsDialog()
+	private void ShowThemeDeleteWindow()
 	{
 		Window window = new ThemeDeleteWindow();
 		window.Owner = Application.Current.MainWindow;
 		window.ShowDialog();
 	}
 
-	private void ShowHelpDialog()
+	private void ShowThemeSelectionWindow()
 	{
 		Window window = new ThemeSelectionWindow();
 		window.Owner = Application.Current.MainWindow;
