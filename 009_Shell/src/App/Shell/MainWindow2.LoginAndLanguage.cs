@@ -106,7 +106,7 @@ namespace App.Shell
             EVRELIO.FENDETEC.FendeTecFramework.PL.Controller.ScreenCompilationManager.Instance.CreateCompileScreenConfiguration();
         }
 
-        public void SetScreenEditingEnabled(bool enabled)
+        public void SetUndoEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -116,7 +116,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700107));
         }
 
-        public void SetPrintingEnabled(bool enabled)
+        public void SetCutEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -126,7 +126,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904699910));
         }
 
-        public void SetExportEnabled(bool enabled)
+        public void SetRedoEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -136,7 +136,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700141));
         }
 
-        public void SetImportEnabled(bool enabled)
+        public void SetCopyEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -146,7 +146,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904699930));
         }
 
-        public void SetCompileEnabled(bool enabled)
+        public void SetPasteEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -156,7 +156,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904699961));
         }
 
-        public void SetPreviewEnabled(bool enabled)
+        public void SetDeleteEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -166,7 +166,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904699986));
         }
 
-        public void SetDeployEnabled(bool enabled)
+        public void SetBringToFrontEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -176,7 +176,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700023));
         }
 
-        public void SetReportingEnabled(bool enabled)
+        public void SetResizeToLastEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -186,7 +186,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700413));
         }
 
-        public void SetBackupEnabled(bool enabled)
+        public void SetSameSizeEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -196,7 +196,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700304));
         }
 
-        public void SetSecurityEnabled(bool enabled)
+        public void SetSameAngleEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -206,7 +206,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700348));
         }
 
-        public void SetUserAdminEnabled(bool enabled)
+        public void SetStoreSizeReferenceEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -216,7 +216,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700369));
         }
 
-        public void SetLicensingEnabled(bool enabled)
+        public void SetHorizontalAlignEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -232,7 +232,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700613));
         }
 
-        public void SetMaintenanceEnabled(bool enabled)
+        public void SetCenteringEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -244,7 +244,7 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700613));
         }
 
-        public void SetAdvancedToolsEnabled(bool enabled)
+        public void SetVerticalAlignEnabled(bool enabled)
         {
             if (enabled)
             {
@@ -260,38 +260,38 @@ namespace App.Shell
             RibbonManager.Instance.DisableFunction(StringTable.jd(904700491));
         }
 
-        public void DisableAllFunctions()
+        public void DisableEditFunctions()
         {
-            SetScreenEditingEnabled(false);
-            SetPrintingEnabled(false);
-            SetExportEnabled(false);
-            SetImportEnabled(false);
-            SetCompileEnabled(false);
-            SetPreviewEnabled(false);
-            SetDeployEnabled(false);
-            SetReportingEnabled(false);
-            SetBackupEnabled(false);
-            SetSecurityEnabled(false);
-            SetUserAdminEnabled(false);
-            SetLicensingEnabled(false);
-            SetAdvancedToolsEnabled(false);
+            SetUndoEnabled(false);
+            SetCutEnabled(false);
+            SetRedoEnabled(false);
+            SetCopyEnabled(false);
+            SetPasteEnabled(false);
+            SetDeleteEnabled(false);
+            SetBringToFrontEnabled(false);
+            SetResizeToLastEnabled(false);
+            SetSameSizeEnabled(false);
+            SetSameAngleEnabled(false);
+            SetStoreSizeReferenceEnabled(false);
+            SetHorizontalAlignEnabled(false);
+            SetVerticalAlignEnabled(false);
         }
 
-        public void EnableCompileOnly()
+        public void EnablePasteOnly()
         {
-            SetScreenEditingEnabled(false);
-            SetPrintingEnabled(false);
-            SetExportEnabled(false);
-            SetImportEnabled(false);
-            SetCompileEnabled(true);
-            SetPreviewEnabled(false);
-            SetDeployEnabled(false);
-            SetReportingEnabled(false);
-            SetBackupEnabled(false);
-            SetSecurityEnabled(false);
-            SetUserAdminEnabled(false);
-            SetLicensingEnabled(false);
-            SetAdvancedToolsEnabled(false);
+            SetUndoEnabled(false);
+            SetCutEnabled(false);
+            SetRedoEnabled(false);
+            SetCopyEnabled(false);
+            SetPasteEnabled(true);
+            SetDeleteEnabled(false);
+            SetBringToFrontEnabled(false);
+            SetResizeToLastEnabled(false);
+            SetSameSizeEnabled(false);
+            SetSameAngleEnabled(false);
+            SetStoreSizeReferenceEnabled(false);
+            SetHorizontalAlignEnabled(false);
+            SetVerticalAlignEnabled(false);
         }
 
         private bool RouteMenuCommand(string command)

@@ -207,9 +207,9 @@ namespace App.Shell
 			this.UpdateWindowTitle();
 			this.HideExplorerPanel();
 			this.LoadScreenList();
-			this.ShowTopDocument();
-			this.ShowBottomDocument();
-			this.PinTopDocument();
+			this.ShowScreenListWindow();
+			this.ShowMessageEditor();
+			this.PinScreenListWindow();
 			this.SetSidePanelVisibility(Visibility.Visible, false);
 			this.DocumentHost.Child = new VariableEditorControl();
 			this.DisableProjectFunction();
@@ -306,7 +306,7 @@ namespace App.Shell
 			ApplicationManager.Instance.IsHMIMode = true;
 			this.LoadProjectList();
 			this.ShowHmiWorkspace();
-			this.HideToolbox();
+			this.HideLogWindow();
 		}
 
 		public void ShowHmiWorkspace()
@@ -369,7 +369,7 @@ namespace App.Shell
 			}
 			if (!flag)
 			{
-				this.HideToolbox();
+				this.HideLogWindow();
 			}
 			this.LicenseStatusItem.Visibility = Visibility.Collapsed;
 			RibbonManager.Instance.EnableGroup(StringTable.Get(904706261));
@@ -528,7 +528,7 @@ namespace App.Shell
 				isEnable = true;
 			}
 			RibbonManager.Instance.ChangeFunctionCategoryVisibilty(StringTable.Get(904702504), Visibility.Visible);
-			this.ShowTopDocument();
+			this.ShowScreenListWindow();
 			List<string> fieldNameList = new List<string>
 			{
 				StringTable.Get(904704413),
@@ -574,21 +574,21 @@ namespace App.Shell
 				StringTable.Get(904700491)
 			};
 			RibbonManager.Instance.EnableDisableFunctions(fieldNameList2, false);
-			this.DisableAllFunctions();
+			this.DisableEditFunctions();
 		}
 
-		public void CloseToolbox()
+		public void CloseLogWindow()
 		{
 			this.LogDocument.Close();
 		}
 
-		public void OpenToolbox()
+		public void OpenLogWindow()
 		{
 			this.LogDocument.Open();
 			this.LogDocument.Pinned = false;
 		}
 
-		public void HideToolbox()
+		public void HideLogWindow()
 		{
 			this.LogDocument.Close();
 		}

@@ -594,14 +594,14 @@ namespace App.Shell
             }
         }
 
-        public void ShowTopDocument()
+        public void ShowScreenListWindow()
         {
             this.LeftSplit.Visibility = Visibility.Visible;
             this.ProjectDocument.Pinned = false;
             this.ProjectDocument.Open(WindowOpenMethod.OnScreen);
         }
 
-        public void ShowBottomDocument()
+        public void ShowMessageEditor()
         {
             MessageEditorView messageEditor = new MessageEditorView();
             this.ProjectDocument2.Child = messageEditor;
@@ -610,7 +610,7 @@ namespace App.Shell
             this.ProjectDocument2.Open(WindowOpenMethod.OnScreen);
         }
 
-        public void PinTopDocument()
+        public void PinScreenListWindow()
         {
             this.ProjectDocument.Pinned = true;
         }

@@ -443,7 +443,7 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 		ApplyLicenseRibbonState();
 		HideExplorerPanel();
 		HideExplorerPanel();
-		CloseToolbox();
+		CloseLogWindow();
 		ProjectManager.Instance.UnloadProject();
 	}
 
@@ -493,9 +493,9 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 		ProjectManager.Instance.CreateNewProject(project);
 		ApplyInitialRibbonState();
 		LoadScreenList();
-		ShowTopDocument();
-		PinTopDocument();
-		ShowBottomDocument();
+		ShowScreenListWindow();
+		PinScreenListWindow();
+		ShowMessageEditor();
 		HideExplorerPanel();
 		DocumentHost.Child = new VariableEditorControl();
 		UpdateWindowTitle();

@@ -247,7 +247,7 @@ namespace App.Shell
             var mainWindow = Application.Current.MainWindow as MainWindow2;
             if (mainWindow != null)
             {
-                mainWindow.DisableAllFunctions();
+                mainWindow.DisableEditFunctions();
             }
         }
 
@@ -266,20 +266,20 @@ namespace App.Shell
                 return;
             }
             bool hasSelection = view.HasSelectedVicons();
-            mainWindow.EnableCompileOnly();
-            mainWindow.SetScreenEditingEnabled(UndoRedoManager.Instance.CanPerformUndo());
-            mainWindow.SetExportEnabled(UndoRedoManager.Instance.CanPerformRedo());
-            mainWindow.SetPrintingEnabled(hasSelection);
-            mainWindow.SetImportEnabled(hasSelection);
-            mainWindow.SetPreviewEnabled(hasSelection);
-            mainWindow.SetDeployEnabled(hasSelection);
-            mainWindow.SetReportingEnabled(hasSelection);
-            mainWindow.SetBackupEnabled(hasSelection);
-            mainWindow.SetSecurityEnabled(hasSelection);
-            mainWindow.SetUserAdminEnabled(hasSelection);
-            mainWindow.SetLicensingEnabled(hasSelection);
-            mainWindow.SetMaintenanceEnabled(hasSelection);
-            mainWindow.SetAdvancedToolsEnabled(hasSelection);
+            mainWindow.EnablePasteOnly();
+            mainWindow.SetUndoEnabled(UndoRedoManager.Instance.CanPerformUndo());
+            mainWindow.SetRedoEnabled(UndoRedoManager.Instance.CanPerformRedo());
+            mainWindow.SetCutEnabled(hasSelection);
+            mainWindow.SetCopyEnabled(hasSelection);
+            mainWindow.SetDeleteEnabled(hasSelection);
+            mainWindow.SetBringToFrontEnabled(hasSelection);
+            mainWindow.SetResizeToLastEnabled(hasSelection);
+            mainWindow.SetSameSizeEnabled(hasSelection);
+            mainWindow.SetSameAngleEnabled(hasSelection);
+            mainWindow.SetStoreSizeReferenceEnabled(hasSelection);
+            mainWindow.SetHorizontalAlignEnabled(hasSelection);
+            mainWindow.SetCenteringEnabled(hasSelection);
+            mainWindow.SetVerticalAlignEnabled(hasSelection);
         }
 
         ScreenDesignerView2 GetActiveView()
