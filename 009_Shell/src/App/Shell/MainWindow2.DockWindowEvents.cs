@@ -222,7 +222,7 @@ namespace App.Shell
 		/// <summary>
 		/// Method To Open Project.
 		/// </summary>
-		private void RefreshProjectState()
+		private void OpenCurrentProject()
 		{
 			UndoRedoManager.Instance.ClearUndoRedoStack();
 

@@ -294,7 +294,7 @@ namespace App.Shell
             SetVerticalAlignEnabled(false);
         }
 
-        private bool RouteMenuCommand(string command)
+        private bool RunApplicationCommand(string command)
         {
             bool handled = false;
             if (command == StringTable.jd(904701873))

@@ -107,7 +107,7 @@ namespace App.Shell
 				{
 					WELDATECBusyMessageProcessor.Instance.ShowWindow(true);
 					WELDATECBusyMessageProcessor.Instance.autoResetEvent.WaitOne();
-					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(this.RefreshProjectState));
+					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(this.OpenCurrentProject));
 					this.LoadWorkspace();
 				}
 				this.LicenseStatusItem.Visibility = Visibility.Visible;

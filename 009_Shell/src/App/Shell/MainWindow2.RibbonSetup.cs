@@ -384,7 +384,7 @@ namespace App.Shell
 
         private void DispatchFunction(string functionName)
         {
-            if (!this.HandleMenuCommand(functionName) && !this.HandleCommand(functionName) && !this.RouteMenuCommand(functionName) && !this.RunMenuCommand(functionName))
+            if (!this.RunThemeCommand(functionName) && !this.RunProjectCommand(functionName) && !this.RunApplicationCommand(functionName) && !this.RunScreenCommand(functionName))
             {
                 this.IsFunctionBlocked(functionName);
             }
@@ -578,7 +578,7 @@ namespace App.Shell
                 ApplicationManager.Instance.IsHMIMode = true;
                 ApplicationManager.Instance.IsHMIAtoStart = true;
                 ProjectManager.Instance.CurrentProjectId = autoStartProjectId;
-                this.RefreshProjectState();
+                this.OpenCurrentProject();
                 this.LoadWorkspace();
             }
         }

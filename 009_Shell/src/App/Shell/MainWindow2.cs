@@ -362,12 +362,12 @@ namespace App.Shell
 			RibbonManager.Instance.ChangeFunctionCategoryVisibilty(StringTable.Get(904702573), Visibility.Collapsed);
 		}
 
-		private bool RunMenuCommand(string command)
+		private bool RunScreenCommand(string command)
 		{
 			bool handled = false;
 			if (command == StringTable.Get(904703970))
 			{
-				RunStartCommand(false);
+				AddNewScreen(false);
 				handled = true;
 			}
 			else if (command == StringTable.Get(904703748))
@@ -377,7 +377,7 @@ namespace App.Shell
 			}
 			else if (command == StringTable.Get(904703769))
 			{
-				RunProjectCommand();
+				EditScreenProperties();
 				handled = true;
 			}
 			else if (command == StringTable.Get(904703794))
@@ -402,7 +402,7 @@ namespace App.Shell
 			}
 			else if (command == StringTable.Get(904700085))
 			{
-				RunScreenCommand();
+				CloseActiveScreen();
 				handled = true;
 			}
 			else if (command == StringTable.Get(904700107))
@@ -451,11 +451,11 @@ namespace App.Shell
 			}
 			else if (command == StringTable.Get(904700184))
 			{
-				OpenHelpDialog();
+				ShowScreenImportWindow2();
 			}
 			else if (command == StringTable.Get(904700223))
 			{
-				OpenOptionsDialog();
+				ShowScreenImportWindow();
 			}
 			else if (command == StringTable.Get(904700242))
 			{
@@ -611,14 +611,14 @@ namespace App.Shell
 			}
 		}
 
-		private void OpenHelpDialog()
+		private void ShowScreenImportWindow2()
 		{
 			Window dialog = new ScreenImportWindow2();
 			dialog.Owner = this;
 			dialog.ShowDialog();
 		}
 
-		private void OpenOptionsDialog()
+		private void ShowScreenImportWindow()
 		{
 			Window dialog = new ScreenImportWindow();
 			dialog.Owner = this;
@@ -711,7 +711,7 @@ namespace App.Shell
 		/// <summary>
 		/// New screen: named in the screen dialog, sized like the project, added to the project and opened.
 		/// </summary>
-		private void RunStartCommand(bool isSaveAs)
+		private void AddNewScreen(bool isSaveAs)
 		{
 			Project project = ProjectManager.Instance.GetProject(ProjectManager.Instance.CurrentProjectId);
 			Screen screen = ScreenManager.Instance.GetNewScreenInfo();
@@ -730,7 +730,7 @@ namespace App.Shell
 		/// <summary>
 		/// Screen properties: the active screen's name and description, edited on a copy.
 		/// </summary>
-		private void RunProjectCommand()
+		private void EditScreenProperties()
 		{
 			Screen screen = ScreenManager.Instance.ActiveScreen;
 			Screen copy = screen.Clone() as Screen;
@@ -749,7 +749,7 @@ namespace App.Shell
 		/// <summary>
 		/// Closes the active screen.
 		/// </summary>
-		private void RunScreenCommand()
+		private void CloseActiveScreen()
 		{
 			ScreenDesignerView.GetSharedInstance().CloseScreenView(ScreenManager.Instance.ActiveScreen);
 		}

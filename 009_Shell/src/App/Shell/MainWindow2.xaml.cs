@@ -103,7 +103,7 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 	{
 	}
 
-	private bool HandleMenuCommand(string command)
+	private bool RunThemeCommand(string command)
 	{
 		var flag = false;
 		if (command == ResourceStrings.jd(904707210))
@@ -227,7 +227,7 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 	/// Execute command.
 	/// </summary>
 	/// <param name="command">The command.</param>
-	private bool HandleCommand(string command)
+	private bool RunProjectCommand(string command)
 	{
 		var flag = false;
 		if (command == ResourceStrings.jd(904703142))
