@@ -21,19 +21,19 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
     {
         public static bool IsResizingInProgress = false;
 
-        private GalneraBase.GalneraParameterBase thumbGalnera;
-        private Entities.PL.Interfaces.IEditGalnera thumbEditGalnera;
+        private GalneraBase.GalneraParameterBase resizingParameters;
+        private Entities.PL.Interfaces.IEditGalnera resizingGalnera;
         private Control resizingItem;
-        private ObservableCollection<GalneraBase.GalneraParameterBase> horizontalGroupToBeMoved = new ObservableCollection<GalneraBase.GalneraParameterBase>();
-        private ObservableCollection<Entities.PL.Interfaces.IEditGalnera> horizontalGroupEditViscons = new ObservableCollection<Entities.PL.Interfaces.IEditGalnera>();
+        private ObservableCollection<GalneraBase.GalneraParameterBase> groupParametersToResize = new ObservableCollection<GalneraBase.GalneraParameterBase>();
+        private ObservableCollection<Entities.PL.Interfaces.IEditGalnera> groupGalnerasToResize = new ObservableCollection<Entities.PL.Interfaces.IEditGalnera>();
         private Entities.PL.UIDataStructures.IfPoint centerPoint = new Entities.PL.UIDataStructures.IfPoint() { X = 0, Y = 0 };
         private Canvas parentCanvas = null;
-        private Entities.PL.UIDataStructures.IfPoint controlResizeInitialPoint = new Entities.PL.UIDataStructures.IfPoint() { X = 0, Y = 0 };
+        private Entities.PL.UIDataStructures.IfPoint lastMousePoint = new Entities.PL.UIDataStructures.IfPoint() { X = 0, Y = 0 };
         private double resize_screen_angle;
         private bool isAspectRatioFixed;
-        private double thumbImageRatio;
-        private List<Size> horizontalGroupImageRatio = new List<Size>();
-        private Size resizeImageSize = new Size();
+        private double heightToWidthRatio;
+        private List<Size> groupInitialSizes = new List<Size>();
+        private Size initialSize = new Size();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ResizeThumb"/> class.
@@ -48,9 +48,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
         private void ResizeThumb_DragStarted()
         {
             resizingItem = this.DataContext as Control;
-            thumbEditGalnera = (ITraversalHelper.GetInstance().GetParentGalnera(resizingItem) as Entities.PL.Interfaces.IEditGalnera);
-            thumbGalnera = thumbEditGalnera.GetGalneraParameters() as GalneraBase.GalneraParameterBase;
-            parentCanvas = ITraversalHelper.GetInstance().GetParentLayerCanvas(thumbEditGalnera as GalneraBase.IGalneraControlBase) as Canvas;
+            resizingGalnera = (ITraversalHelper.GetInstance().GetParentGalnera(resizingItem) as Entities.PL.Interfaces.IEditGalnera);
+            resizingParameters = resizingGalnera.GetGalneraParameters() as GalneraBase.GalneraParameterBase;
+            parentCanvas = ITraversalHelper.GetInstance().GetParentLayerCanvas(resizingGalnera as GalneraBase.IGalneraControlBase) as Canvas;
         }
 
         /// <summary>
@@ -66,9 +66,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
         {
             if (resizingItem != null) // to jump this event call after a group move 
             {
-                horizontalGroupToBeMoved.Clear();
-                horizontalGroupImageRatio.Clear();
-                horizontalGroupEditViscons.Clear();
+                groupParametersToResize.Clear();
+                groupInitialSizes.Clear();
+                groupGalnerasToResize.Clear();
             }
             IsResizingInProgress = false;
         }
@@ -78,14 +78,12 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
             //Here we resize a visicon which might be inside another visicon which is rendered with an angle.
             //in this scenario we get base resizing angle and add angle of containers 
             //(not contents),if the resizing visicon is inside a container
-            double totalAngleRelatedToScreen = thumbGalnera.Angle;
+            double totalAngleRelatedToScreen = resizingParameters.Angle;
             
-            IGalneraControlBase loopingGalnera = thumbEditGalnera as IGalneraControlBase;
+            IGalneraControlBase loopingGalnera = resizingGalnera as IGalneraControlBase;
             while (loopingGalnera != null)
             {
-                IGalneraControlBase currentGalnera = ITraversalHelper.GetInstance().GetParentContainerGalnera(loopingGalnera) as IGalneraControlBase;
-
-                loopingGalnera = currentGalnera;
+                loopingGalnera = ITraversalHelper.GetInstance().GetParentContainerGalnera(loopingGalnera) as IGalneraControlBase;
 
                 if (loopingGalnera != null)
                 {
@@ -102,7 +100,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
             {
                 ResizeThumb_DragStarted();
 
-                if (!thumbGalnera.IsPreviewMode)
+                if (!resizingParameters.IsPreviewMode)
                 {
                     IsResizingInProgress = true;                
                     //Drag Started For Control Resize
@@ -110,9 +108,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                     {
                         isAspectRatioFixed = !(VerticalAlignment == VerticalAlignment.Stretch || HorizontalAlignment == HorizontalAlignment.Stretch);
 
-                        resizeImageSize.Height = thumbGalnera.Height;
-                        resizeImageSize.Width = thumbGalnera.Width;
-                        thumbImageRatio = (resizeImageSize.Height / resizeImageSize.Width);
+                        initialSize.Height = resizingParameters.Height;
+                        initialSize.Width = resizingParameters.Width;
+                        heightToWidthRatio = (initialSize.Height / initialSize.Width);
 
                         Entities.PL.Screen.Screen activeScreen = FendeTecSubSystem.ScreenManager.ScreenManager.Instance.ActiveScreen;
                         activeScreen.IsDirty = true;
@@ -121,25 +119,25 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
 
                         //moving resizing item as head
                         ObservableCollection<Entities.PL.Interfaces.IEditGalnera> allGroup = new ObservableCollection<Entities.PL.Interfaces.IEditGalnera>();
-                        allGroup.Add(thumbEditGalnera);
+                        allGroup.Add(resizingGalnera);
                         resize_screen_angle = GetControlAngle();
                         //moving the other items in a group if moving 
                         foreach (Entities.PL.Interfaces.IEditGalnera galnera in selectedVisiconGroup)
                         {
-                            if (thumbEditGalnera != galnera)
+                            if (resizingGalnera != galnera)
                             {
                                 allGroup.Add(galnera);
 
-                                horizontalGroupEditViscons.Add(galnera);
+                                groupGalnerasToResize.Add(galnera);
 
-                                GalneraBase.GalneraParameterBase fendetec_l_a_image = galnera.GetGalneraParameters() as GalneraBase.GalneraParameterBase;
+                                GalneraBase.GalneraParameterBase groupParameters = galnera.GetGalneraParameters() as GalneraBase.GalneraParameterBase;
 
-                                horizontalGroupToBeMoved.Add(fendetec_l_a_image);
-                                horizontalGroupImageRatio.Add(new Size(fendetec_l_a_image.Width, fendetec_l_a_image.Height));
+                                groupParametersToResize.Add(groupParameters);
+                                groupInitialSizes.Add(new Size(groupParameters.Width, groupParameters.Height));
                             }
                         }
 
-                        controlResizeInitialPoint = GetCanvasMouseRelativePoint(parentCanvas);
+                        lastMousePoint = GetCanvasMouseRelativePoint(parentCanvas);
 
                         UndoRedo.UndoRedoManager.Instance.RegisterActionForUndo(UndoRedo.ActionEnum.GroupPropertyChange, allGroup);//registering horizontal group for undo
                     }
@@ -179,7 +177,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
         {
             try
             {
-                if (!thumbGalnera.IsPreviewMode)
+                if (!resizingParameters.IsPreviewMode)
                 {
                     if (resizingItem != null)
                     {
@@ -187,16 +185,16 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                         double yDelta = 0d;
 
                         double resizePointAngleInRad = ResizeHelper.DegreeToRadConverter(resize_screen_angle);
-                        double itemRotationAngleInRad = ResizeHelper.DegreeToRadConverter(thumbGalnera.Angle);
+                        double itemRotationAngleInRad = ResizeHelper.DegreeToRadConverter(resizingParameters.Angle);
 
-                        Entities.PL.UIDataStructures.IfPoint centerpoint = GetCanvasMouseRelativePoint(parentCanvas);
+                        Entities.PL.UIDataStructures.IfPoint mousePoint = GetCanvasMouseRelativePoint(parentCanvas);
 
-                        double horizontalChange = centerpoint.X - controlResizeInitialPoint.X;
-                        double verticalChange= centerpoint.Y - controlResizeInitialPoint.Y;
+                        double horizontalChange = mousePoint.X - lastMousePoint.X;
+                        double verticalChange= mousePoint.Y - lastMousePoint.Y;
 
-                        controlResizeInitialPoint = centerpoint;
-                        double transerHorizantalchange = verticalChange * Math.Cos(resizePointAngleInRad) - horizontalChange * Math.Sin(resizePointAngleInRad);
-                        double tranverticalChange = verticalChange * Math.Sin(resizePointAngleInRad) + horizontalChange * Math.Cos(resizePointAngleInRad);
+                        lastMousePoint = mousePoint;
+                        double rotatedVerticalChange = verticalChange * Math.Cos(resizePointAngleInRad) - horizontalChange * Math.Sin(resizePointAngleInRad);
+                        double rotatedHorizontalChange = verticalChange * Math.Sin(resizePointAngleInRad) + horizontalChange * Math.Cos(resizePointAngleInRad);
 
                         centerPoint.X = 0;
                         centerPoint.Y = 0;
@@ -205,31 +203,31 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                             case VerticalAlignment.Top:
                                 {
                                     //resize from top
-                                    yDelta = Math.Min(transerHorizantalchange, thumbGalnera.Height - (thumbEditGalnera as IGalneraControlBase).GetMinHeight());
+                                    yDelta = Math.Min(rotatedVerticalChange, resizingParameters.Height - (resizingGalnera as IGalneraControlBase).GetMinHeight());
 
-                                    thumbGalnera.Top = thumbGalnera.Top + (yDelta * Math.Cos(itemRotationAngleInRad));
-                                    thumbGalnera.Left = thumbGalnera.Left - (yDelta * Math.Sin(itemRotationAngleInRad));
-                                    thumbGalnera.Height = thumbGalnera.Height - yDelta;
+                                    resizingParameters.Top = resizingParameters.Top + (yDelta * Math.Cos(itemRotationAngleInRad));
+                                    resizingParameters.Left = resizingParameters.Left - (yDelta * Math.Sin(itemRotationAngleInRad));
+                                    resizingParameters.Height = resizingParameters.Height - yDelta;
                                     centerPoint.Y = -yDelta;
                                     break;
                                 }
                             case VerticalAlignment.Bottom:
                                 {
                                     //resize from bottom
-                                    yDelta = Math.Min(-transerHorizantalchange, thumbGalnera.Height - (thumbEditGalnera as IGalneraControlBase).GetMinHeight());
-                                    thumbGalnera.Height = thumbGalnera.Height - yDelta;
+                                    yDelta = Math.Min(-rotatedVerticalChange, resizingParameters.Height - (resizingGalnera as IGalneraControlBase).GetMinHeight());
+                                    resizingParameters.Height = resizingParameters.Height - yDelta;
                                     break;
                                 }
                         }
 
                         if (isAspectRatioFixed)
                         {
-                            double aspectBasedDelta = transerHorizantalchange;
+                            double aspectBasedDelta = rotatedVerticalChange;
                             if (VerticalAlignment == VerticalAlignment.Top || VerticalAlignment == VerticalAlignment.Bottom)
                             {
                                 aspectBasedDelta = -yDelta;
                             }
-                            xDelta = aspectBasedDelta / thumbImageRatio;
+                            xDelta = aspectBasedDelta / heightToWidthRatio;
 
                             if (HorizontalAlignment == HorizontalAlignment.Left)
                             {
@@ -238,7 +236,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                         }
                         else
                         {
-                            xDelta = tranverticalChange;
+                            xDelta = rotatedHorizontalChange;
                         }
 
 
@@ -246,30 +244,30 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                         {
                             case HorizontalAlignment.Left:
                                 {
-                                    xDelta = Math.Min(xDelta, thumbGalnera.Width - (thumbEditGalnera as IGalneraControlBase).GetMinWidth());
-                                    thumbGalnera.Left = thumbGalnera.Left + (xDelta * Math.Cos(itemRotationAngleInRad));
-                                    thumbGalnera.Top = thumbGalnera.Top + (xDelta * Math.Sin(itemRotationAngleInRad));
-                                    thumbGalnera.Width = thumbGalnera.Width - xDelta;
+                                    xDelta = Math.Min(xDelta, resizingParameters.Width - (resizingGalnera as IGalneraControlBase).GetMinWidth());
+                                    resizingParameters.Left = resizingParameters.Left + (xDelta * Math.Cos(itemRotationAngleInRad));
+                                    resizingParameters.Top = resizingParameters.Top + (xDelta * Math.Sin(itemRotationAngleInRad));
+                                    resizingParameters.Width = resizingParameters.Width - xDelta;
                                     centerPoint.X = -xDelta;
                                     break;
                                 }
                             case HorizontalAlignment.Right:
                                 {
-                                    xDelta = Math.Min(-xDelta, thumbGalnera.Width - (thumbEditGalnera as IGalneraControlBase).GetMinWidth());
-                                    thumbGalnera.Width = thumbGalnera.Width - xDelta;
+                                    xDelta = Math.Min(-xDelta, resizingParameters.Width - (resizingGalnera as IGalneraControlBase).GetMinWidth());
+                                    resizingParameters.Width = resizingParameters.Width - xDelta;
                                     break;
                                 }
                         }
 
 
-                        moveContentViscons(thumbEditGalnera, centerPoint);
+                        moveContentViscons(resizingGalnera, centerPoint);
 
                         // resize Horisontal Group
-                        if (thumbEditGalnera != null && thumbEditGalnera.IsVisonSelected())
+                        if (resizingGalnera != null && resizingGalnera.IsVisonSelected())
                         {
-                            double widthScale = thumbGalnera.Width / resizeImageSize.Width;
-                            double heightScale = thumbGalnera.Height / resizeImageSize.Height;
-                            resizeHorizontalGroup(widthScale, heightScale, HorizontalAlignment, VerticalAlignment);
+                            double widthScale = resizingParameters.Width / initialSize.Width;
+                            double heightScale = resizingParameters.Height / initialSize.Height;
+                            resizeGroup(widthScale, heightScale, HorizontalAlignment, VerticalAlignment);
                         }
                     }
                 }
@@ -300,42 +298,41 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
             }
         }
 
-        private void resizeHorizontalGroup(double horizontalChange, double verticalChange, HorizontalAlignment horizontalAlignment, VerticalAlignment verticalAlignment)
+        private void resizeGroup(double widthScale, double heightScale, HorizontalAlignment horizontalAlignment, VerticalAlignment verticalAlignment)
         {
             double xShift;
             double yShift;
 
             int index = 0;
-            foreach (GalneraBase.GalneraParameterBase width in horizontalGroupToBeMoved)
+            foreach (GalneraBase.GalneraParameterBase groupParameters in groupParametersToResize)
             {
-                Entities.PL.Interfaces.IEditGalnera horizontalEditGalnera  = horizontalGroupEditViscons[index];
-                Size currentGroupImageSize = horizontalGroupImageRatio[index]; index++;
+                Entities.PL.Interfaces.IEditGalnera groupGalnera  = groupGalnerasToResize[index];
+                Size groupInitialSize = groupInitialSizes[index]; index++;
 
                 {
-                    GalneraBase.GalneraParameterBase widthImage = width as GalneraBase.GalneraParameterBase;
                     centerPoint.X = 0;
                     centerPoint.Y = 0;
 
-                    double newHeight = currentGroupImageSize.Height * verticalChange;
-                    double newWidth = currentGroupImageSize.Width * horizontalChange;
-                    yShift = newHeight - widthImage.Height;
-                    xShift = newWidth - widthImage.Width;
+                    double newHeight = groupInitialSize.Height * heightScale;
+                    double newWidth = groupInitialSize.Width * widthScale;
+                    yShift = newHeight - groupParameters.Height;
+                    xShift = newWidth - groupParameters.Width;
 
                     switch (verticalAlignment)
                     {
                         case VerticalAlignment.Top:
                             {
-                                yShift = Math.Min(-yShift, widthImage.Height - (horizontalEditGalnera as IGalneraControlBase).GetMinHeight());
+                                yShift = Math.Min(-yShift, groupParameters.Height - (groupGalnera as IGalneraControlBase).GetMinHeight());
 
-                                widthImage.Top = widthImage.Top + yShift;
-                                widthImage.Height = widthImage.Height - yShift;
+                                groupParameters.Top = groupParameters.Top + yShift;
+                                groupParameters.Height = groupParameters.Height - yShift;
                                 centerPoint.Y = -yShift;
                                 break;
                             }
                         case VerticalAlignment.Bottom:
                             {
-                                yShift = Math.Min(-yShift, widthImage.Height - (horizontalEditGalnera as IGalneraControlBase).GetMinHeight());
-                                widthImage.Height = widthImage.Height - yShift;
+                                yShift = Math.Min(-yShift, groupParameters.Height - (groupGalnera as IGalneraControlBase).GetMinHeight());
+                                groupParameters.Height = groupParameters.Height - yShift;
                                 break;
                             }
                     }
@@ -345,23 +342,23 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlResize
                     {
                         case HorizontalAlignment.Left:
                             {
-                                xShift = Math.Min(-xShift, widthImage.Width - (horizontalEditGalnera as IGalneraControlBase).GetMinWidth());
-                                widthImage.Left = widthImage.Left + xShift;
-                                widthImage.Width = widthImage.Width - xShift;
+                                xShift = Math.Min(-xShift, groupParameters.Width - (groupGalnera as IGalneraControlBase).GetMinWidth());
+                                groupParameters.Left = groupParameters.Left + xShift;
+                                groupParameters.Width = groupParameters.Width - xShift;
                                 centerPoint.X = -xShift;
                                 break;
                             }
                         case HorizontalAlignment.Right:
                             {
-                                xShift = Math.Min(-xShift, widthImage.Width - (horizontalEditGalnera as IGalneraControlBase).GetMinWidth());
+                                xShift = Math.Min(-xShift, groupParameters.Width - (groupGalnera as IGalneraControlBase).GetMinWidth());
 
-                                widthImage.Width = widthImage.Width - xShift;
+                                groupParameters.Width = groupParameters.Width - xShift;
                                 break;
                             }
                     }
                 }
 
-                moveContentViscons(horizontalEditGalnera, centerPoint);
+                moveContentViscons(groupGalnera, centerPoint);
             }
         }
 
