@@ -21,10 +21,10 @@ namespace ViconEditing
         private System.Collections.ObjectModel.ObservableCollection<Entities.Interfaces.IEditGalnera> editVisiconsToBeMoved = new System.Collections.ObjectModel.ObservableCollection<Entities.Interfaces.IEditGalnera>();
         private Entities.UIDataStructures.IfPoint controlMovedPositionInCanvas = new Entities.UIDataStructures.IfPoint() { X = 0, Y = 0 };
         private Canvas thisParentCanvas = null;
-        private Entities.UIDataStructures.IfPoint moveThumbInitPointInCanvas = new Entities.UIDataStructures.IfPoint() { X = 0, Y = 0 };
+        private Entities.UIDataStructures.IfPoint lastMousePointInCanvas = new Entities.UIDataStructures.IfPoint() { X = 0, Y = 0 };
         private double screenAngle;
-        List<System.Windows.Size> imageSizesOfVisiconsToBeMoved = new List<System.Windows.Size>();
-        private System.Windows.Size currentImageSize = new System.Windows.Size();
+        List<System.Windows.Size> sizesOfVisiconsToBeMoved = new List<System.Windows.Size>();
+        private System.Windows.Size thisGalneraSize = new System.Windows.Size();
 
         public static bool IsDragging;
 
@@ -37,16 +37,16 @@ namespace ViconEditing
         /// </summary>
         public ViconSelectionThumb()
         {
-            currentImageSize = new System.Windows.Size();
+            thisGalneraSize = new System.Windows.Size();
             screenAngle = 0;
             thisEditGalnera = null;
             thisControl = null;
-            moveThumbInitPointInCanvas = new Entities.UIDataStructures.IfPoint() { X = 0, Y = 0 };
+            lastMousePointInCanvas = new Entities.UIDataStructures.IfPoint() { X = 0, Y = 0 };
             controlMovedPositionInCanvas = new Entities.UIDataStructures.IfPoint() { X = 0, Y = 0 };
             visiconsToBeMoved = new System.Collections.ObjectModel.ObservableCollection<GalneraParameterBase>();
             editVisiconsToBeMoved = new System.Collections.ObjectModel.ObservableCollection<Entities.Interfaces.IEditGalnera>();
             thisParentCanvas = null;
-            imageSizesOfVisiconsToBeMoved = new List<System.Windows.Size>();
+            sizesOfVisiconsToBeMoved = new List<System.Windows.Size>();
 
             DragDelta += new DragDeltaEventHandler(this.MoveThumb_DragDelta);
             DragStarted += new DragStartedEventHandler(this.MoveThumb_DragStarted);
@@ -74,7 +74,7 @@ namespace ViconEditing
             if (thisControl != null) // to jump this event call after a group move 
             {
                 visiconsToBeMoved.Clear();
-                imageSizesOfVisiconsToBeMoved.Clear();
+                sizesOfVisiconsToBeMoved.Clear();
                 editVisiconsToBeMoved.Clear();
             }
             IsDragging = false;
@@ -93,8 +93,7 @@ namespace ViconEditing
             IGalneraControlBase loopingGalnera = thisEditGalnera as IGalneraControlBase;
             while (loopingGalnera != null)
             {
-                IGalneraControlBase parent_visicon = ITraversalHelper.GetInstance().GetParentContainerGalnera(loopingGalnera) as IGalneraControlBase;
-                loopingGalnera = parent_visicon;
+                loopingGalnera = ITraversalHelper.GetInstance().GetParentContainerGalnera(loopingGalnera) as IGalneraControlBase;
 
                 if (loopingGalnera != null)
                 {
@@ -123,9 +122,9 @@ namespace ViconEditing
                     //Drag Started For Control Move
                     if (thisControl != null)
                     {
-                        currentImageSize.Width = Math.Abs(thisGalnera.Endx - thisGalnera.Startx);
-                        currentImageSize.Height = Math.Abs(thisGalnera.Endy - thisGalnera.Starty);
-                        thumbImageSizeRatio = (currentImageSize.Height / currentImageSize.Width);
+                        thisGalneraSize.Width = Math.Abs(thisGalnera.Endx - thisGalnera.Startx);
+                        thisGalneraSize.Height = Math.Abs(thisGalnera.Endy - thisGalnera.Starty);
+                        heightToWidthRatio = (thisGalneraSize.Height / thisGalneraSize.Width);
 
                         Entities.Screen.Screen activeScreen = FendeTecSubSystem.ScreenManager.ScreenManager.Instance.ActiveScreen;
                         activeScreen.IsDirty = true;
@@ -147,13 +146,13 @@ namespace ViconEditing
                             {
                                 allGroup.Add(galnera);
                                 editVisiconsToBeMoved.Add(galnera);
-                                GalneraBase.GalneraParameterBase inactiveVisoconParameter = galnera.GetGalneraParameters() as GalneraBase.GalneraParameterBase;
-                                visiconsToBeMoved.Add(inactiveVisoconParameter);
-                                imageSizesOfVisiconsToBeMoved.Add(new System.Windows.Size(Math.Abs(inactiveVisoconParameter.Endx - inactiveVisoconParameter.Startx), Math.Abs(inactiveVisoconParameter.Endy - inactiveVisoconParameter.Starty)));
+                                GalneraBase.GalneraParameterBase otherGalneraParameters = galnera.GetGalneraParameters() as GalneraBase.GalneraParameterBase;
+                                visiconsToBeMoved.Add(otherGalneraParameters);
+                                sizesOfVisiconsToBeMoved.Add(new System.Windows.Size(Math.Abs(otherGalneraParameters.Endx - otherGalneraParameters.Startx), Math.Abs(otherGalneraParameters.Endy - otherGalneraParameters.Starty)));
                             }
                         }
 
-                        moveThumbInitPointInCanvas = GetCanvasMouseRelativePoint(thisParentCanvas);
+                        lastMousePointInCanvas = GetCanvasMouseRelativePoint(thisParentCanvas);
 
                         UndoRedo.UndoRedoManager.Instance.RegisterActionForUndo(UndoRedo.ActionEnum.GroupPropertyChange, allGroup);//registering horizontal group for undo
                     }
@@ -187,10 +186,10 @@ namespace ViconEditing
             if (thisGalnera == null || thisParentCanvas == null)
                 return;
 
-            Entities.UIDataStructures.IfPoint newControlMovedPositionInCanvas = GetCanvasMouseRelativePoint(thisParentCanvas);
+            Entities.UIDataStructures.IfPoint mousePointInCanvas = GetCanvasMouseRelativePoint(thisParentCanvas);
 
-            double xShift = newControlMovedPositionInCanvas.X - moveThumbInitPointInCanvas.X;
-            double yShift = newControlMovedPositionInCanvas.Y - moveThumbInitPointInCanvas.Y;
+            double xShift = mousePointInCanvas.X - lastMousePointInCanvas.X;
+            double yShift = mousePointInCanvas.Y - lastMousePointInCanvas.Y;
 
             if ((string)Tag == "move_visicon_to_endpoint")
             {
@@ -210,11 +209,11 @@ namespace ViconEditing
 
             }
 
-            moveThumbInitPointInCanvas = newControlMovedPositionInCanvas;
+            lastMousePointInCanvas = mousePointInCanvas;
             if (thisControl != null)
                 thisControl.InvalidateVisual();
         }
 
-        private double thumbImageSizeRatio;
+        private double heightToWidthRatio;
     }
 }
