@@ -26,11 +26,11 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlRotate
         private Point _rotationCenter;
         private Vector _startVector;
         private double _initialAngle;
-        private object _parentGalnera;
+        private Canvas _parentCanvas;
         private IEditGalnera _editGalnera;
         private GalneraParameterBase _galneraParameter;
         public static bool IsRotationInProgress = false;
-        private Point _initialRatioCenter;
+        private Point _relativeRotationCenter;
 
         #endregion
 
@@ -44,7 +44,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlRotate
             this.DragDelta += new DragDeltaEventHandler(RotateThumb_DragDelta);
             this.DragStarted += new DragStartedEventHandler(RotateThumb_DragStarted);
             this.DragCompleted += new DragCompletedEventHandler(RotateThumb_DragCompleted);
-            _initialRatioCenter = new Point(0.5, 0.5);
+            _relativeRotationCenter = new Point(0.5, 0.5);
         }
 
         private void RotateThumb_DragCompleted(object sender, DragCompletedEventArgs e)
@@ -62,18 +62,18 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlRotate
                 ScreenManager.Instance.ActiveScreen.IsDirty = true;
 
                 _galneraParameter = _editGalnera.GetGalneraParameters() as GalneraParameterBase;
-                _parentGalnera = ITraversalHelper.GetInstance().GetParentGalneraCanvas(_editGalnera as IGalneraControlBase) as Canvas;
+                _parentCanvas = ITraversalHelper.GetInstance().GetParentGalneraCanvas(_editGalnera as IGalneraControlBase) as Canvas;
 
-                if (_parentGalnera != null)
+                if (_parentCanvas != null)
                 {
                     _initialAngle = _galneraParameter.Angle;
 
-                    var myList = new ObservableCollection<IEditGalnera>();
-                    myList.Add(_editGalnera);
-                    UndoRedoManager.Instance.RegisterActionForUndo(ActionEnum.RotateDoubleClick, myList);
+                    var rotatedGalneras = new ObservableCollection<IEditGalnera>();
+                    rotatedGalneras.Add(_editGalnera);
+                    UndoRedoManager.Instance.RegisterActionForUndo(ActionEnum.RotateDoubleClick, rotatedGalneras);
 
-                    _rotationCenter = new Point(_galneraParameter.Left + _galneraParameter.Width * _initialRatioCenter.X, _galneraParameter.Top + _galneraParameter.Height * _initialRatioCenter.Y);
-                    Point point = Mouse.GetPosition(_parentGalnera as Canvas);
+                    _rotationCenter = new Point(_galneraParameter.Left + _galneraParameter.Width * _relativeRotationCenter.X, _galneraParameter.Top + _galneraParameter.Height * _relativeRotationCenter.Y);
+                    Point point = Mouse.GetPosition(_parentCanvas);
                     _startVector = Point.Subtract(point, _rotationCenter);
                 }
             }
@@ -94,9 +94,9 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.ResizableContainer.ControlRotate
         {
             try
             {
-                if (_editGalnera != null && _parentGalnera != null)
+                if (_editGalnera != null && _parentCanvas != null)
                 {
-                    Vector newVector = Point.Subtract(Mouse.GetPosition(_parentGalnera as Canvas), _rotationCenter);
+                    Vector newVector = Point.Subtract(Mouse.GetPosition(_parentCanvas), _rotationCenter);
 
                     double angle = Vector.AngleBetween(_startVector, newVector);
 
