@@ -375,9 +375,9 @@ namespace EVRELIO.PLVisualIcons.AssignControl.FendeTec
             bool status = true;
             foreach (var variableCondition in variableConditionsList)
             {
-                bool temp = variableCondition.LeftVariableMappingEntity.IsValid;
-                temp &= variableCondition.RightVariableMappingEntity.IsValid;
-                status &= temp;
+                bool isConditionValid = variableCondition.LeftVariableMappingEntity.IsValid;
+                isConditionValid &= variableCondition.RightVariableMappingEntity.IsValid;
+                status &= isConditionValid;
             }
             return status;
         }
