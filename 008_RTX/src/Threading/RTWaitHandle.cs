@@ -68,8 +68,8 @@ namespace RTX.Threading
         /// </summary>
         public bool WaitOne(int millisecondsTimeout, bool exitContext)
         {
-            int f = NativeMethods.RtWaitForSingleObject(SafeWaitHandle.DangerousGetHandle(), millisecondsTimeout);
-            return f >= 0 && f != 258;
+            int waitResult = NativeMethods.RtWaitForSingleObject(SafeWaitHandle.DangerousGetHandle(), millisecondsTimeout);
+            return waitResult >= 0 && waitResult != (int)NativeConstants.WAIT_TIMEOUT;
         }
 
         /// <summary>
@@ -165,8 +165,8 @@ namespace RTX.Threading
 
         public static bool WaitAll(RTSafeWaitHandle[] waitHandles, int millisecondsTimeout, bool exitContext)
         {
-            int r = WaitMultiple(waitHandles, millisecondsTimeout, true);
-            return r >= 0 && r != 258;
+            int waitResult = WaitMultiple(waitHandles, millisecondsTimeout, true);
+            return waitResult >= 0 && waitResult != (int)NativeConstants.WAIT_TIMEOUT;
         }
     }
 }

@@ -18,9 +18,9 @@ namespace RTX.Threading.WaitHandles
 
         protected override bool ReleaseHandle()
         {
-            bool f = NativeMethods.RtCloseHandle(this.handle);
+            bool closed = NativeMethods.RtCloseHandle(this.handle);
             SetHandleAsInvalid();
-            return f;
+            return closed;
         }
     }
 } // RTX.Threading.WaitHandles
