@@ -125,7 +125,7 @@ namespace EVRELIO.WELDATEC.Controls
         #region static methods
 
 
-        static EMDPMessageBox GetMB(System.Windows.Window owner)
+        static EMDPMessageBox CreateMessageBoxOwnedBy(System.Windows.Window owner)
         {
             EMDPMessageBox mb = new EMDPMessageBox();
             mb.Owner = owner;
@@ -134,7 +134,7 @@ namespace EVRELIO.WELDATEC.Controls
 
         public static WELDATECMessageBoxResult ShowMessage(string problem, string caption, MessageBoxButtons buttons = MessageBoxButtons.OK, MessageBoxImage image = MessageBoxImage.None, Window owner = null, DefaultMessageBoxButton defaultButton = DefaultMessageBoxButton.OK)
         {
-            return GetMB(owner).internalShowMessage(problem, caption, buttons, image, defaultButton);
+            return CreateMessageBoxOwnedBy(owner).internalShowMessage(problem, caption, buttons, image, defaultButton);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace EVRELIO.WELDATEC.Controls
         /// <param name="defaultButton">デフォルトボタン</param>
         public static WELDATECMessageBoxResult ShowMessage(string problem, string reason, string caption, MessageBoxButtons buttons, MessageBoxImage image, Window owner, DefaultMessageBoxButton defaultButton = DefaultMessageBoxButton.OK)
         {
-            return GetMB(owner).internalShowMessage(problem, reason, caption, buttons, image, defaultButton);
+            return CreateMessageBoxOwnedBy(owner).internalShowMessage(problem, reason, caption, buttons, image, defaultButton);
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace EVRELIO.WELDATEC.Controls
         /// </summary>
         public static WELDATECMessageBoxResult ShowMessage(string problem, string reason, string solution, string caption, MessageBoxButtons buttons, MessageBoxImage image, Window owner, DefaultMessageBoxButton defaultButton = DefaultMessageBoxButton.OK)
         {
-            return GetMB(owner).internalShowMessage(problem, reason, solution, caption, buttons, image, defaultButton);
+            return CreateMessageBoxOwnedBy(owner).internalShowMessage(problem, reason, solution, caption, buttons, image, defaultButton);
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace EVRELIO.WELDATEC.Controls
         /// </summary>
         public static void ShowException(string problem, string reason, string solution, string caption, Exception ex, Window owner)
         {
-            GetMB(owner).internalShowMessage(problem, reason, solution, caption, ex);
+            CreateMessageBoxOwnedBy(owner).internalShowMessage(problem, reason, solution, caption, ex);
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace EVRELIO.WELDATEC.Controls
         /// </summary>
         public static void ShowException(string problem, Exception ex, Window owner)
         {
-            GetMB(owner).internalShowMessage(problem, string.Empty, string.Empty, Strings.Error, ex);
+            CreateMessageBoxOwnedBy(owner).internalShowMessage(problem, string.Empty, string.Empty, Strings.Error, ex);
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace EVRELIO.WELDATEC.Controls
         /// </summary>
         public static void ShowException(string problem, string caption, Exception ex, Window owner)
         {
-            GetMB(owner).internalShowMessage(problem, string.Empty, string.Empty, caption, ex);
+            CreateMessageBoxOwnedBy(owner).internalShowMessage(problem, string.Empty, string.Empty, caption, ex);
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace EVRELIO.WELDATEC.Controls
         /// </summary>
         public static void ShowException(string problem, string reason, string caption, Exception ex, Window owner)
         {
-            GetMB(owner).internalShowMessage(problem, reason, string.Empty, caption, ex);
+            CreateMessageBoxOwnedBy(owner).internalShowMessage(problem, reason, string.Empty, caption, ex);
         }
 
         #endregion
