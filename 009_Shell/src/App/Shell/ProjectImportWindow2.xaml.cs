@@ -57,7 +57,7 @@ namespace App.Shell
             projectCollection = new List<Project>();
             projectBaseFolderPath = WELDATECApplicationSettings.GetProjectBaseFolderPath();
             FillProjectCollection();
-            ProgressPanel.Visibility = Visibility.Visible;
+            PathPanel.Visibility = Visibility.Visible;
             StatusText.Visibility = Visibility.Visible;
         }
 
@@ -153,36 +153,36 @@ namespace App.Shell
             {
                 
                 long selectedprojectId = selectedproject.ProjectId;
-                string exportedProjectPath = selectedprojectId.ToString();
+                string projectIdText = selectedprojectId.ToString();
 
 
-                string projectFolder = "";
+                string projectExistsMessage = "";
 
-                projectCompiledScreenPath = WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath(exportedProjectPath);
+                projectCompiledScreenPath = WELDATECApplicationSettings.GetProjectCompiledScreensFolderPath(projectIdText);
 
 
-                projectPath = Path.Combine(sourceFolderPath, exportedProjectPath);
+                projectPath = Path.Combine(sourceFolderPath, projectIdText);
 
-                int projectNameLength = 0;
-                int.TryParse(System.Configuration.ConfigurationManager.AppSettings[WeldaTecConstants.PATH_LENGTH_LIMIT], out projectNameLength);
+                int pathLengthLimit = 0;
+                int.TryParse(System.Configuration.ConfigurationManager.AppSettings[WeldaTecConstants.PATH_LENGTH_LIMIT], out pathLengthLimit);
 
-                if (projectPath.Length < projectNameLength)
+                if (projectPath.Length < pathLengthLimit)
                 {
                     Project prjInfo = projectConfigXml.ProjectCollection.Values.Where(x => x.ProjectId == selectedproject.ProjectId).SingleOrDefault();
                     if (prjInfo != null)
                     {
-                        projectFolder = LocalizationManager.GetString(WELDATECApplicationConstants.ImpProjExistsError);
-                        projectFolder = string.Format(projectFolder, selectedproject.ProjectName);
+                        projectExistsMessage = LocalizationManager.GetString(WELDATECApplicationConstants.ImpProjExistsError);
+                        projectExistsMessage = string.Format(projectExistsMessage, selectedproject.ProjectName);
                         if (!isReplaceAll)
                         {
                             WELDATECMessageBoxResult messageBoxButtonResult;
                             if (projectCollection.Count > 1)
                             {
-                                messageBoxButtonResult = EMDPMessageBox.ShowMessage(projectFolder, LocalizationManager.GetString(WELDATECApplicationConstants.ProjRepError), this.Title, MessageBoxButtons.YesNoAllCancel, MessageBoxImage.Question, this, DefaultMessageBoxButton.Button1);
+                                messageBoxButtonResult = EMDPMessageBox.ShowMessage(projectExistsMessage, LocalizationManager.GetString(WELDATECApplicationConstants.ProjRepError), this.Title, MessageBoxButtons.YesNoAllCancel, MessageBoxImage.Question, this, DefaultMessageBoxButton.Button1);
                             }
                             else
                             {
-                                messageBoxButtonResult = EMDPMessageBox.ShowMessage(projectFolder, LocalizationManager.GetString(WELDATECApplicationConstants.ProjRepError), this.Title, MessageBoxButtons.YesNo, MessageBoxImage.Question, this, DefaultMessageBoxButton.Button1);
+                                messageBoxButtonResult = EMDPMessageBox.ShowMessage(projectExistsMessage, LocalizationManager.GetString(WELDATECApplicationConstants.ProjRepError), this.Title, MessageBoxButtons.YesNo, MessageBoxImage.Question, this, DefaultMessageBoxButton.Button1);
 
                             }
 
@@ -232,14 +232,14 @@ namespace App.Shell
                         string srcInfoPath;
                         srcInfoPath = Path.Combine(projectPath, WeldaTecConstants.SOURCE_INFO_XML);
                         ProjectInfo projectinfoJson = new ProjectInfo();
-                        using (var R = File.OpenText(srcInfoPath))
+                        using (var reader = File.OpenText(srcInfoPath))
                         {
-                            projectinfoJson = JsonConvert.DeserializeObject(R.ReadToEnd(), typeof(ProjectInfo)) as ProjectInfo;
+                            projectinfoJson = JsonConvert.DeserializeObject(reader.ReadToEnd(), typeof(ProjectInfo)) as ProjectInfo;
                             projectinfoJson.ProjectId = projectId;
                         }
-                        using (var R = File.CreateText(srcInfoPath))
+                        using (var writer = File.CreateText(srcInfoPath))
                         {
-                            R.Write(JsonConvert.SerializeObject(projectinfoJson));
+                            writer.Write(JsonConvert.SerializeObject(projectinfoJson));
                         }
                     }
                     catch (Exception ex)
@@ -297,8 +297,8 @@ namespace App.Shell
             string selectedProjectPath;
             string selectedProjectFull;
 
-            int projectNameLength = 0;
-            int.TryParse(System.Configuration.ConfigurationManager.AppSettings[WeldaTecConstants.PATH_LENGTH_LIMIT], out projectNameLength);
+            int pathLengthLimit = 0;
+            int.TryParse(System.Configuration.ConfigurationManager.AppSettings[WeldaTecConstants.PATH_LENGTH_LIMIT], out pathLengthLimit);
 
             selectedProjectPath = Path.Combine(sourceFolderPath, Path.GetFileNameWithoutExtension(PathTextBox.Text) + WeldaTecConstants.PROJECT_CONFIG_EXtNSION);
             string backUpFileName;
@@ -316,7 +316,7 @@ namespace App.Shell
                 selectedProjectPath = Path.Combine(sourceFolderPath, Path.GetFileNameWithoutExtension(PathTextBox.Text) + WeldaTecConstants.PROJECT_CONFIG_EXtNSION);
 
             }
-            if (selectedProjectPath.Length < projectNameLength)
+            if (selectedProjectPath.Length < pathLengthLimit)
             {
                 try
                 {
