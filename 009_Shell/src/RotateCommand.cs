@@ -1,7 +1,7 @@
 /*
  * Enables rotation whenever the active screen has at least one selected item. On execution it
  * parses the command parameter as an angle, reduces it modulo 360 and passes it to the shared
- * designer view's ResizeSelectedViscons. GetSelectedAngle reads the current angle from the first
+ * designer view's RotateSelectedVicons. GetSelectedAngle reads the current angle from the first
  * selected item.
  */
 using System;
@@ -50,7 +50,7 @@ public sealed class RotateCommand : ICommand
                 // The C# remainder keeps the sign of the input, e.g. 450 becomes 90 and -90 stays
                 // -90.
                 @angle = @angle % 360;
-                ScreenDesignerView.GetSharedInstance().ResizeSelectedViscons(@angle);
+                ScreenDesignerView.GetSharedInstance().RotateSelectedVicons(@angle);
             }
         }
     }

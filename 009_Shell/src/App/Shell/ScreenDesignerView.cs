@@ -232,7 +232,7 @@ namespace App.Shell
         /// <summary>
         /// Turns the selected galneras to the angle (degrees).
         /// </summary>
-        public void ResizeSelectedViscons(double angle)
+        public void RotateSelectedVicons(double angle)
         {
             RunOnActiveView(view =>
             {
