@@ -93,7 +93,7 @@ namespace App.Shell
             this.Close();
         }
 
-        private void i_ImportProject()
+        private void ImportSelectedProjects()
         {
             Project oldProject;
             string tobeDeletedProject, strSourceDirectionPath, strDestDirectionPath, destProjectFolderPath;
@@ -550,7 +550,7 @@ namespace App.Shell
             try
             {
                 projectList = projectList.OrderBy(a => a.ProjectName).ToList();
-                i_ImportProject();
+                ImportSelectedProjects();
             }
             catch (Exception ex)
             {
