@@ -14,12 +14,12 @@ namespace App.Shell
 			public static Func<Screen, string> ScreenNameSelector;
 			public static Func<Project, string> ProjectNameSelector;
 
-			public string aji(Screen screen)
+			public string GetName(Screen screen)
 			{
 				return screen.Name;
 			}
 
-			public string aji(Project project)
+			public string GetName(Project project)
 			{
 				return project.ProjectName;
 			}

@@ -416,14 +416,14 @@ namespace App.Shell
 
         private void LoadScreenList()
         {
-            List<Screen> screens = ScreenManager.Instance.GetScreens().OrderBy(DelegateCache.ScreenNameSelector ?? (DelegateCache.ScreenNameSelector = new Func<Screen, string>(DelegateCache.Instance.aji))).ToList();
+            List<Screen> screens = ScreenManager.Instance.GetScreens().OrderBy(DelegateCache.ScreenNameSelector ?? (DelegateCache.ScreenNameSelector = new Func<Screen, string>(DelegateCache.Instance.GetName))).ToList();
             ProjectList.ItemsSource = screens;
             ScreenManager.Instance.ScreenCollectionChanged += new ScreenManager.ScreenCollectionChangedEventHandler(RefreshScreenList);
         }
 
         private void LoadProjectList()
         {
-            DetailList.ItemsSource = ProjectManager.Instance.GetProjects().OrderBy(DelegateCache.ProjectNameSelector ?? (DelegateCache.ProjectNameSelector = new Func<Project, string>(DelegateCache.Instance.aji))).ToList();
+            DetailList.ItemsSource = ProjectManager.Instance.GetProjects().OrderBy(DelegateCache.ProjectNameSelector ?? (DelegateCache.ProjectNameSelector = new Func<Project, string>(DelegateCache.Instance.GetName))).ToList();
             ProjectManager.Instance.ProjectCollectionChanged += new ProjectManager.ProjectCollectionChangedEventHandler(RefreshProjectList);
         }
 

@@ -313,48 +313,48 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 
 	private void LoadScreens()
 	{
-		var ldsd = default(ScreenPathContext);
-		var ldsd2 = new ProgressContext();
-		ldsd2.ajv = this;
+		var screenProgress = default(ScreenPathContext);
+		var progress = new ProgressContext();
+		progress.window = this;
 		CommitAllScreens();
-		Application.Current.Dispatcher.Invoke(ldsd2.ake);
-		var ldsd3 = default(ScreenContext);
+		Application.Current.Dispatcher.Invoke(progress.ShowCompilingStatus);
+		var screenContext = default(ScreenContext);
 		var list = new List<Screen>(ScreenManager.Instance.GetScreens());
-		ldsd2.aka = list.Count;
-		ldsd2.ajz = 0;
-		ldsd2.akc = true;
-		ldsd2.akb = ScreenDesignerView.GetSharedInstance().GetActiveScreen();
+		progress.screenCount = list.Count;
+		progress.screensDone = 0;
+		progress.succeeded = true;
+		progress.activeScreen = ScreenDesignerView.GetSharedInstance().GetActiveScreen();
 		ScreenCompilationManager.Instance.PreCompilationOperations();
-		ldsd2.ajw = null;
-		ldsd2.ajx = null;
-		ldsd2.ajy = null;
-		Application.Current.Dispatcher.Invoke(ldsd2.bhf);
+		progress.progressWindow = null;
+		progress.title = null;
+		progress.resultKey = null;
+		Application.Current.Dispatcher.Invoke(progress.OpenProgressWindow);
 		try
 		{
 			foreach (var item in list)
 			{
-				ldsd3 = new ScreenContext();
-				ldsd3.aim = ldsd2;
-				ldsd3.ail = item;
-				ldsd = new ScreenPathContext();
-				ldsd.ajq = ldsd3;
-				ldsd.ajq.aim.ajz++;
+				screenContext = new ScreenContext();
+				screenContext.progress = progress;
+				screenContext.screen = item;
+				screenProgress = new ScreenPathContext();
+				screenProgress.screenContext = screenContext;
+				screenProgress.screenContext.progress.screensDone++;
 				var @string = LocalizationManager.GetString(ResourceStrings.jd(904707996));
-				ldsd.ajp = string.Format(@string, ldsd.ajq.ail.Name);
-				Application.Current.Dispatcher.Invoke(ldsd.ajr);
-				var screenLoadingStatus = ldsd.ajq.ail.ScreenLoadingStatus;
+				screenProgress.message = string.Format(@string, screenProgress.screenContext.screen.Name);
+				Application.Current.Dispatcher.Invoke(screenProgress.ShowProgress);
+				var screenLoadingStatus = screenProgress.screenContext.screen.ScreenLoadingStatus;
 				if (screenLoadingStatus is ScreenLoadStatus.Loaded)
 				{
 					if (ScreenDesignerView.GetSharedInstance().GetActiveScreen() is not null)
 					{
-						if (ldsd.ajq.aim.akb.IsDirty)
+						if (screenProgress.screenContext.progress.activeScreen.IsDirty)
 						{
-							ScreenManager.Instance.SaveScreen(ldsd.ajq.aim.akb, ProjectManager.Instance.CurrentProjectId);
+							ScreenManager.Instance.SaveScreen(screenProgress.screenContext.progress.activeScreen, ProjectManager.Instance.CurrentProjectId);
 						}
 
 						try
 						{
-							Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, ldsd.ajq.aim.akd ?? (ldsd.ajq.aim.akd = ldsd.ajq.aim.akf));
+							Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, screenProgress.screenContext.progress.clearActiveScreenAction ?? (screenProgress.screenContext.progress.clearActiveScreenAction = screenProgress.screenContext.progress.ClearActiveScreen));
 						}
 						catch (Exception ex)
 						{
@@ -362,14 +362,14 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 						}
 					}
 
-					if (ldsd.ajq.ail.IsDirty)
+					if (screenProgress.screenContext.screen.IsDirty)
 					{
-						ScreenManager.Instance.SaveScreen(ldsd.ajq.ail, ProjectManager.Instance.CurrentProjectId);
+						ScreenManager.Instance.SaveScreen(screenProgress.screenContext.screen, ProjectManager.Instance.CurrentProjectId);
 					}
 
 					try
 					{
-						Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.ajq.ain));
+						Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(screenProgress.screenContext.UnloadScreen));
 					}
 					catch (Exception ex2)
 					{
@@ -379,29 +379,29 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 
 				try
 				{
-					Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.ajq.aio));
+					Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(screenProgress.screenContext.CompileScreen));
 				}
 				catch (Exception ex3)
 				{
 					PlatformDiagnosticLogger.Instance.Logger.Critical(ResourceStrings.jd(904702452), ResourceStrings.jd(904708021) + ex3.Message, ex3.StackTrace);
 				}
 
-				if (ldsd.ajq.ail.ScreenLoadingStatus != screenLoadingStatus)
+				if (screenProgress.screenContext.screen.ScreenLoadingStatus != screenLoadingStatus)
 				{
-					ScreenDesignerView.GetSharedInstance().CloseScreenView(ldsd.ajq.ail);
+					ScreenDesignerView.GetSharedInstance().CloseScreenView(screenProgress.screenContext.screen);
 				}
 			}
 		}
 		finally
 		{
-			Application.Current.Dispatcher.Invoke(ldsd2.akg);
+			Application.Current.Dispatcher.Invoke(progress.CloseProgressWindow);
 		}
 
 		RefreshScreenList();
 		ScreenCompilationManager.Instance.PostCompilationOperations();
-		if (ldsd2.akb is not null && ldsd2.akb.ScreenLoadingStatus == ScreenLoadStatus.ScreenCloseInCOrF)
+		if (progress.activeScreen is not null && progress.activeScreen.ScreenLoadingStatus == ScreenLoadStatus.ScreenCloseInCOrF)
 		{
-			TryOpenScreen(ldsd2.akb);
+			TryOpenScreen(progress.activeScreen);
 		}
 		else
 		{
@@ -409,7 +409,7 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 		}
 
 		ScreenDesignerView.GetSharedInstance().OnActiveWindowChanged();
-		Application.Current.Dispatcher.Invoke(ldsd2.akh);
+		Application.Current.Dispatcher.Invoke(progress.ShowResultStatus);
 	}
 
 	private void ShowProjectInfoDialog()
@@ -450,22 +450,22 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 	private void ShowNewProjectDialog()
 	{
 		var flag = true;
-		var ldsd = new ProjectOpenContext();
-		ldsd.ais = this;
+		var newProject = new ProjectOpenContext();
+		newProject.window = this;
 		try
 		{
 			if (LicenseManager.Instance.ProductVersion != ProductVersion.TRIAL || TrialManager.IsTrialValid())
 			{
-				ldsd.ait = ProjectManager.Instance.GetNewProjectInfo();
-				Window window = new NewProjectWindow(ldsd.ait, DialogMode.New);
+				newProject.project = ProjectManager.Instance.GetNewProjectInfo();
+				Window window = new NewProjectWindow(newProject.project, DialogMode.New);
 				window.Owner = this;
 				window.ShowDialog();
 				if (window.DialogResult == flag)
 				{
 					WELDATECBusyMessageProcessor.Instance.ShowWindow(true);
 					WELDATECBusyMessageProcessor.Instance.autoResetEvent.WaitOne();
-					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.aiu));
-					LicenseStatusItem.StatusValue = string.Format(LocalizationManager.GetString(ResourceStrings.jd(904708045)), ldsd.ait.Version);
+					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(newProject.CreateProject));
+					LicenseStatusItem.StatusValue = string.Format(LocalizationManager.GetString(ResourceStrings.jd(904708045)), newProject.project.Version);
 					LicenseStatusItem.Visibility = Visibility.Visible;
 				}
 			}
@@ -509,18 +509,18 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 		{
 			try
 			{
-				var ldsd = new ScreensConfigHolder();
+				var screensConfig = new ScreensConfigHolder();
 				UndoRedoManager.Instance.ClearUndoRedoStack();
 				Project project = ProjectManager.Instance.ProjectConfiguration.ProjectCollection[ProjectManager.Instance.CurrentProjectId];
-				ldsd.akl = ProjectManager.Instance.ScreenConfiguration.Clone() as ScreensConfiguration;
-				Window window = new ScreensWindow(ldsd.akl);
+				screensConfig.screensConfiguration = ProjectManager.Instance.ScreenConfiguration.Clone() as ScreensConfiguration;
+				Window window = new ScreensWindow(screensConfig.screensConfiguration);
 				window.Owner = this;
 				window.ShowDialog();
 				if (window.DialogResult.HasValue && window.DialogResult == flag)
 				{
 					WELDATECBusyMessageProcessor.Instance.ShowWindow(true);
 					WELDATECBusyMessageProcessor.Instance.autoResetEvent.WaitOne();
-					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.akm));
+					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(screensConfig.ApplyScreenChoice));
 					UpdateWindowTitle();
 				}
 			}
@@ -538,8 +538,8 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 	private void EditCurrentProject()
 	{
 		var flag = true;
-		var ldsd = new ProjectContext();
-		ldsd.aih = this;
+		var projectEdit = new ProjectContext();
+		projectEdit.window = this;
 		if (HasDirtyScreens())
 		{
 			var weldaTecMessageBoxResult = EMDPMessageBox.ShowMessage(LocalizationManager.GetString(ResourceStrings.jd(904707912)), LocalizationManager.GetString(ResourceStrings.jd(904707957)), MessageBoxButtons.YesNoCancelCustom, MessageBoxImage.Question, this, DefaultMessageBoxButton.Custom);
@@ -560,22 +560,22 @@ public sealed partial class MainWindow2 : RibbonWindowBase
 
 		UnloadAllScreens();
 		var flag2 = UnloadCurrentContent();
-		ldsd.aii = null;
+		projectEdit.project = null;
 		if (!flag2)
 		{
 			try
 			{
 				UndoRedoManager.Instance.ClearUndoRedoStack();
 				var project = ProjectManager.Instance.ProjectConfiguration.ProjectCollection[ProjectManager.Instance.CurrentProjectId];
-				ldsd.aii = project.Clone() as Project;
-				Window window = new ProjectPropertiesWindow(ldsd.aii);
+				projectEdit.project = project.Clone() as Project;
+				Window window = new ProjectPropertiesWindow(projectEdit.project);
 				window.Owner = this;
 				window.ShowDialog();
 				if (window.DialogResult == flag)
 				{
 					WELDATECBusyMessageProcessor.Instance.ShowWindow(true);
 					WELDATECBusyMessageProcessor.Instance.autoResetEvent.WaitOne();
-					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ldsd.aij));
+					base.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(projectEdit.ApplyEdits));
 					UpdateWindowTitle();
 				}
 			}

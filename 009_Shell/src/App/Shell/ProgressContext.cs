@@ -11,38 +11,38 @@ namespace App.Shell
 		/// </summary>
 		private sealed class ProgressContext
 		{
-			public MainWindow2 ajv;
-			public WELDATECProgressWindow ajw;
-			public string ajx;
-			public string ajy;
-			public int ajz;
-			public int aka;
-			public Screen akb;
-			public bool akc;
-			public System.Action akd;
+			public MainWindow2 window;
+			public WELDATECProgressWindow progressWindow;
+			public string title;
+			public string resultKey;
+			public int screensDone;
+			public int screenCount;
+			public Screen activeScreen;
+			public bool succeeded;
+			public System.Action clearActiveScreenAction;
 
 			/// <summary>
 			/// Shows in the status bar that the compilation runs.
 			/// </summary>
-			public void ake()
+			public void ShowCompilingStatus()
 			{
-				ajv.StatusText.Text = LocalizationManager.GetString(ResourceStrings.jd(904700830));
+				window.StatusText.Text = LocalizationManager.GetString(ResourceStrings.jd(904700830));
 			}
 
 			/// <summary>
 			/// Opens the progress window.
 			/// </summary>
-			public void bhf()
+			public void OpenProgressWindow()
 			{
-				ajx = ajv.StatusText.Text;
-				ajw = new WELDATECProgressWindow { Owner = ajv, Title = ajx };
-				ajw.Show();
+				title = window.StatusText.Text;
+				progressWindow = new WELDATECProgressWindow { Owner = window, Title = title };
+				progressWindow.Show();
 			}
 
 			/// <summary>
 			/// Takes the active screen out of the designer; the run closes and reopens it.
 			/// </summary>
-			public void akf()
+			public void ClearActiveScreen()
 			{
 				ScreenDesignerView.GetSharedInstance().SetActiveScreen(null);
 			}
@@ -50,22 +50,22 @@ namespace App.Shell
 			/// <summary>
 			/// Closes the progress window.
 			/// </summary>
-			public void akg()
+			public void CloseProgressWindow()
 			{
-				if (ajw != null)
+				if (progressWindow != null)
 				{
-					ajw.Close();
+					progressWindow.Close();
 				}
 			}
 
 			/// <summary>
 			/// Shows the result of the run in the status bar.
 			/// </summary>
-			public void akh()
+			public void ShowResultStatus()
 			{
-				ajy = ResourceStrings.jd(akc ? 904702712 : 904702483);
-				ajv.StatusText.Text = LocalizationManager.GetString(ajy);
-				ajv.StatusText.Tag = ajy;
+				resultKey = ResourceStrings.jd(succeeded ? 904702712 : 904702483);
+				window.StatusText.Text = LocalizationManager.GetString(resultKey);
+				window.StatusText.Tag = resultKey;
 			}
 		}
 	}

@@ -9,12 +9,12 @@ namespace App.Shell
 		/// </summary>
 		private sealed class ProjectContext
 		{
-			public MainWindow2 aih;
-			public Project aii;
+			public MainWindow2 window;
+			public Project project;
 
-			public void aij()
+			public void ApplyEdits()
 			{
-				aih.ApplyProjectEdits(aii);
+				window.ApplyProjectEdits(project);
 			}
 		}
 	}

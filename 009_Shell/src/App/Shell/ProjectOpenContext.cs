@@ -9,12 +9,12 @@ namespace App.Shell
 		/// </summary>
 		private sealed class ProjectOpenContext
 		{
-			public MainWindow2 ais;
-			public Project ait;
+			public MainWindow2 window;
+			public Project project;
 
-			public void aiu()
+			public void CreateProject()
 			{
-				ais.CreateProject(ait);
+				window.CreateProject(project);
 			}
 		}
 	}

@@ -11,28 +11,28 @@ namespace App.Shell
 		/// </summary>
 		private sealed class ScreenContext
 		{
-			public Screen ail;
-			public ProgressContext aim;
+			public Screen screen;
+			public ProgressContext progress;
 
 			/// <summary>
 			/// An open (and saved) screen is let go for the compilation; LoadScreens closes its view afterwards.
 			/// </summary>
-			public void ain()
+			public void UnloadScreen()
 			{
-				ScreenManager.Instance.UnLoadScreen(ail);
+				ScreenManager.Instance.UnLoadScreen(screen);
 			}
 
 			/// <summary>
 			/// Compiles the screen from its galneras, opening it first when it has no view; the run fails
 			/// when one screen fails. LoadScreens closes the view again when the screen's status changed.
 			/// </summary>
-			public void aio()
+			public void CompileScreen()
 			{
-				if (ScreenDesignerView.GetSharedInstance().FindViewForScreen(ail.ScreenId) == null)
+				if (ScreenDesignerView.GetSharedInstance().FindViewForScreen(screen.ScreenId) == null)
 				{
-					aim.ajv.OpenScreen(ail);
+					progress.window.OpenScreen(screen);
 				}
-				aim.akc &= ScreenCompilationManager.Instance.CompileScreen(ail, true);
+				progress.succeeded &= ScreenCompilationManager.Instance.CompileScreen(screen, true);
 			}
 		}
 	}

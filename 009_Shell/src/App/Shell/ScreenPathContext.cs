@@ -7,15 +7,15 @@ namespace App.Shell
 		/// </summary>
 		private sealed class ScreenPathContext
 		{
-			public string ajp;
-			public ScreenContext ajq;
+			public string message;
+			public ScreenContext screenContext;
 
 			/// <summary>
 			/// Shows the message and the share of the screens done in the progress window.
 			/// </summary>
-			public void ajr()
+			public void ShowProgress()
 			{
-				ajq.aim.ajw.UpdateProgress(100.0 * ajq.aim.ajz / ajq.aim.aka, ajp);
+				screenContext.progress.progressWindow.UpdateProgress(100.0 * screenContext.progress.screensDone / screenContext.progress.screenCount, message);
 			}
 		}
 	}

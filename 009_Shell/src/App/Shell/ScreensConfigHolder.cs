@@ -11,14 +11,14 @@ namespace App.Shell
 		/// </summary>
 		private sealed class ScreensConfigHolder
 		{
-			public ScreensConfiguration akl;
+			public ScreensConfiguration screensConfiguration;
 
 			/// <summary>
 			/// Takes the choice and order over into the project's screens and saves them.
 			/// </summary>
-			public void akm()
+			public void ApplyScreenChoice()
 			{
-				foreach (Screen edited in akl.Screens)
+				foreach (Screen edited in screensConfiguration.Screens)
 				{
 					Screen screen = ScreenManager.Instance.GetScreen(edited.ScreenId);
 					screen.ShouldExportToExecutor = edited.ShouldExportToExecutor;
