@@ -1,5 +1,5 @@
 // Example: the security dialogs (040) opened in turn, as a caller opens them. The security subsystem
-// is set up from the designer's shipped data (009_Shell's Config, Languages, Security, Images and
+// is set up from the designer's shipped data (src/App.Shell's Config, Languages, Security, Images and
 // App.config, copied to the output) with the calls App.Shell.Program makes. WPF: runs on Windows.
 using System;
 using System.Windows;
