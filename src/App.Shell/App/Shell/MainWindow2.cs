@@ -53,14 +53,6 @@ namespace App.Shell
 		private const MessageBoxButtons NoCompiledScreensButtons = (MessageBoxButtons)1;
 		private const EVRELIO.WELDATEC.Common.MessageBoxImage NoCompiledScreensImage = (EVRELIO.WELDATEC.Common.MessageBoxImage)16;
 		private const DefaultMessageBoxButton NoCompiledScreensDefaultButton = (DefaultMessageBoxButton)3;
-		private const ActionKind ActionKindZero = (ActionKind)0;
-		private const ActionKind ActionKindOne = (ActionKind)1;
-		private const ActionKind ActionKindTwo = (ActionKind)2;
-		private const ActionKind ActionKindFour = (ActionKind)4;
-		private const ActionScope ActionScopeZero = (ActionScope)0;
-		private const ActionScope ActionScopeOne = (ActionScope)1;
-		private const ActionScope ActionScopeTwo = (ActionScope)2;
-		private const ActionScope ActionScopeFour = (ActionScope)4;
 
 		private long pendingId = 0;
 		private bool isBusy;
@@ -512,42 +504,42 @@ namespace App.Shell
 
 		private void AlignBottom()
 		{
-			ScreenDesignerView.GetSharedInstance().ApplyGalneraOperation(ActionKindOne);
+			ScreenDesignerView.GetSharedInstance().ApplyGalneraOperation(ActionKind.Bottom);
 		}
 
 		private void AlignMiddle()
 		{
-			ScreenDesignerView.GetSharedInstance().ApplyGalneraOperation(ActionKindTwo);
+			ScreenDesignerView.GetSharedInstance().ApplyGalneraOperation(ActionKind.Middle);
 		}
 
 		private void AlignTop()
 		{
-			ScreenDesignerView.GetSharedInstance().ApplyGalneraOperation(ActionKindZero);
+			ScreenDesignerView.GetSharedInstance().ApplyGalneraOperation(ActionKind.Top);
 		}
 
 		private void AlignRight()
 		{
-			ScreenDesignerView.GetSharedInstance().ApplyGalneraCommand(ActionScopeOne);
+			ScreenDesignerView.GetSharedInstance().ApplyGalneraCommand(ActionScope.Right);
 		}
 
 		private void AlignLeft()
 		{
-			ScreenDesignerView.GetSharedInstance().ApplyGalneraCommand(ActionScopeZero);
+			ScreenDesignerView.GetSharedInstance().ApplyGalneraCommand(ActionScope.Left);
 		}
 
 		private void AlignCenter()
 		{
-			ScreenDesignerView.GetSharedInstance().ApplyGalneraCommand(ActionScopeTwo);
+			ScreenDesignerView.GetSharedInstance().ApplyGalneraCommand(ActionScope.Center);
 		}
 
 		private void CenterHorizontally()
 		{
-			ScreenDesignerView.GetSharedInstance().DistributeHorizontally(ActionScopeFour);
+			ScreenDesignerView.GetSharedInstance().DistributeHorizontally(ActionScope.Middle);
 		}
 
 		private void CenterVertically()
 		{
-			ScreenDesignerView.GetSharedInstance().DistributeVertically(ActionKindFour);
+			ScreenDesignerView.GetSharedInstance().DistributeVertically(ActionKind.Center);
 		}
 
 		private void CompileAllScreens()
