@@ -26,15 +26,6 @@ namespace EVRELIO.WELDATEC.Framework.PL.ProjectDownloadWSHCommunication
             string uniqueSuffix = Guid.NewGuid().ToString("N");
             string targetTempWorkPath = Path.GetTempPath() + @"temp" + uniqueSuffix;
             string zipToSendPath = Path.GetTempPath() + @"downloadTemp" + uniqueSuffix + @".zip";
-            //Remove existing temporary files first
-            if (Directory.Exists(targetTempWorkPath))
-            {
-                Directory.Delete(targetTempWorkPath, recursive: true);
-            }
-            if(File.Exists(zipToSendPath))
-            {
-                File.Delete(zipToSendPath);
-            }
 
             //copy all compiled files for the given projects into the temp folder first
             foreach (string projectIdentifier in projectIdentifiers)
