@@ -55,13 +55,7 @@ namespace EVRELIO.PLVisualIcons.IndicatorControl.FendeTec.RunMode
             // The handler only touches VariableMappingEntity, whose class type and index are
             // filled during loading. A language change that arrives before loading builds the
             // tooltip from whatever values that entity holds at that moment.
-            ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
-            Loaded += (s, e) =>
-            {
-                ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
-                ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
-            };
-            Unloaded += (s, e) => ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
+            ExecutorUIController.Instance.SubscribeWhileLoaded(this, Instance_PropertyChanged);
         }
 
         /// <summary>

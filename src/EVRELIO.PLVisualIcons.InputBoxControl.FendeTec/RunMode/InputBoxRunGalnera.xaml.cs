@@ -51,13 +51,7 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
             InputTextBox.PreviewTextInput += this.InputTxtInput_PreviewTextInput;
             DataObject.AddPastingHandler(InputTextBox, OnPaste);
             captionWidth = new IfGridLength();
-            ExecutorUIController.Instance.PropertyChanged += ExecutorUIContrll_PropertyChanged;
-            Loaded += (s, e) =>
-            {
-                ExecutorUIController.Instance.PropertyChanged -= ExecutorUIContrll_PropertyChanged;
-                ExecutorUIController.Instance.PropertyChanged += ExecutorUIContrll_PropertyChanged;
-            };
-            Unloaded += (s, e) => ExecutorUIController.Instance.PropertyChanged -= ExecutorUIContrll_PropertyChanged;
+            ExecutorUIController.Instance.SubscribeWhileLoaded(this, ExecutorUIContrll_PropertyChanged);
         }
 
         private void InputTxtInput_PreviewTextInput(object sender, TextCompositionEventArgs e)

@@ -51,21 +51,9 @@ namespace EVRELIO.PLVisualIcons.NumericLabelControl.FendeTec.RunMode
 
         public NumericLabelRunGalnera()
         {
-            // The handler is attached while the control is loaded, possibly before any mapping is
-            // loaded, so it can fire before the variable settings exist.
-            Loaded += NumericLabelRunGalnera_Loaded;
-            Unloaded += NumericLabelRunGalnera_Unloaded;
-        }
-
-        private void NumericLabelRunGalnera_Loaded(object sender, RoutedEventArgs e)
-        {
-            ExecutorUIController.Instance.PropertyChanged -= ExecutorUIController_PropertyChanged;
-            ExecutorUIController.Instance.PropertyChanged += ExecutorUIController_PropertyChanged;
-        }
-
-        private void NumericLabelRunGalnera_Unloaded(object sender, RoutedEventArgs e)
-        {
-            ExecutorUIController.Instance.PropertyChanged -= ExecutorUIController_PropertyChanged;
+            // The handler is attached while the control is loaded, and before any mapping is loaded,
+            // so it can fire before the variable settings exist.
+            ExecutorUIController.Instance.SubscribeWhileLoaded(this, ExecutorUIController_PropertyChanged);
         }
         
         #endregion

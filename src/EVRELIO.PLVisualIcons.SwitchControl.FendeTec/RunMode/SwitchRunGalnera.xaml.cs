@@ -52,13 +52,7 @@ namespace EVRELIO.PLVisualIcons.SwitchControl.FendeTec.RunMode
             ContentHost.MouseLeftButtonUp += SwitchbtnRun_MouseLeftButtonUp;
             ContentHost.MouseLeave += Switchbtn_MouseLeftButtonDown;
             ContentHost.MouseEnter += SwitchbtnRun_MouseLeftButtonUp;
-            ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
-            Loaded += (s, e) =>
-            {
-                ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
-                ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
-            };
-            Unloaded += (s, e) => ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
+            ExecutorUIController.Instance.SubscribeWhileLoaded(this, Instance_PropertyChanged);
         }
 
        

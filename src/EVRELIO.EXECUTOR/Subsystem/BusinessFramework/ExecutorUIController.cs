@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.IO;
+using System.Windows;
 using EVRELIO.EXECUTOR.Utilities;
 
 namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework
@@ -20,6 +21,21 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Attaches the handler now and again each time the element is loaded, and detaches it when
+        /// the element is unloaded, so a closed screen's galnera is not kept alive by this instance.
+        /// </summary>
+        public void SubscribeWhileLoaded(FrameworkElement element, PropertyChangedEventHandler handler)
+        {
+            PropertyChanged += handler;
+            element.Loaded += (s, e) =>
+            {
+                PropertyChanged -= handler;
+                PropertyChanged += handler;
+            };
+            element.Unloaded += (s, e) => PropertyChanged -= handler;
+        }
 
         public bool IsToolTipEnable
         {

@@ -22,13 +22,7 @@ namespace EVRELIO.PLVisualIcons.ScreenJumper.FendeTec.RunMode
             this.PreviewMouseLeftButtonUp += this.ScreenJumperRunGalnera_PreviewMouseLeftButtonUp;
             this.MouseLeave += this.ScreenJumperRunGalnera_MouseLeave;
             this.MouseEnter += this.ScreenJumperRunGalnera_MouseEnter;
-            ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
-            this.Loaded += (s, args) =>
-            {
-                ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
-                ExecutorUIController.Instance.PropertyChanged += Instance_PropertyChanged;
-            };
-            this.Unloaded += (s, args) => ExecutorUIController.Instance.PropertyChanged -= Instance_PropertyChanged;
+            ExecutorUIController.Instance.SubscribeWhileLoaded(this, Instance_PropertyChanged);
         }
 
         private void Instance_PropertyChanged(object sender, PropertyChangedEventArgs e)
