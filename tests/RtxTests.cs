@@ -40,6 +40,10 @@ namespace EVRELIO.Tests
                 opened.Read(back, 0, back.Length);
 
                 Assert.Equal("round trip", Encoding.ASCII.GetString(back));
+
+                created.Seek(-2, SeekOrigin.End);
+                Assert.Equal(2, created.Read(back, 0, back.Length));
+                Assert.Equal(0, created.Read(back, 0, back.Length));
             }
         }
 

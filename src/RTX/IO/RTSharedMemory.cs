@@ -161,19 +161,18 @@ namespace RTX.IO
                 throw new ArgumentException("Read request is larger than supplied buffer");
             }
             // The region bound is checked only when the length is known. With Length 16 and
-            // position 12, count 4 copies bytes 12 to 15 and leaves position at 16, while count 8
-            // throws because 12 + 8 = 20 > 16.
+            // position 12, count 4 copies bytes 12 to 15 and leaves position at 16, and so does
+            // count 8, which is cut to the 4 bytes left.
             var len = Length;
             if (len > 0 && m_position + count > len)
             {
-                throw new ArgumentOutOfRangeException("count");
+                count = (int)(len - m_position);
             }
 
             IntPtr addr = new IntPtr(((IntPtr)m_targetBaseAddress).ToInt64() + m_position);
             Marshal.Copy(addr, buffer, offset, count);
             Position += count;
-            // Always returns the full count: a read copies everything or throws, and is never
-            // short.
+            // Returns the count copied, short at the end of a region of known length and 0 there.
             return count;
         }
 
@@ -196,8 +195,7 @@ namespace RTX.IO
                 throw new ArgumentException("Write request is larger than supplied buffer");
             }
             var len = Length;
-            // Same bound check as Read, with the same numbers: position 12 plus count 8 throws for
-            // Length 16.
+            // A write that does not fit throws: position 12 plus count 8 throws for Length 16.
             if (len > 0 && m_position + count > len)
             {
                 throw new ArgumentOutOfRangeException("count");
