@@ -57,6 +57,26 @@ namespace EVRELIO.Tests
         }
 
         [Fact]
+        public void RemoteLoginOfTheExecutorIsKeptForItsNextStart()
+        {
+            SecurityManager manager = Initialized();
+            SecurityConfiguration saved = manager.GetSecurityConfiguration();
+            saved.Users["u1"] = new User { Id = "u1", Name = "bob", Password = "pw", MemberGroupIds = string.Empty };
+            Assert.True(manager.SetSecurityConfiguration(saved));
+            string sessions = WELDATECApplicationSettings.GetUserSessionBinFileName();
+            string configuration = WELDATECApplicationSettings.GetSecurityConfigurationBinFileName();
+            string privileges = WELDATECApplicationSettings.GetPLConfigFilePath(SharedSchemaConstants.FILE_NAME_PL, SharedSchemaConstants.REL_PATH_TO_FILE_ON_LOCAL);
+
+            var executor = new SecurityManager();
+            Assert.True(executor.InitializeExecutorSubsystem(sessions, configuration, privileges));
+            Assert.True(executor.ValidateUserWithoutLogin("bob", "pw", false, null, out string userId));
+
+            var restarted = new SecurityManager();
+            Assert.True(restarted.InitializeExecutorSubsystem(sessions, configuration, privileges));
+            Assert.Equal(new[] { "bob" }, restarted.GetRemoteUsersSessions().Sessions.Select(session => session.UserName));
+        }
+
+        [Fact]
         public void ConfigurationEditedInPlaceIsSavedWithItsUsersAndGroups()
         {
             SecurityManager manager = Initialized();

@@ -981,6 +981,7 @@ namespace EVRELIO.WELDATEC.SecuritySubsystem.Manager
         public bool InitializeExecutorSubsystem(string userSessionFilePath, string securityConfigurationFilePath, string privilegesFilePath)
         {
             _userSessionFilePath = userSessionFilePath;
+            _remoteUserSessionFilePath = Path.Combine(Path.GetDirectoryName(userSessionFilePath), "RemoteUsersSessions.bin");
             _securityConfigurationFilePath = securityConfigurationFilePath;
             _privilegesFilePath = privilegesFilePath;
 
