@@ -118,6 +118,26 @@ namespace EVRELIO.Tests
             Assert.Equal(new byte[] { 0, 0, 0, 0x00, 0xC3, 0x50, 0x02 }, page.Skip(6 + 2 * 7).Take(7));
         }
 
+        [Fact]
+        public void BarcodeAndTimeOfAProjectWithFewerThanEightAreSentOnePerPage()
+        {
+            WriteVariables(ClassType.TP_BARCODE, 4);
+            WriteVariables(ClassType.TP_TIME_DATE, 2);
+            StartLink();
+            ExecutorApplicationSettings.Instance.ExecutionMode = null;   // a controller is attached
+            var variables = WELDATECVariableManager.Instance;
+            variables.TP_BARCODE_ValueChangeFlag = variables.TP_DATETIME_ValueChangeFlag = 0;
+            variables.ValueUpdateRequestEventHandler(nameof(ClassType.TP_BARCODE), 3, "ABC", true);
+            variables.ValueUpdateRequestEventHandler(nameof(ClassType.TP_TIME_DATE), 2, "123456789", true);
+            Assert.Equal(0x04, variables.TP_BARCODE_ValueChangeFlag);
+            Assert.Equal(0x02, variables.TP_DATETIME_ValueChangeFlag);
+
+            Send(new byte[] { 0x7C, 0, 0, 0x04, 0, 0 });
+            Assert.Equal("ABC", Latin1.GetString(Receive(6 + 50), 6, 50).TrimEnd('\0'));
+            Send(new byte[] { 0x7C, 0, 0, 0, 0x02, 0 });
+            Assert.Equal("123456789", Latin1.GetString(Receive(6 + 9), 6, 9));
+        }
+
         void WriteVariables(ClassType classType, int count)
         {
             var mapping = (UsedVariableMapping)Activator.CreateInstance(typeof(TP_IN).Assembly.GetType(typeof(TP_IN).Namespace + "." + classType));

@@ -750,7 +750,7 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
             else if (barcode_value_flag != 0)
             {
                 var barCodeList = WELDATECVariableManager.Instance.TP_BARCODEList;
-                int variableOffset = barCodeList.Count() / 8;
+                int variableOffset = Math.Max(1, barCodeList.Count() / 8);
 
                 //convert the 8-bit flag to get individual indexes that are affected
                 int index = GetBitIndex(barcode_value_flag);
@@ -773,7 +773,7 @@ namespace EVRELIO.EXECUTOR.Subsystem.BusinessFramework.Managers
             else if (date_time_value_flag != 0)
             {
                 var DateTimeCollection = WELDATECVariableManager.Instance.TP_TIME_DATEList;
-                int variableOffset = DateTimeCollection.Count() / 8;
+                int variableOffset = Math.Max(1, DateTimeCollection.Count() / 8);
 
                 //convert the 8-bit flag to get individual indexes that are affected
                 int index = GetBitIndex(date_time_value_flag);

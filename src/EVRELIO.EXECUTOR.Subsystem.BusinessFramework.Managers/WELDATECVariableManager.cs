@@ -1918,7 +1918,7 @@ LoggerConstants.USED_VARIABLES_ERROR_FILEPATH_NONEXISTENT+ " Sio_OUTPUT", string
                                 Instance.TP_BARCODE[data.index].CandidateValue = value;
                                 Instance.TP_BARCODE[data.index].Value = value;
                             }
-                            int number = Instance.TP_BARCODE.Count() / 8;
+                            int number = Math.Max(1, Instance.TP_BARCODE.Count() / 8);
                             int totalElementBarcode = (data.index - 1) / number;
                             byte bitPosBarcode = (byte)(1 << totalElementBarcode);
                             TP_BARCODE_changeFlag = (byte)(TP_BARCODE_changeFlag | bitPosBarcode);
@@ -1948,7 +1948,7 @@ LoggerConstants.USED_VARIABLES_ERROR_FILEPATH_NONEXISTENT+ " Sio_OUTPUT", string
                             Instance.TP_TIME_DATE[data.index].CandidateValue = value;
                             Instance.TP_TIME_DATE[data.index].Value = value;
 
-                            int number1 = Instance.TP_TIME_DATE.Count() / 8;
+                            int number1 = Math.Max(1, Instance.TP_TIME_DATE.Count() / 8);
                             int totalElementTime = (data.index - 1) / number1;
                             byte bitPostime = (byte)(1 << totalElementTime);
                             TP_DATETIME_changeFlag = (byte)(TP_DATETIME_changeFlag | bitPostime);
