@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AssignVariableEntities;
+using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.CommonVarMapping;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.StyleMapping.Background;
 using EVRELIO.FENDETEC.PLVisualIcons.CommonControls.SwitchBackgroundStateEntities;
 using EVRELIO.FENDETEC.Framework.PL.Controller.Managers.IfFaceCompilationLog;
@@ -156,6 +157,16 @@ namespace EVRELIO.Tests
             var copy = (AssignParameter)assign.Clone();
             Assert.Equal(VariableTypes.DirectValue, copy.AssignMappingEntity.VarTypes);
             Assert.Equal("7", copy.AssignMappingEntity.DirectValue);
+            copy.AccessMappingEntity.VariableMappingEntity.VariableClassType = ClassType.TP_IN;
+            Assert.Equal(ClassType.Sio_FLAG, assign.AccessMappingEntity.VariableMappingEntity.VariableClassType);
+        }
+
+        [Fact]
+        public void AVariableLimitWithAPositionPassesValidation()
+        {
+            // The input box's validation limits are CommonVarMappingEntity values; WPF asks each for its error.
+            var limit = new CommonVarMappingEntity { ValuesType = ValuesType.VariableValue, Index = 1, VarPosition = 3 };
+            Assert.Null(limit["VarPosition"]);
         }
 
         [Fact]

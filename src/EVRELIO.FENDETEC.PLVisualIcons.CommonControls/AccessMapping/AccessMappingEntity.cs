@@ -308,7 +308,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.AccessMapping
             copy.VariableMappingEntity = this.VariableMappingEntity;
             copy.AllowAccessFlagType = this.AllowAccessFlagType;
             copy.IsValid = this.isValid;
-            copy.VariableMappingEntity = this.VariableMappingEntity;
+            copy.VariableMappingEntity = this.VariableMappingEntity.Clone() as VariableMappingEntity;
             if (this._AccessMappingValueBackup != null)
             {
                 copy._AccessMappingValueBackup = this._AccessMappingValueBackup.Clone() as AccessMappingEntity;

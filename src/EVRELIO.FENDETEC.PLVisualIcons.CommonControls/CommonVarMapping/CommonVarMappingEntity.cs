@@ -435,7 +435,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.CommonControls.CommonVarMapping
                                 }
                                 if (_validationStatus.Status == _IsValid.ToString())
                                 {
-                                    if (_variabesCountList.Contains(pos))
+                                    if (_variabesCountList == null || _variabesCountList.Contains(pos))
                                     {
                                         ClearDataOnErrorCollection("VarPosition", _errorCode);
                                         _errorCode = null;
