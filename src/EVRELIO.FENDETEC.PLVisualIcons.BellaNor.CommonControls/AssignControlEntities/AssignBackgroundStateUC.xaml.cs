@@ -105,7 +105,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         {
             System.Windows.Forms.OpenFileDialog fileDialog = new System.Windows.Forms.OpenFileDialog();
             fileDialog.Multiselect = false;
-            fileDialog.Filter = "png files|*.png;*.jpg;*.jpeg;*.gif;*.bmp;*.svg;";
+            fileDialog.Filter = "png files|*.png;*.jpg;*.jpeg;*.gif;*.bmp;";
             if (fileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 string filePath = fileDialog.FileName;
@@ -152,7 +152,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         {
             System.Windows.Forms.OpenFileDialog fileDialog = new System.Windows.Forms.OpenFileDialog();
             fileDialog.Multiselect = false;
-            fileDialog.Filter = "png files|*.png;*.jpg;*.jpeg;*.gif;*.bmp;*.svg;";
+            fileDialog.Filter = "png files|*.png;*.jpg;*.jpeg;*.gif;*.bmp;";
             if (fileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 string filePath = fileDialog.FileName;

@@ -25,6 +25,8 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         public event PropertyChangedEventHandler PropertyChanged;
         bool isControlLoaded;
         DirectValueContext directValueContext;
+        // Right-side options of this control alone; the shared AssignMappingEntity list stays the default of every new entity.
+        List<EVRELIO.WELDATEC.Common.ClassType> variableClassTypesReadForNumber = new List<EVRELIO.WELDATEC.Common.ClassType>();
         #endregion
 
         #region Constructor
@@ -80,31 +82,31 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
             switch (assignMappingEntity.LeftVariableMappingEntity.VariableClassType)
             {
                 case EVRELIO.WELDATEC.Common.ClassType.Boolean:
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Boolean);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Expression);
+                    variableClassTypesReadForNumber.Clear();
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Boolean);
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Expression);
                     break;
                 case EVRELIO.WELDATEC.Common.ClassType.Integer:
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Integer);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TimerVariable);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Counter);
+                    variableClassTypesReadForNumber.Clear();
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Integer);
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.TimerVariable);
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Counter);
                     break;
                 case EVRELIO.WELDATEC.Common.ClassType.Real:
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Real);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.NumberExpression);
+                    variableClassTypesReadForNumber.Clear();
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Real);
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.NumberExpression);
                     break;
                 case EVRELIO.WELDATEC.Common.ClassType.None:
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.None);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Object);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Complex);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Any);
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.DateTime);
+                    variableClassTypesReadForNumber.Clear();
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.None);
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Object);
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Complex);
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.Any);
+                    variableClassTypesReadForNumber.Add(EVRELIO.WELDATEC.Common.ClassType.DateTime);
                     break;
                 default:
-                    AssignMappingEntity.VariableClassTypesReadForNumber.Clear();
+                    variableClassTypesReadForNumber.Clear();
                     break;
             }
         }
@@ -117,7 +119,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
                 // On change of datatype,reset the right control datatype and its options
                 assignMappingEntity.RightVariableMappingEntity.UDNIndex = new KeyValuePair<int, string>(-1, null);
                 assignMappingEntity.RightVariableMappingEntity.VariableClassType = assignMappingEntity.LeftVariableMappingEntity.VariableClassType;
-                assignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = AssignMappingEntity.VariableClassTypesReadForNumber;
+                assignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = variableClassTypesReadForNumber;
 
                 rightContent.Content = new MappingUserControl(assignMappingEntity.RightVariableMappingEntity, false);
             }
@@ -233,7 +235,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
                         assignMappingEntity.LeftVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.Sio_FLAG;
                         assignMappingEntity.LeftVariableMappingEntity.Index = 0;
 
-                        assignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = AssignMappingEntity.VariableClassTypesReadForNumber;
+                        assignMappingEntity.RightVariableMappingEntity.VariableClassTypeList = variableClassTypesReadForNumber;
                         assignMappingEntity.RightVariableMappingEntity.VariableClassType = EVRELIO.WELDATEC.Common.ClassType.Sio_FLAG;
                         assignMappingEntity.RightVariableMappingEntity.Index = 0;
                         leftContent.Content = new MappingUserControl(assignMappingEntity.LeftVariableMappingEntity,false);

@@ -48,7 +48,7 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.InputboxDefinit
             this.InitializeComponent();
             this.DataContext = this.inputboxDefinitionMapping;
             this.classTypeList = AccessClassTypeList;
-            this.regularexp = new Regex("[]{0,30}$");
+            this.regularexp = new Regex(@"[\]]{0,30}$");
             this.dummyInputFSL = this.inputboxDefinitionMapping.DummyInput;
         }
         #endregion Constructor
