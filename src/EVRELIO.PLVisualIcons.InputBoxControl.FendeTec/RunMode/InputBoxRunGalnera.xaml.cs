@@ -549,7 +549,7 @@ namespace EVRELIO.PLVisualIcons.InputBoxControl.FendeTec.RunMode
             {
                 if (double.TryParse(enteredValue, out double val) && val >= -99999.99999 && val <= 99999.99999)
                 {
-                    ValidatedValue = val.ToString(FendeTecVarConstants.DecimalFormat, CultureInfo.InvariantCulture);
+                    ValidatedValue = val.ToString(FendeTecVarConstants.DecimalFormat, CultureInfo.CurrentCulture);
                     return true;
                 }
             }
