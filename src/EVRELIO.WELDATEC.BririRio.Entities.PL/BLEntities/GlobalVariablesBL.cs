@@ -53,12 +53,12 @@ namespace EVRELIO.WELDATEC.BririRio.Entities.PL.BLEntities
             set { specialBooleanVariableCollection = value; }
         }
 
-        private StringVariableBL stringVariables;
+        private StringVariablesBL stringVariables;
         /// <summary>
         /// Gets or Sets all the String Variables
         /// </summary>
         [XmlElement("StringVariables")]
-        public StringVariableBL StringVariables
+        public StringVariablesBL StringVariables
         { 
             get { return stringVariables; }
             set { stringVariables = value; }
