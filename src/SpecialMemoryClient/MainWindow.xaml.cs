@@ -4,7 +4,7 @@
  * grids, binds the status text, and tries to map the memory and open the request and
  * acknowledgement events. If that mapping failed, the click handler retries it. A request goes out
  * only when byte 0 of the view is non-zero. The read-only rows are then copied in, the request
- * event is set and the thread waits for the acknowledgement. Finally the write-only rows are
+ * event is set and the thread waits up to ACK_TIMEOUT for the acknowledgement. Finally the write-only rows are
  * copied back into their bound rows.
  */
 namespace SpecialMemoryClient
@@ -27,6 +27,16 @@ namespace SpecialMemoryClient
         /// Constant for infinite
         /// </summary>
         const UInt32 INFINITE = 0xFFFFFFFF;
+
+        /// <summary>
+        /// Milliseconds a request waits for the acknowledgement event.
+        /// </summary>
+        const UInt32 ACK_TIMEOUT = 5000;
+
+        /// <summary>
+        /// Result of wait for single object when the event is signalled.
+        /// </summary>
+        const Int32 WAIT_OBJECT_0 = 0;
 
         /// <summary>
         /// Constant for global event of wait for single object access.
@@ -448,9 +458,14 @@ namespace SpecialMemoryClient
                     // previous contents.
                     WriteEMDPReadOnlySplVarInSharedMemory();
                     SetEvent(_HRequestEvent);
-                    // With INFINITE, this call, and so the whole click handler, returns only once
-                    // the acknowledgement event is signalled.
-                    WaitForSingleObject(_HAckEvent, INFINITE);
+                    // The wait ends when the acknowledgement event is signalled or after
+                    // ACK_TIMEOUT milliseconds, so an application that never acknowledges cannot
+                    // hang the click handler.
+                    if (WaitForSingleObject(_HAckEvent, ACK_TIMEOUT) != WAIT_OBJECT_0)
+                    {
+                        MessageBox.Show("EMDP application did not acknowledge the request. Request cannot be processed!!");
+                        return;
+                    }
                     ReadEMDPWriteOnlySplVarFromSharedMemory();
                     MessageBox.Show("Request has been processed!!");
                 }
