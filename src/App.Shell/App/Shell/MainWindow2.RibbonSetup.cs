@@ -675,7 +675,8 @@ namespace App.Shell
         {
             base.OnClosing(e);
 
-            SingleInstanceGuard.SetThreadExecutionState(lockHandle);
+            if (!e.Cancel)
+                SingleInstanceGuard.SetThreadExecutionState(lockHandle);
         }
 
         private void PopulateScreenList(object sender, RoutedEventArgs e)

@@ -578,7 +578,7 @@ namespace App.Shell
             fOpenFileDialog.Filter = LocalizationManager.GetString("FENDETEC_IMPORT_EXPORT_ALL_FILE_DIALOG") + "|*" + VLDResources.LockFileExtention;
             if (fOpenFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                originalImportPackagePath = Path.GetDirectoryName(fOpenFileDialog.FileName);
+                originalImportPackagePath = null;
                 PathTextBox.Text = string.Empty;
                 PathTextBox.Text = fOpenFileDialog.FileName;
                 LoadImportPackage();

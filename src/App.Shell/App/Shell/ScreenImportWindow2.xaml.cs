@@ -575,7 +575,7 @@ namespace App.Shell
             };
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                this.importFolder = Path.GetDirectoryName(dialog.FileName);
+                this.importFolder = null;
                 this.pathTextBox.Text = string.Empty;
                 this.pathTextBox.Text = dialog.FileName;
                 this.LoadScreensFile();

@@ -504,7 +504,7 @@ namespace App.Shell
             openFileDialog.Filter = LocalizationManager.GetString("VIS_ExportCollenction_SelectFile") + ValuesDefinition.ThemeFileFilter;
             if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                _restorePath = Path.GetDirectoryName(openFileDialog.FileName);
+                _restorePath = null;
                 FilePathTextBox.Text = string.Empty;
                 FilePathTextBox.Text = openFileDialog.FileName;
                 LoadRestoreThemes();
