@@ -25,8 +25,8 @@ namespace EVRELIO.FENDETEC.PLVisualIcons.BellaNor.CommonControls.AssignControlEn
         public event PropertyChangedEventHandler PropertyChanged;
         bool isControlLoaded;
         DirectValueContext directValueContext;
-        // Right-side options of this control alone; the shared AssignMappingEntity list stays the default of every new entity.
-        List<EVRELIO.WELDATEC.Common.ClassType> variableClassTypesReadForNumber = new List<EVRELIO.WELDATEC.Common.ClassType>();
+        // Right-side options of this control alone, starting from the shared default, which stays unchanged for every new entity.
+        List<EVRELIO.WELDATEC.Common.ClassType> variableClassTypesReadForNumber = new List<EVRELIO.WELDATEC.Common.ClassType>(AssignMappingEntity.VariableClassTypesReadForNumber);
         #endregion
 
         #region Constructor
