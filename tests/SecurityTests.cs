@@ -69,7 +69,7 @@ namespace EVRELIO.Tests
 
             var executor = new SecurityManager();
             Assert.True(executor.InitializeExecutorSubsystem(sessions, configuration, privileges));
-            Assert.True(executor.ValidateUserWithoutLogin("bob", "pw", false, null, out string userId));
+            Assert.True(executor.ValidateUserWithoutLogin("bob", "pw", false, null, out _));
 
             var restarted = new SecurityManager();
             Assert.True(restarted.InitializeExecutorSubsystem(sessions, configuration, privileges));

@@ -24,11 +24,6 @@ namespace SpecialMemoryClient
   {
         #region Constants
         /// <summary>
-        /// Constant for infinite
-        /// </summary>
-        const UInt32 INFINITE = 0xFFFFFFFF;
-
-        /// <summary>
         /// Milliseconds a request waits for the acknowledgement event.
         /// </summary>
         const UInt32 ACK_TIMEOUT = 5000;
